@@ -1,0 +1,101 @@
+using purchase.Purchase.BLL.Model;
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace purchase.purchase
+{
+    public partial class audit_ck_process_audit : System.Web.UI.Page
+    {
+        public int uid = 0;
+        public string username = "";
+        public int id = 0;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            id = int.Parse(Request.QueryString["id"]);
+            uid = UserHelper.GetUserId;
+            username = UserHelper.GetUserName;
+            if (!Page.IsPostBack)
+            {
+                var sql= $@" select  catname, currentInStore,appnum, (currentInStore-appnum) as result  from purchase_categories inner join  ( select product_id, number as appnum from  purchase_sessiondetails where sid={id} ) A  on A.product_id=purchase_categories.id";
+
+                gv_list.DataSource = DBHelper.Instance.ExeDataSet(sql);
+                gv_list.DataBind();
+
+            }
+        }
+
+        protected void btnSubmit_Click(object sender, EventArgs e)
+        {
+            var note = txt_note.Text;
+            SqlParameter[] parameters =
+                                         {
+                                             new SqlParameter ("@contents",  "已经发货，备注：" + txt_note.Text),
+                                             new SqlParameter ("@name",  username ?? ""),
+
+                                         };
+
+            var sql = $@" update purchase_session_lists set isgive=1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=1 where id={id}; ";
+
+            DBHelper.Instance.ExeNonquery(sql, parameters);
+            
+            var sql0 = "";
+            
+
+            
+
+
+            {
+                var ds = DBHelper.Instance.ExeDataSet($"select product_id, number from  purchase_sessiondetails where sid={id}");
+                foreach (System.Data.DataRow r in ds.Tables[0].Rows)
+                {
+                    sql0 +=$" update purchase_categories set currentInStore=currentInStore-({r["number"]})  where id={r["product_id"]} ; ";
+                }
+
+                DBHelper.Instance.ExeNonquery(sql0);
+
+            }
+            
+
+            Session["c"] = null;
+            var script = "<script>  parent.document.getElementById('_b_" + id + "').style.display = 'none'; parent.document.getElementById('_a_" + id + "').style.display = 'none';     var index = parent.layer.getFrameIndex(window.name); parent.layer.close(index); </script>";
+            this.RegisterClientScriptBlock("exess", script);
+
+        }
+
+        protected void btnDeny_Click(object sender, EventArgs e)
+        {
+
+            /* update状态 */
+            var note = txt_note.Text;
+            SqlParameter[] parameters =
+                                         {
+                                             new SqlParameter ("@contents",  "审批拒绝，备注：" + txt_note.Text),
+                                             new SqlParameter ("@name",  username ?? ""),
+
+                                         };
+
+            var sql = $@" update purchase_session_lists set isgive=-1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=-1 where id={id}; ";
+
+            DBHelper.Instance.ExeNonquery(sql, parameters);
+
+
+            if (Helper.IsSendmail)
+            {
+
+                throw new Exception("not support");
+            }
+
+
+
+            Session["c"] = null;
+            var script = "<script>  parent.document.getElementById('_b_" + id + "').style.display = 'none'; parent.document.getElementById('_a_" + id + "').style.display = 'none';     var index = parent.layer.getFrameIndex(window.name); parent.layer.close(index); </script>";
+            this.RegisterClientScriptBlock("exess", script);
+
+        }
+    }
+}

@@ -1,0 +1,104 @@
+namespace purchase.purchase
+{
+    using DNHelper.DBUtility;
+    using SiteUtils;
+    using System;
+    using System.Data;
+    using System.Web.UI.WebControls;
+
+    public class ck_lists : System.Web.UI.Page
+    {
+        protected Button btn_search;
+        protected DataPager DataPager1;
+        protected ListView lv_lists;
+        public string sql = "";
+        public string status = "";
+
+        public int uid = 0;
+        protected TextBox txt_key;
+
+        protected void btn_search_Click(object sender, EventArgs e)
+        {
+            this.Bind();
+        }
+
+        public void Bind()
+        {
+            this.sql = "select  process, id,appusername,appdept,reason,auditstatus,createdate , product, useritname, useritdept  from purchase_session_lists where  1=1 ";
+            if (this.txt_key.Text != "")
+            {
+                ck_lists lists = this;
+                lists.sql = lists.sql + " and id=" + int.Parse(this.txt_key.Text.ToLower().Replace("ck-", "")) + " ";
+            }
+            this.sql = this.sql + " order by id desc ";
+            this.lv_lists.DataSource = DBHelper.Instance.ExeDataSet(this.sql);
+            this.lv_lists.DataBind();
+        }
+
+        protected void lv_lists_ItemCommand(object sender, ListViewCommandEventArgs e)
+        {
+            if (e.CommandName.ToLower() == "del")
+            {
+                string str = int.Parse(e.CommandArgument.ToString()).ToString();
+                DBHelper.Instance.ExeNonquery(" delete  from  purchase_session_lists  where id=" + str);
+                DataSet set = DBHelper.Instance.ExeDataSet(" select category3id, number from purchase_sessiondetails where sid=" + str);
+                string str2 = "";
+                foreach (DataRow row in set.Tables[0].Rows)
+                {
+                    string[] textArray1 = new string[] { str2, " update purchase_categories set currentInStore=currentInStore+", row["number"].ToString(), " where id=", row["category3id"].ToString(), "; " };
+                    str2 = string.Concat(textArray1);
+                }
+                if (str2 != "")
+                {
+                    DBHelper.Instance.ExeNonquery(str2);
+                    DBHelper.Instance.ExeNonquery(" delete from purchase_sessiondetails where sid=" + str);
+                }
+                this.Bind();
+            }
+        }
+
+        protected void lv_lists_ItemDataBound(object sender, ListViewItemEventArgs e)
+        {
+        }
+
+        protected void lv_lists_PagePropertiesChanging(object sender, PagePropertiesChangingEventArgs e)
+        {
+            this.DataPager1.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
+            this.Bind();
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected void Page_PreRender(object sender, EventArgs e)
+        {
+            if (!this.Page.IsPostBack)
+            {
+                this.Bind();
+            }
+        }
+
+        protected void TemplatePagerField_OnPagerCommand(object sender, DataPagerCommandEventArgs e)
+        {
+            switch (e.CommandName)
+            {
+                case "Previous":
+                    e.NewStartRowIndex = e.Item.Pager.StartRowIndex - e.Item.Pager.PageSize;
+                    e.NewMaximumRows = e.Item.Pager.MaximumRows;
+                    break;
+
+                case "Next":
+                    {
+                        int num = e.Item.Pager.StartRowIndex + e.Item.Pager.PageSize;
+                        if (num <= e.TotalRowCount)
+                        {
+                            e.NewStartRowIndex = num;
+                            e.NewMaximumRows = e.Item.Pager.MaximumRows;
+                        }
+                        break;
+                    }
+            }
+        }
+    }
+}

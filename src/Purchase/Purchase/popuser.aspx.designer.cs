@@ -1,0 +1,7 @@
+namespace Purchase.Purchase
+{
+    public partial class popuser
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,306 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data.SqlClient;
+using System.Data;
+using System.Web.Security;
+using Purchase.Common.Util;
+
+namespace purchase.purchase
+{
+    public partial class Purchase_NextStep : Page
+    {  
+        private String sid = "0";
+        public string username = "";
+        public int uid = 0;
+        
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            uid = UserHelper.GetUserId;   
+            sid = Request.QueryString["sid"];
+            try
+            {
+                int tmpp = int.Parse(sid);
+            }
+            catch
+            {
+                return;
+            }
+
+            if (!Page.IsPostBack)
+            {
+
+                string f = "";
+                f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "supervisor" + @"'  ) group by displayname ,department  ,users_users.uid           
+            ";
+                f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "manager" + @"'  ) group by displayname ,department  ,users_users.uid           
+            ";
+                f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "admin manager" + @"'  ) group by displayname ,department  ,users_users.uid           
+            ";
+                f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "general manager" + @"'  ) group by displayname ,department  ,users_users.uid           
+            ";
+                f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "admin operator" + @"'  ) group by displayname ,department  ,users_users.uid           
+            ";
+                DataSet ds2 = DBHelper.Instance.ExeDataSet(f);
+
+                ddl_audit1.DataSource = ds2.Tables[0];
+                ddl_audit1.DataTextField = "displayname";
+                ddl_audit1.DataValueField = "uid";
+                ddl_audit1.DataBind();
+
+                ddl_audit2.DataSource = ds2.Tables[1];
+                ddl_audit2.DataTextField = "displayname";
+                ddl_audit2.DataValueField = "uid";
+                ddl_audit2.DataBind();
+
+                ddl_cgmgr.DataSource = ds2.Tables[2];
+                ddl_cgmgr.DataTextField = "displayname";
+                ddl_cgmgr.DataValueField = "uid";
+                ddl_cgmgr.DataBind();
+
+                ddl_mgr.DataSource = ds2.Tables[3];
+                ddl_mgr.DataTextField = "displayname";
+                ddl_mgr.DataValueField = "uid";
+                ddl_mgr.DataBind();
+
+
+                ddl_adminop.DataSource = ds2.Tables[4];
+                ddl_adminop.DataTextField = "displayname";
+                ddl_adminop.DataValueField = "uid";
+                ddl_adminop.DataBind();
+
+
+                if (Request.QueryString["init"] == "1")
+                { 
+                    f = "";
+                       object dept = "";
+                        dept=DBHelper.Instance.ExeScalar(" select department FROM users_users where uid=" + uid.ToString());
+                        if (dept == null || dept == DBNull.Value)
+                        { dept = ""; }
+
+                        f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid 
+where (rolename='" + "supervisor" + @"'  )  and department='" + dept.ToString().Replace("'", "''") + @"' group by displayname ,department  ,users_users.uid      ";
+                        f += @"           
+select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
+on users_users.uid=users_usersinroles.uid
+where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Replace("'", "''") + @"' group by displayname ,department  ,users_users.uid      ";
+     
+                     DataSet  ds = DBHelper.Instance.ExeDataSet(f);
+
+                    string id1 = "0";
+                    string id2 = "0";
+
+                    try
+                    {
+                        id1 = ds.Tables[0].Rows[0]["uid"].ToString();
+                    }
+                    catch { }
+
+                    try
+                    {
+                        id2 = ds.Tables[1].Rows[0]["uid"].ToString();
+                    }
+                    catch { }
+
+                   
+                    try
+                    {
+                        ddl_audit1.Items.FindByValue(id1).Selected = true;
+                    }
+                    catch { }
+
+                    try
+                    {
+                        ddl_audit2.Items.FindByValue(id2).Selected = true;
+                    }
+                    catch { }
+
+                }
+
+            }
+
+        }
+        protected void btn_submit_Click(object sender, EventArgs e)
+        {
+            Session["c"] = null;
+
+            int sidNumber;
+            if (!int.TryParse(sid, out sidNumber))
+            { return; }
+
+            string id = "0";
+            string name = "";
+            string n = GetNextUserInfo();
+            if (n.Contains('$'))
+            {
+                id = n.Split('$')[0];
+                name = n.Split('$')[1];
+            }
+            else
+            { Helper.Result(this, "系统找不到下一步需要审批的人员"); return; }
+            string sql = @" update purchase_session_lists set ";
+            
+
+            /// <summary>
+            /// audit1
+            /// </summary>
+            if (ddl_audit1.SelectedItem != null)
+            {
+                if (ddl_audit1.SelectedItem.Value == "0")
+                {
+                    sql += " audit1status=1, ";
+                }
+                else
+                {
+                    sql += " audit1uid=" + ddl_audit1.SelectedItem.Value + ", audit1name='" + ddl_audit1.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                }
+            }
+            else
+            {
+                sql += " audit1status=1, ";
+            }
+
+
+            /// <summary>
+            /// audit2
+            /// </summary>
+            if (ddl_audit2.SelectedItem != null)
+            {
+                if (ddl_audit2.SelectedItem.Value == "0")
+                {
+                    sql += " audit2status=1, ";
+                }
+                else
+                {
+                    sql += " audit2uid=" + ddl_audit2.SelectedItem.Value + ", audit2name='" + ddl_audit2.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                }
+            }
+            else
+            {
+                sql += " audit2status=1, ";
+            }
+            /// <summary>
+            /// cgmgr
+            /// </summary>
+            if (ddl_cgmgr.SelectedItem != null)
+            {
+                if (ddl_cgmgr.SelectedItem.Value == "0")
+                {
+                    sql += " cgmgrstatus=1, ";
+                }
+                else
+                {
+                    sql += " cgmgruid=" + ddl_cgmgr.SelectedItem.Value + ", cgmgrname='" + ddl_cgmgr.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                }
+            }
+            else
+            {
+                sql += " cgmgrstatus=1, ";
+            }
+
+
+
+            /// <summary>
+            /// mgr
+            /// </summary>
+            if (ddl_mgr.SelectedItem != null)
+            {
+                if (ddl_mgr.SelectedItem.Value == "0")
+                {
+                    sql += " mgrstatus=1, ";
+                }
+                else
+                {
+                    sql += " mgruid=" + ddl_mgr.SelectedItem.Value + ", mgrname='" + ddl_mgr.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                }
+            }
+            else
+            {
+                sql += " mgrstatus=1, ";
+            }
+
+            
+            /// <summary>
+            /// adminop
+            /// </summary>
+            if (ddl_adminop.SelectedItem != null)
+            {
+                
+                    sql += " audit3uid=" + ddl_adminop.SelectedItem.Value + ", audit3name='" + ddl_adminop.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+}
+            else
+            {
+                Helper.Result(this, "行政归档人员不能为空"); return;
+            }
+
+            sql += " waituid=" + id + ", waitname='" + name.Replace("'", "''") + @"' where id=" + sid + @"  ";       
+
+            DBHelper.Instance.ExeNonquery(sql);
+            //提交
+            DBHelper.Instance.ExeNonquery(@" update purchase_session_lists set issubmit=1 where id=" + sid + @" ");         
+
+            if (Helper.IsSendmail)
+            {
+                sql = @"declare @waituid int
+                select @waituid= waituid from purchase_session_lists where id=" + sid + @" ;  
+                select email from users_users where uid=@waituid";
+                string m = DBHelper.Instance.ExeScalar(sql) ?. ToString() ?? "";
+                if (m.Contains("@"))
+                {
+                    string subject = "采购Purchase审批通知:您有一个ID为" + sid + @"的采购单等待审批";
+                    string content =MailHelper.GetPurchaseContent(int.Parse(sid));
+                    Helper.Sendmail(m, subject, content);
+                }
+            }
+
+
+            Response.Redirect("Ck_MyList.aspx"); 
+        }
+
+        public string GetNextUserInfo()
+        {
+            string str = GetDdl(ddl_audit1);
+            if (str == "")
+                str = GetDdl(ddl_audit2);
+            if (str == "")
+                str = GetDdl(ddl_cgmgr);
+            if (str == "")
+                str = GetDdl(ddl_mgr);
+            if (str == "")
+                str = GetDdl(ddl_adminop);
+            return str;       
+        }
+
+        public string GetDdl(DropDownList ddl)
+        {
+            if (ddl.SelectedItem != null)
+            {
+                if (ddl.SelectedItem.Value != "0")
+                {
+                    return ddl.SelectedItem.Value + "$" + ddl.SelectedItem.Text.Split('-')[1];
+
+                }
+            }
+            return "";
+        }
+    }
+}

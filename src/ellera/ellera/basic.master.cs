@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+namespace ellera.ellera
+{
+    public class basic : System.Web.UI.MasterPage
+    {
+        protected ContentPlaceHolder head;
+        protected HtmlForm form1;
+        protected ContentPlaceHolder ContentPlaceHolder1;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

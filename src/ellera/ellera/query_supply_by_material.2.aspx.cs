@@ -1,0 +1,36 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace ellera.ellera
+{
+    public partial class query_supply_by_material : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string mcode = Request.QueryString["mcode"];
+            string scode = Request.QueryString["scode"];
+
+            if (scode != null)//根据物料编号 查找供应商 那些供应商拥有此 物料
+            {
+                ph1.Visible = true;
+                ph2.Visible = false;
+                string sql = "  select *  from v_price where code='" + scode.Replace("'", "''") + "' order by price asc ";
+                gv1.DataSource = DBHelper.Instance.ExeDataSet(sql); gv1.DataBind();
+            }
+
+            if (mcode != null)
+            {
+                ph1.Visible = false;
+                ph2.Visible = true;
+                string sql = "  select *  from v_price where supplycode='" + mcode.Replace("'", "''") + "' order by price asc ";
+                gv2.DataSource = DBHelper.Instance.ExeDataSet(sql); gv2.DataBind();
+            }
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace helpdesk.admin
+{
+    public partial class DingTalk_Dept
+    {
+        protected global::System.Web.UI.WebControls.Button btn_tongbu;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+    }
+}
