@@ -12,7 +12,7 @@ public class AdmBase : System.Web.UI.Page
 {
 	public void Page_Init()
 	{
-        if (!R.IsAdmin)
+        if (!RoleHelper.IsAdmin)
         {
             Response.Redirect("../deny.aspx");
         }

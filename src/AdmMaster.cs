@@ -14,7 +14,7 @@ public class AdmMaster : System.Web.UI.MasterPage
 	{
         CopyRight.Check(this.Page);
 
-        if (!R.IsAdmin)
+        if (!RoleHelper.IsAdmin)
         {
             this.Response.Redirect("../deny.aspx");
         }

@@ -1,7 +1,5 @@
 using System.Linq;
 using System.Data;
-using Telvalix;
-using DNHelper;
 using System.Web;
 using System.Data.SqlClient;
 

@@ -13,7 +13,7 @@ namespace Purchase
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            Response.Redirect("purchase");
+            Response.Redirect("Purchase");
         }
       
     }

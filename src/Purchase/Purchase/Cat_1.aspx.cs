@@ -39,7 +39,7 @@ namespace purchase.purchase
                                                                                   
                                                                                
                                               };
-            DNHelper.DBHelper.Instance.ExeNonquery(sql, paras);
+            DBHelper.Instance.ExeNonquery(sql, paras);
             txt_catname.Text = "";
             txt_pinyin.Text = "";
             Cache.Remove("categories");

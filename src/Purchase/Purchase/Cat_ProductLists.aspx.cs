@@ -11,22 +11,9 @@ using Purchase.BLL;
 
 namespace purchase.purchase
 {
-    public class Cat_ProductLists : System.Web.UI.Page
+    public partial class Cat_ProductLists : System.Web.UI.Page
     {
-        protected global::purchase.UserControl.CatTab CatTab;
-        protected UpdatePanel pls;
-        protected DropDownList ddl_cat1;
-        protected DropDownList ddl_cat2;
-        protected TextBox txt_key;
-        protected Button btn_search;
-        protected LinkButton btn_del;
-        protected LinkButton lb_edit;
-        protected LinkButton lb_update;
-        protected LinkButton lb_cancel;
         protected Label lbl_total;
-        protected ListView ListView1;
-        protected DataPager DataPager1;
-        protected SqlDataSource SqlDataSource1;
 
         public bool isadmin = false;
         public string username = "";
@@ -35,9 +22,9 @@ namespace purchase.purchase
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            username = MOSS.UserHelper.GetUserName;
+            username = UserHelper.GetUserName;
             dvunit = PurchaseHelper.GetParam("unit");
-            if (MOSS.RoleHelper.IsAdmin)
+            if (RoleHelper.IsAdmin)
             {
                 isadmin = true;
             }
@@ -237,9 +224,12 @@ namespace purchase.purchase
                     TextBox txt_supplyprocode = lvti.FindControl("txt_supplyprocode") as TextBox;
                     TextBox txt_supplycode = lvti.FindControl("txt_supplycode") as TextBox;
 
+                    int rowid;
+                    string safeid = int.TryParse(hf_id.Value, out rowid) ? rowid.ToString() : "0";
+
                     sql += " update purchase_categories set  supplycode='" + txt_supplycode.Text.Replace("'", "''") + "', catname='" + txt_catname.Text.Replace("'", "''") + "', spec='" + txt_spec.Text.Replace("'", "''") + "', "
                         + "code='" + txt_code.Text.Replace("'", "''") + "', piece='" + ddl_piece.Text.Replace("'", "''") + "', price='" + txt_price.Text.Replace("'", "''") + "',  "
-                        + " leadtime='" + txt_leadtime.Text.Replace("'", "''") + "',moq='" + txt_moq.Text.Replace("'", "''") + "',supplyprocode='"+txt_supplyprocode.Text.Replace("'", "''")+"'  where id=" + int.Parse(hf_id.Value).ToString() + " ;  ";
+                        + " leadtime='" + txt_leadtime.Text.Replace("'", "''") + "',moq='" + txt_moq.Text.Replace("'", "''") + "',supplyprocode='"+txt_supplyprocode.Text.Replace("'", "''")+"'  where id=" + safeid + " ;  ";
 
                 }
             }

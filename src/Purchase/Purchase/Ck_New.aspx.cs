@@ -3,11 +3,17 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DNHelper;
 using System.Data;
 
 namespace purchase.purchase
 {
+    public class _item
+    {
+        public string sid;
+        public string status;
+        public string email = "";
+    }
+
     public partial class Ck_New : System.Web.UI.Page
     {
         public int  appuid = 0;

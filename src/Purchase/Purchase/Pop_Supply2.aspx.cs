@@ -2,15 +2,11 @@ using System.Web.UI;
 
 namespace purchase.purchase
 {
-    public class Pop_Supply2 : System.Web.UI.Page
+    public partial class Pop_Supply2 : System.Web.UI.Page
     {
         #region 变量
-        protected System.Web.UI.HtmlControls.HtmlForm form1;
 
         private System.Data.DataView dv = new System.Data.DataView();
-        protected System.Web.UI.WebControls.Repeater rpt_cat2;        
-        protected System.Web.UI.WebControls.Repeater rpt_lists;
-        protected System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
         #endregion
         protected void Page_Load(object sender, System.EventArgs e)
         {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Purchase.BLL;
-using DNHelper;
 using System.Data;
 namespace purchase.purchase
 {
@@ -67,11 +66,12 @@ where process<>2 and process<>4  and auditstatus=1  ";
 
              if (txt_id.Text !="")
             {
-                where += " and id=" + int.Parse(txt_id.Text).ToString();
+                where += " and purchase_sessiondetails.id=" + int.Parse(txt_id.Text).ToString(); // mended: bare id is ambiguous in the join
             }
 
             
 
+            sql += " and " + where; // mended: the tab/ID filter was built but never added to the query
             sql += "     order by purchase_sessiondetails.id desc ";
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DNHelper;
 using Purchase.BLL;
 
 namespace purchase.purchase

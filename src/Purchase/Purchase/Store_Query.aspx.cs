@@ -13,6 +13,8 @@ namespace purchase.purchase
     {
         protected UpdatePanel pnl;
         protected TextBox txt_key;
+        protected TextBox txt_from;
+        protected TextBox txt_to;
         protected Button btn_search;
         protected CheckBox cb_showlittle;
         protected Label lbl_total;

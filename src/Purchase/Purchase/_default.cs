@@ -1,4 +1,3 @@
-using DNHelper;
 using System.Web.UI;
 
 namespace Purchase.Purchase

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web;
 using System.IO;
-using DNTCommon.Web;
 
 namespace purchase.purchase
 {

@@ -1,4 +1,3 @@
-using purchase.Purchase.BLL.download;
 using System;
 using System.Linq;
 using System.Web;
@@ -22,7 +21,8 @@ namespace purchase.purchase
 
         public void Bind()
         {
-            string sql = $@" select ck_type, process, id,appusername,appdept, audit3status,createdate , specs, product, useritname, useritdept,isgive,reason    from purchase_session_lists where  process={(int)ProcessStatus.正常}  and audit1status=1 and audit2status=1  and audit3status=0   ";
+            // mended: isback added to the select, GetGiveStatus(isgive, isback) reads it
+            string sql = $@" select ck_type, process, id,appusername,appdept, audit3status,createdate , specs, product, useritname, useritdept,isgive,isback,reason    from purchase_session_lists where  process={(int)ProcessStatus.正常}  and audit1status=1 and audit2status=1  and audit3status=0   ";
 
             
             if (cb_showonly.Checked)

@@ -1,4 +1,3 @@
-using purchase.Purchase.BLL.Model;
 using System;
 using System.Linq;
 using System.Web;

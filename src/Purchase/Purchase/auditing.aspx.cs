@@ -3,7 +3,8 @@ using System.Linq;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Data;
-using DNHelper;
+using System.Data.SqlClient;
+using System.Web.UI.WebControls;
 
 namespace Purchase.Purchase
 {
@@ -17,188 +18,212 @@ namespace Purchase.Purchase
             username = UserHelper.GetUserName;
         }
 
-        protected void btnSubmit_Click(object sender, EventArgs e)
+    protected void btnSubmit_Click(object sender, EventArgs e)
+    {
+        Session["c"] = null;
+        int s = 1;
+        int id = int.Parse(Request.QueryString["id"]);
+
+        string sql = " select * from purchase_session_lists where id=" + id;
+        System.Data.DataSet d = DBHelper.Instance.ExeDataSet(sql);
+
+        System.Data.DataRow drx = d.Tables[0].Rows[0];
+
+        string audit1uid = drx["audit1uid"].ToString();
+        string audit2uid = drx["audit2uid"].ToString();
+
+        string cgmgruid = drx["cgmgruid"].ToString();
+        string mgruid = drx["mgruid"].ToString();
+        string audit3uid = drx["audit3uid"].ToString();
+
+        string note = txt_note.Text;
+
+        string st = ddl_auditstatus.SelectedItem.Value;
+        if (st == "1")
         {
-            Session["c"] = null;
-            int chekCount = 1;
-            int kid = int.Parse(Request.QueryString["id"]);
+            note = "【同意】 " + note.Replace("'", "") + "<br>" + username + "<br>" + System.DateTime.Now.ToString("yyyy-MM-dd<br>HH:mm");
+        }
+        else
+        {
+            note = "【拒绝】 " + note.Replace("'", "") + "<br>" + username + "<br>" + System.DateTime.Now.ToString("yyyy-MM-dd<br>HH:mm");
+        }
 
+        if (audit1uid == uid.ToString())
+        {
+            sql = " update purchase_session_lists  set  audit1uid=" + uid + ", audit1name=@username, audit1status=@status,  audit1date=getdate(), audit1note=@note where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+           
+               if (isOK(drx["audit2uid"]))
+                {
 
-            string sql = " select * from purchase_session_lists where id=" + kid.ToString();
-            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-            DataRow dr = ds.Tables[0].Rows[0];
-            string key1 = dr["audit1uid"].ToString();
-            string key2 = dr["audit2uid"].ToString();
-            string key3 = dr["cgmgruid"].ToString();
-            string key4 = dr["mgruid"].ToString();
-            string key5 = dr["audit3uid"].ToString();
+                 SetWaiting(id, drx["audit2uid"], drx["audit2name"]);
+                
+        }
+        else  if (isOK(drx["cgmgruid"]))
+                {
 
-            string _notetxt = txt_note.Text;
-            string _auditstatus = ddl_auditstatus.SelectedItem.Value;
-            if (_auditstatus == "1")
+                 SetWaiting(id, drx["cgmgruid"], drx["cgmgrname"]);
+               
+        }
+        else  if (isOK(drx["mgruid"]))
+                {
+
+                 SetWaiting(id, drx["mgruid"], drx["mgrname"]);
+
+        }
+        else  if (isOK(drx["audit3uid"]))
+                {
+
+                 SetWaiting(id, drx["audit3uid"], drx["audit3name"]);
+
+        }
+        
+    }
+    s += 1;
+
+        if (audit2uid == uid.ToString())
+        {
+            sql = " update purchase_session_lists  set  audit2uid=" + uid + ", audit2name=@username, audit2status=@status,  audit2date=getdate(), audit2note=@note where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+          
+                if (isOK(drx["cgmgruid"]))
+                {
+
+                    SetWaiting(id, drx["cgmgruid"], drx["cgmgrname"]);
+                
+            }
+                else if (isOK(drx["mgruid"]))
             {
-                _notetxt = "【同意】 " + _notetxt.Replace("'", "") + "<br>" + username + "<br>" + System.DateTime.Now.ToString("yyyy-MM-dd<br>HH:mm");
+
+                SetWaiting(id, drx["mgruid"], drx["mgrname"]);
+
+        }
+                else if (isOK(drx["audit3uid"]))
+            {
+
+                SetWaiting(id, drx["audit3uid"], drx["audit3name"]);
+
+        }
+
+            }
+            s += 1;
+
+        if (cgmgruid == uid.ToString())
+        {
+            sql = " update purchase_session_lists  set  cgmgruid=" + uid + ",  cgmgrname=@username, cgmgrstatus=@status,  cgmgrdate=getdate(),  cgmgrnote=@note where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+
+            if (isOK(drx["mgruid"]))
+            {
+                SetWaiting(id, drx["mgruid"], drx["mgrname"]);
+            }
+            else if (isOK(drx["audit3uid"]))
+            {
+                SetWaiting(id, drx["audit3uid"], drx["audit3name"]);
+            }
+        }
+        s += 1;
+
+        if (mgruid == uid.ToString())
+        {
+            sql = " update purchase_session_lists  set  mgruid=" + uid + ",  mgrname=@username, mgrstatus=@status,  mgrdate=getdate(),  mgrnote=@note where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+
+            if (isOK(drx["audit3uid"]))
+            {
+                SetWaiting(id, drx["audit3uid"], drx["audit3name"]);
+            }
+        }
+        s += 1;
+
+        if (audit3uid == uid.ToString())
+        {
+            sql = " update purchase_session_lists  set  audit3uid=" + uid + ",  audit3name=@username, audit3status=@status,  audit3date=getdate(),  audit3note=@note, waituid=0  where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+
+            
+            sql = " update  purchase_session_lists set auditstatus=@status where id=" + id;
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+
+        }
+        sql = "insert into sh_logs (shid,uid,myauditstatus,myauditnote) values (" + id + "," + uid + ",@status,@note)";
+        DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+
+        if (st == "-1") //拒绝
+        {
+            sql = " update purchase_session_lists set auditstatus=-1 ,  waituid=0,waitname='' where id=" + id + " ; ";
+
+            sql += " update purchase_sessiondetails set isdel=1 where sid=" + id;
+
+            DBHelper.Instance.ExeNonquery(sql);
+        }
+
+
+        if (Helper.IsSendmail)
+        {
+
+            if (st == "-1") //拒绝，发送邮件给申请人
+            {
+                sql = @"declare @appuid int
+                select @appuid= appuid from purchase_session_lists where id=" + id + @"
+                select email from users_users where uid=@appuid";
+
+                string toemail = Convert.ToString(DBHelper.Instance.ExeScalar(sql));
+                if (toemail.Contains("@"))
+                {
+                    string subject = "您申请的ID为" + id + "的用品，审批已被拒绝。";
+                    string body = "拒绝原因" + txt_note.Text + "  详细请到采购系统上查看。 " + Helper.GetFullUrl("");
+
+                    Helper.Sendmail(toemail, subject, body);
+                }
+
+
             }
             else
             {
-                _notetxt = "【拒绝】 " + _notetxt.Replace("'", "") + "<br>" + username + "<br>" + System.DateTime.Now.ToString("yyyy-MM-dd<br>HH:mm");
-            }
-
-            if (key1 == uid.ToString())
-            {
-                sql = " update purchase_session_lists  set  audit1uid=" + uid.ToString() + ", audit1name='" + SqlText(username) + "', audit1status=" + _auditstatus + ",  audit1date=getdate(), audit1note='" + SqlText(_notetxt) + "' where id=" + kid.ToString();
-
-                DBHelper.Instance.ExeNonquery(sql);
-
-                if (isOK(dr["audit2uid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["audit2uid"] + ",waitname='" + SqlText(dr["audit2name"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["cgmgruid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["cgmgruid"] + ",waitname='" + SqlText(dr["cgmgrname"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["mgruid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["mgruid"] + ",waitname='" + SqlText(dr["mgrname"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["audit3uid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["audit3uid"] + ",waitname='" + SqlText(dr["audit3name"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else
-                {
-
-                }
-            }
-            chekCount++;
-
-            if (key2 == uid.ToString())
-            {
-                sql = " update purchase_session_lists  set  audit2uid=" + uid.ToString() + ", audit2name='" + SqlText(username) + "', audit2status=" + _auditstatus + ",  audit2date=getdate(), audit2note='" + SqlText(_notetxt) + "' where id=" + kid.ToString();
-
-                DBHelper.Instance.ExeNonquery(sql);
-                if (isOK(dr["cgmgruid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["cgmgruid"] + ", waitname='" + SqlText(dr["cgmgrname"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["mgruid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["mgruid"] + ",waitname='" + SqlText(dr["mgrname"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["audit3uid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["audit3uid"] + ",waitname='" + SqlText(dr["audit3name"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else
-                {
-
-                }
-            }
-            chekCount++;
-
-            if (key3 == uid.ToString())
-            {
-                sql = " update purchase_session_lists  set  cgmgruid=" + uid.ToString() + ",  cgmgrname='" + SqlText(username) + "', cgmgrstatus=" + _auditstatus + ",  cgmgrdate=getdate(),  cgmgrnote='" + SqlText(_notetxt) + "' where id=" + kid.ToString();
-
-                DBHelper.Instance.ExeNonquery(sql);
-                if (isOK(dr["mgruid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["mgruid"] + ",waitname='" + SqlText(dr["mgrname"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else if (isOK(dr["audit3uid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["audit3uid"] + ",waitname='" + SqlText(dr["audit3name"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else
-                {
-
-                }
-            }
-            chekCount++;
-            if (key4 == uid.ToString())
-            {
-                sql = " update purchase_session_lists  set  mgruid=" + uid.ToString() + ",  mgrname='" + SqlText(username) + "', mgrstatus=" + _auditstatus + ",  mgrdate=getdate(),  mgrnote='" + SqlText(_notetxt) + "' where id=" + kid.ToString();
-
-                DBHelper.Instance.ExeNonquery(sql);
-                if (isOK(dr["audit3uid"]))
-                {
-                    sql = "  update purchase_session_lists  set waituid=" + dr["audit3uid"] + ",waitname='" + SqlText(dr["audit3name"]) + "' where id=" + kid.ToString();
-                    DBHelper.Instance.ExeNonquery(sql);
-                }
-                else
-                {
-
-                }
-            }
-            chekCount++;
-            if (key5 == uid.ToString())
-            {
-                sql = " update purchase_session_lists  set  audit3uid=" + uid.ToString() + ",  audit3name='" + SqlText(username) + "', audit3status=" + _auditstatus + ",  audit3date=getdate(),  audit3note='" + SqlText(_notetxt) + "', waituid=0  where id=" + kid.ToString();
-
-                DBHelper.Instance.ExeNonquery(sql);
-
-                sql = " update  purchase_session_lists set auditstatus=" + _auditstatus + " where id=" + kid.ToString();
-                DBHelper.Instance.ExeNonquery(sql);
-            }
-
-            sql = "insert into sh_logs (shid,uid,myauditstatus,myauditnote) values (" + kid.ToString() + "," + uid.ToString() + "," + _auditstatus + ",'" + SqlText(_notetxt) + "')";
-            DBHelper.Instance.ExeNonquery(sql);
-
-            if (_auditstatus == "-1")
-            {
-                sql = " update purchase_session_lists set auditstatus=-1 ,  waituid=0,waitname='' where id=" + kid.ToString() + " ; ";
-
-
-                sql += " update purchase_sessiondetails set isdel=1 where sid=" + kid.ToString();
-                DBHelper.Instance.ExeNonquery(sql);
-            }
-
-            if (Helper.IsSendmail)
-            {
-                if (_auditstatus == "-1")
-                {
-                    sql = @"declare @appuid int
-                select @appuid= appuid from purchase_session_lists where id=" + kid.ToString() + @"
-                select email from users_users where uid=@appuid";
-
-                    string email = DBHelper.Instance.ExeScalar(sql)?.ToString()??"";
-                    if (email.Contains("@")) 
-                    {
-                        string topic = "您申请的ID为" + kid.ToString() + "的用品，审批已被拒绝。";
-                        string content = "拒绝原因"+txt_note.Text+"  详细请到采购系统上查看。 " + Helper.GetFullUrl("");
-                        Helper.Sendmail(email, topic, content);
-                    }
-                }
-                else
-                {
-                    sql = @"declare @waituid int
-                select @waituid= waituid from purchase_session_lists where id=" + kid.ToString() + @"
+                sql = @"declare @waituid int
+                select @waituid= waituid from purchase_session_lists where id=" + id + @"
                 select email from users_users where uid=@waituid";
 
-                    string email = DBHelper.Instance.ExeScalar(sql)?.ToString() ?? "";
-                    if (email.Contains("@"))
-                    {
-                        string topic = "请求审批通知:您有一个ID为" + kid.ToString() + "的采购单等待审批";
-                        string content = MailHelper.GetPurchaseContent(kid);
-                        Helper.Sendmail(email, topic, content);
-                    }
-                
+                string toemail = Convert.ToString(DBHelper.Instance.ExeScalar(sql));
+                if (toemail.Contains("@"))
+                {
+
+                    string subject = "请求审批通知:您有一个ID为" + id + "的采购单等待审批";
+
+
+                    string body = MailHelper.GetPurchaseContent(id);
+
+                    Helper.Sendmail(toemail, subject, body);
                 }
             }
 
-            string sJS = @"<script>  parent.document.getElementById('_a_"+ kid.ToString() +@"').style.display = 'none';     var index = parent.layer.getFrameIndex(window.name); parent.layer.close(index); </script>";
-            this.Page.RegisterClientScriptBlock("exess", sJS);
+
         }
+        string jsstr = "<script>  parent.document.getElementById('_a_" + id + "').style.display = 'none';     var index = parent.layer.getFrameIndex(window.name); parent.layer.close(index); </script>";
+        this.RegisterClientScriptBlock("exess", jsstr); 
+}
+
+    private SqlParameter[] AuditParms(string st, string note)
+    {
+        return new SqlParameter[]
+        {
+            new SqlParameter("@username", username ?? ""),
+            new SqlParameter("@status", st),
+            new SqlParameter("@note", note)
+        };
+    }
+
+    private void SetWaiting(int id, object waituid, object waitname)
+    {
+        string sql = "  update purchase_session_lists  set waituid=@waituid,waitname=@waitname where id=" + id + "";
+        DBHelper.Instance.ExeNonquery(sql, new SqlParameter[]
+        {
+            new SqlParameter("@waituid", int.Parse(waituid.ToString().Trim())),
+            new SqlParameter("@waitname", Convert.ToString(waitname))
+        });
+    }
+
         public bool isOK(object key)
         {
             string str = key.ToString().Trim();
@@ -211,11 +236,6 @@ namespace Purchase.Purchase
                 return false;
             }
             return true;
-        }
-
-        private static string SqlText(object value)
-        {
-            return Convert.ToString(value).Replace("'", "''");
         }
     }
 }

@@ -11,7 +11,6 @@ using System.Collections;
 using System.Web.UI.HtmlControls;
 using System.Web.Security;
 using System.Web.UI.WebControls.WebParts;
-using DotNet.Utilities;
 
 
 namespace purchase.purchase

@@ -18,9 +18,9 @@ namespace purchase.purchase
                 //绑定部门 
                 UsersHelper.BindDept(ddl_dept, true);
                 //选择自己的部门
-                if (!B.UserHelper.IsInAnyRoles(PurchaseConst.AutidRole))
+                if (!UserHelper.IsInAnyRoles(PurchaseConst.AutidRole))
                 {
-                    string deptname = B.UserHelper.GetDeptname;
+                    string deptname = UserHelper.GetDeptname;
                     ddl_dept.Enabled = false;
                     try
                     {
@@ -47,7 +47,7 @@ namespace purchase.purchase
         }
         public string  GetSql()
         {
-            int uid = B.UserHelper.GetUserId;
+            int uid = UserHelper.GetUserId;
             string str1 = txt_dt1.Text.Replace("'", "''");
             string str2 = DateTime.Parse(txt_dt2.Text).AddDays(1).ToString("yyyy-MM-dd");
 

@@ -1,7 +1,5 @@
 namespace purchase.purchase
 {
-    using DNHelper.DBUtility;
-    using SiteUtils;
     using System;
     using System.Data;
     using System.Web.UI.WebControls;

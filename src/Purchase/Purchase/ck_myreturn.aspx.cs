@@ -1,4 +1,3 @@
-using purchase.Purchase.BLL.download;
 using System;
 using System.Linq;
 using System.Web;
@@ -62,7 +61,7 @@ namespace purchase.purchase
                     sql += " and isgive=1 and isreturn=-1  ";
                     break;
                 case "-9":
-                    sql += " and isgive=1 and isreturn=-9  ";
+                    sql += " and isgive=1 and isreturn=9  "; // mended: a return in progress is isreturn=9 (ReturnStatus.归还中)
                     break;                
                 default:
 

@@ -11,13 +11,6 @@ using System.Web.Script.Serialization;
 
 namespace purchase.purchase
 {
-    public class _item
-    {
-        public string sid;
-        public string status;
-        public string email = "";
-    }
-
     public partial class ck_new : System.Web.UI.Page
     {
         public int appuid = 0;

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using Engine;
 using System.Data;
 using Purchase;
 namespace purchase.purchase

@@ -1,6 +1,5 @@
 namespace purchase.purchase
 {
-    using DNHelper.DBUtility;
     using SiteUtils;
     using System;
     using System.Data;

@@ -6,22 +6,14 @@ using System.Web;
 
 namespace purchase.purchase
 {
-    public class orders : System.Web.UI.Page
+    public partial class orders : System.Web.UI.Page
     {
         #region 参数
-        protected System.Web.UI.WebControls.PlaceHolder ph_css;
 
-        protected System.Web.UI.WebControls.Button btn_unprocessed;
-        protected System.Web.UI.WebControls.Button btn_processed;
 
-        protected System.Web.UI.WebControls.Button btn_genorder;
 
-        protected System.Web.UI.WebControls.TextBox txt_key;
-        protected System.Web.UI.WebControls.Button search;
 
-        protected System.Web.UI.WebControls.ListView lv_lists;
 
-        protected System.Web.UI.WebControls.DataPager DataPager1;
         public int uid = 0;
         #endregion
         protected void Page_Load(object sender, EventArgs e)

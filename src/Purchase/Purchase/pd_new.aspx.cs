@@ -1,6 +1,4 @@
 using NPOI.HPSF;
-using purchase.Purchase.BLL.download;
-using purchase.Purchase.BLL.Model;
 using System;
 using System.Web;
 using System.Web.UI;

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using Common;
 
 
 namespace purchase.purchase
@@ -19,7 +18,7 @@ namespace purchase.purchase
                 SqlParameter[] prams = { new SqlParameter("@id", id) };
                 // One batch removes the order header and every detail row whose odid points at it,
                 // so no orphaned details remain.
-                DBHelper.Instance.ExeNonquery(" delete  from  purchase_order_lists  where id=@id; delete from purchase_order_details where odid=@id", prams);
+                DBHelper.Instance.ExeNonquery(" delete  from  purchase_order_lists  where id=@id; delete from purchase_order_details where oid=@id", prams); // mended: odid -> oid, the lines' column
                 ListView1.DataBind();
             }
         }
@@ -32,17 +31,18 @@ namespace purchase.purchase
         {
 
 
+            // mended: order lines are cat3name/number/oid in the table (were product_name/purchasenum/odid)
             string sql = @"
 
   select 
   supplyname 供应商名称, 
   supplycontact 供应商联系人, 
-  [product_name] 物品名称
+  [cat3name] 物品名称
      ,[code] 编码
       ,[spec] 规格
       ,[piece] 单位
       ,[price] 单价
-      ,[purchasenum] 数量,
+      ,[number] 数量,
   supplytel 供应商电话, 
   companycontact 采购联系人,
   userdept 使用部门 ,
@@ -51,7 +51,7 @@ namespace purchase.purchase
   address 交易地点 
   
  from purchase_order_lists inner join purchase_order_details
- on purchase_order_lists.id=purchase_order_details.odid
+ on purchase_order_lists.id=purchase_order_details.oid
 where 1=1
 ";
 
@@ -77,8 +77,8 @@ where 1=1
             if (txt_start.Text != "")
             {
                 // The start bound filters on pi_date while the end bound filters on orderdate, so
-                // the two ends of the range test different columns.
-                sql += " and purchase_order_lists.pi_date>='" + txt_start.Text.Replace("'", "''") + "'";
+                // the two ends of the range test different columns. (mended: pi_date is a receipt column; the order's is orderdate)
+                sql += " and purchase_order_lists.orderdate>='" + txt_start.Text.Replace("'", "''") + "'";
             }
             if (txt_end.Text != "")
             {

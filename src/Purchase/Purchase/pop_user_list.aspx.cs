@@ -1,6 +1,4 @@
-using DNHelper;
 using System;
-using purchase.class_purchase;
 using System.Data;
 using System.Web;
 

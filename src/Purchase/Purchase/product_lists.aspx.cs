@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using Common;
 using System.Collections.Generic;
 
 namespace purchase.purchase
@@ -109,7 +108,7 @@ else
             {
                 // Each category's pinyin initials are rebuilt from its current name; all updates
                 // run as one batch.
-                sql = sql + " update purchase_categories set pinyin='" + DNHelper.Pinyin.GetFirst(row["catname"].ToString()).Replace("'", "''") + "' where id=" + row["id"] + " ; ";
+                sql = sql + " update purchase_categories set pinyin='" + Pinyin.GetFirst(row["catname"].ToString()).Replace("'", "''") + "' where id=" + row["id"] + " ; ";
             }
             DBHelper.Instance.ExeNonquery(sql);
             ListView1.DataBind();

@@ -45,7 +45,7 @@ namespace Purchase.Purchase
                     string str5 = set.Tables[0].Rows[0]["displayname"].ToString();
                     string[] textArray1 = new string[] { UserHelper.GetUserName, "提交了申请，等待", str5, "审批，留言：", this.txt_msg.Text };
                     string logContent = string.Concat(textArray1);
-                    LogHelper.InsertLog(this.sid.ToString(), UserHelper.GetUserName, logContent, "提交审批", UserHelper.GetUserId.ToString(), selectedValue);
+                    PurchaseHelper.InsertLog(this.sid.ToString(), UserHelper.GetUserName, logContent, "提交审批", UserHelper.GetUserId.ToString(), selectedValue);
                     if (Helper.IsSendmail)
                     {
                         object[] objArray1 = new object[] { "请求审批通知:", UserHelper.GetUserName, " 请求审批ID为", this.sid, "的采购单" };

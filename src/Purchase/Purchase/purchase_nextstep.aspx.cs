@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Data;
 using System.Web.Security;
-using Purchase.Common.Util;
 
 namespace purchase.purchase
 {
@@ -26,6 +25,7 @@ namespace purchase.purchase
             }
             catch
             {
+                btn_submit.Enabled = false;
                 return;
             }
 
@@ -257,6 +257,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             DBHelper.Instance.ExeNonquery(sql);
             //提交
             DBHelper.Instance.ExeNonquery(@" update purchase_session_lists set issubmit=1 where id=" + sid + @" ");         
+            global::Purchase.BLL.PurchaseHelper.InsertLog(sid, UserHelper.GetUserName, UserHelper.GetUserName + "提交了申请，等待" + name + "审批，留言：" + txt_msg.Text, "提交审批", uid.ToString(), id);
 
             if (Helper.IsSendmail)
             {
@@ -273,7 +274,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             }
 
 
-            Response.Redirect("Ck_MyList.aspx"); 
+            Response.Redirect("ck_mylist.aspx"); // mended: was Ck_MyList.aspx (no such file on a case-sensitive system)
         }
 
         public string GetNextUserInfo()

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Data;
 using System.Web.Security;
-using Purchase.Common.Util;
 
 namespace purchase.purchase
 {

@@ -1,6 +1,5 @@
 namespace purchase.purchase
 {
-    using DNHelper.DBUtility;
     using System;
     using System.Web.UI.WebControls;
 

@@ -1,5 +1,4 @@
 using Purchase.BLL;
-using Purchase.Common.Util;
 using System;
 using System.Data;
 using System.Linq;

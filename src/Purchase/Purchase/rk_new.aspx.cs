@@ -1,12 +1,10 @@
 using NPOI.HPSF;
-using purchase.Purchase.BLL.download;
-using purchase.Purchase.BLL.Model;
 using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using purchase.Purchase.BLL;
+using Purchase.BLL; // mended: PurchaseHelper lives in Purchase.BLL
 
 namespace purchase.purchase
 {

@@ -1,6 +1,4 @@
 using Purchase.BLL;
-using Purchase.Common.Util;
-using purchase.Rpt;
 using System;
 using System.Linq;
 using System.Data;

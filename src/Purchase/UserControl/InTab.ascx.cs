@@ -1,4 +1,3 @@
-using purchase.model;
 using System;
 using System.Data.SqlClient;
 using System.Web;

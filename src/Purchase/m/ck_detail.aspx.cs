@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
-using dn.Data;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 

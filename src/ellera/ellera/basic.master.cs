@@ -7,11 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 namespace ellera.ellera
 {
-    public class basic : System.Web.UI.MasterPage
+    public partial class basic : System.Web.UI.MasterPage
     {
-        protected ContentPlaceHolder head;
-        protected HtmlForm form1;
-        protected ContentPlaceHolder ContentPlaceHolder1;
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.Script.Serialization;
-using DNHelper;
 
 
 namespace ellera.ellera

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using DNHelper;
 
 namespace ellera.ellera
 {

@@ -1,4 +1,3 @@
-using DNHelper;
 using System;
 using System.Web;
 using System.Web.Security;
@@ -16,7 +15,8 @@ namespace profile.profile
         protected void Page_Load(object sender, EventArgs e)
         {
             string purl = "";
-            if (Request.QueryString["t"] == null) { purl = GetFullUrl("purchase/orderdetail.aspx?g=p&t=view&oid=" + Uri.EscapeDataString(Request.QueryString["oid"] ?? "")); }
+            // mended: the link named purchase/orderdetail.aspx; the page is Purchase/Purchase/OrderDetail.aspx (paths are case-sensitive)
+            if (Request.QueryString["t"] == null) { purl = GetFullUrl("Purchase/Purchase/OrderDetail.aspx?g=p&t=view&oid=" + Uri.EscapeDataString(Request.QueryString["oid"] ?? "")); }
             string guid = Guid.NewGuid().ToString();
             string file = "../temp/" + guid + ".pdf";
             string exe = Helper.GetWebconfig("pdf_exe"); ;

@@ -15,6 +15,11 @@ namespace purchase.Code.LinqDb
 		
 		private static System.Data.Linq.Mapping.MappingSource mappingSource = new AttributeMappingSource();
 		
+    public ConnectionString() : 
+    		base(Helper.GetCon(), mappingSource)
+    {
+		}
+
     public ConnectionString(string connection) : 
     		base(connection, mappingSource)
     {

@@ -106,7 +106,7 @@ namespace purchase.Code.LinqDb
             }
         }
 
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_orderpo", DbType = "NVarChar(50)")]
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_orderpo", Name = "ordernum", DbType = "NVarChar(50)")]  // mended: the table keeps the PO number in ordernum (OrderDetail, receive, rk_po)
         public string orderpo
         {
             get

@@ -16,7 +16,7 @@ namespace purchase.purchase.ajax
             int.TryParse(id, out nid);
             string sql = " select * from V_SessionDetail where id ="+nid;
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-          string txt=  JsonHelper.DateTableToJson(ds.Tables[0]);
+          string txt=  XX.ToJson(ds.Tables[0]);
           Response.Write(txt);
 
 

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 
 using System.Collections.Generic;
 
-using dn.Data;
 using System.Web.Script.Serialization;
 using System.Web.Configuration;
 

@@ -1,5 +1,4 @@
 using System;
-using DNHelper;
 
 
 namespace ellera.ellera.ajax

@@ -1,0 +1,39 @@
+<%@ Page Title="二级分类" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="Cat_2.aspx.cs" Inherits="purchase.purchase.Cat_2" %>
+<%@ Register Src="~/Purchase/UserControl/CatTab.ascx" TagPrefix="uc1" TagName="CatTab" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <uc1:CatTab ID="CatTab" runat="server" CurrentIndex="1" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server">
+        <ContentTemplate>
+            <p>一级分类：<asp:DropDownList ID="ddl_category1" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddl_parentcat_SelectedIndexChanged"></asp:DropDownList>
+            分类名称：<asp:TextBox ID="txt_catname" runat="server"></asp:TextBox>
+            <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_catname" ErrorMessage="请输入分类名称" Display="Dynamic" ValidationGroup="add"></asp:RequiredFieldValidator>
+            拼音：<asp:TextBox ID="txt_pinyin" runat="server"></asp:TextBox>
+            <asp:Button ID="add" runat="server" Text="添加" OnClick="btnAdd_Click" ValidationGroup="add" /></p>
+            <asp:GridView ID="gv_list" runat="server" DataSourceID="SqlDataSource1" DataKeyNames="id" AutoGenerateColumns="False" OnRowUpdating="gv_list_RowUpdating">
+                <Columns>
+                    <asp:CommandField ShowEditButton="True" ShowDeleteButton="True" />
+                    <asp:BoundField DataField="catname" HeaderText="分类名称" />
+                    <asp:BoundField DataField="pinyin" HeaderText="拼音" />
+                </Columns>
+            </asp:GridView>
+            <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>"
+                SelectCommand="select id,catname,pinyin from purchase_categories where parentid=@parentid and iscat=1 order by catname"
+                UpdateCommand="update purchase_categories set catname=@catname,pinyin=@pinyin where id=@id"
+                DeleteCommand="delete from purchase_categories where id=@id"
+                OnUpdating="SqlDataSource1_Updating" OnDeleting="SqlDataSource1_Deleting">
+                <SelectParameters>
+                    <asp:ControlParameter Name="parentid" ControlID="ddl_category1" PropertyName="SelectedValue" Type="Int32" />
+                </SelectParameters>
+                <UpdateParameters>
+                    <asp:Parameter Name="catname" />
+                    <asp:Parameter Name="pinyin" />
+                    <asp:Parameter Name="id" Type="Int32" />
+                </UpdateParameters>
+                <DeleteParameters>
+                    <asp:Parameter Name="id" Type="Int32" />
+                </DeleteParameters>
+            </asp:SqlDataSource>
+        </ContentTemplate>
+    </asp:UpdatePanel>
+</asp:Content>

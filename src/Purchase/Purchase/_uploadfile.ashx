@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="_uploadfile.ashx.cs" Class="purchase.purchase._uploadfile" %>

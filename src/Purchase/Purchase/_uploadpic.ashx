@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="_uploadpic.ashx.cs" Class="purchase.purchase._uploadpic" %>

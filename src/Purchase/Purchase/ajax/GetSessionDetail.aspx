@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="GetSessionDetail.aspx.cs" Inherits="purchase.purchase.ajax.GetSessionDetail" %>

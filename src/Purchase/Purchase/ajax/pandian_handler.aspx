@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="pandian_handler.aspx.cs" Inherits="purchase.purchase.ajax.pd_handler" %>

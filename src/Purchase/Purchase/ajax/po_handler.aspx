@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="po_handler.aspx.cs" Inherits="purchase.purchase.ajax.po_handler" %>

@@ -1,0 +1,45 @@
+<%@ Page Title="" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="audit_ck_process.aspx.cs" Inherits="purchase.purchase.audit_ck_process" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <h3>出库审批</h3>
+    <p>
+        <asp:CheckBox ID="cb_showonly" runat="server" Text="只显示等待发货" AutoPostBack="true" OnCheckedChanged="cb_showonly_CheckedChanged" />
+        日期：<asp:TextBox ID="txt_start" runat="server"></asp:TextBox> - <asp:TextBox ID="txt_end" runat="server"></asp:TextBox>
+        物品：<asp:TextBox ID="txt_key" runat="server"></asp:TextBox>
+        领用人：<asp:TextBox ID="txt_useritname" runat="server"></asp:TextBox>
+        部门：<asp:TextBox ID="txt_useritdept" runat="server"></asp:TextBox>
+        <asp:Button ID="btnsearch" runat="server" Text="查询" OnClick="btnsearch_Click" />
+        <asp:Button ID="btn_export" runat="server" Text="导出" OnClick="btn_export_Click" />
+    </p>
+    <asp:ListView ID="lv_lists" runat="server" OnItemDataBound="lv_lists_ItemDataBound" OnPagePropertiesChanging="lv_lists_PagePropertiesChanging">
+        <LayoutTemplate>
+            <table border="1">
+                <tr><th>ID</th><th>类型</th><th>申请人</th><th>部门</th><th>领用人</th><th>领用部门</th><th>物品</th><th>规格</th><th>事由</th><th>日期</th><th>状态</th><th>操作</th></tr>
+                <tr id="itemPlaceholder" runat="server"></tr>
+            </table>
+        </LayoutTemplate>
+        <ItemTemplate>
+            <tr>
+                <td><a href="ck_detail.aspx?sid=<%#Eval("id")%>" target="_blank"><%#Eval("id")%></a></td>
+                <td><%#Eval("ck_type")%></td>
+                <td><%#Eval("appusername")%></td>
+                <td><%#Eval("appdept")%></td>
+                <td><%#Eval("useritname")%></td>
+                <td><%#Eval("useritdept")%></td>
+                <td><%#Eval("product")%></td>
+                <td><%#Eval("specs")%></td>
+                <td><%#Eval("reason")%></td>
+                <td><%#Eval("createdate","{0:yyyy-MM-dd}")%></td>
+                <td><%#GetGiveStatus(Eval("isgive"), Eval("isback"))%></td>
+                <td>
+                    <asp:PlaceHolder ID="pl_fh" runat="server"><a id="_a_<%#Eval("id")%>" href="audit_ck_process_audit.aspx?id=<%#Eval("id")%>" target="_blank">审批发货</a></asp:PlaceHolder>
+                    <asp:PlaceHolder ID="pl_edit" runat="server"><a id="_b_<%#Eval("id")%>" href="ck_edit.aspx?sid=<%#Eval("id")%>" target="_blank">编辑</a></asp:PlaceHolder>
+                </td>
+            </tr>
+        </ItemTemplate>
+        <EmptyDataTemplate>没有记录</EmptyDataTemplate>
+    </asp:ListView>
+    <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lv_lists" PageSize="20">
+        <Fields><asp:NumericPagerField /></Fields>
+    </asp:DataPager>
+</asp:Content>

@@ -1,8 +1,0 @@
-/// <summary>
-/// 配置文件路径
-/// </summary>
-public class VarHelper
-{
-    public static string Adpath = "~/app_data/ad.xml";
-    public static string Emailpath = "~/app_data/email.xml";
-}

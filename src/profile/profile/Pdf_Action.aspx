@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Pdf_Action.aspx.cs" Inherits="profile.profile.Pdf_Action" %>

@@ -1,0 +1,56 @@
+#!/bin/bash
+# Starts (or stops) everything the suite needs, each on 127.0.0.1:
+# the SQL Server stand-in, the directory, mail and WeChat stand-ins, mono's FastCGI server and nginx.
+# Logs, pids and data go to .run/ (outside src/).   Usage: ./start.sh [start|stop|install]
+set -e
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+RUN="$ROOT/.run"
+WEB_PORT=8080; FCGI_PORT=9000; SQL_PORT=14330
+export ROOT RUN
+mkdir -p "$RUN"
+
+wait_port() { for i in $(seq 1 "${2:-120}"); do (echo >/dev/tcp/127.0.0.1/$1) 2>/dev/null && return 0; sleep 0.5; done; echo "port $1 did not open" >&2; return 1; }
+stop_pid() { [ -f "$RUN/$1.pid" ] && kill "$(cat "$RUN/$1.pid")" 2>/dev/null; rm -f "$RUN/$1.pid"; }
+[ -f "$ROOT/stubs/services.sh" ] && source "$ROOT/stubs/services.sh"
+
+start_sql() {
+  [ -f "$RUN/sqlbin/sqlserver.dll" ] || dotnet build "$ROOT/stubs/sqlserver" -c Release -o "$RUN/sqlbin" >"$RUN/sqlbuild.log" 2>&1
+  mkdir -p "$RUN/sql"
+  nohup dotnet "$RUN/sqlbin/sqlserver.dll" --port $SQL_PORT --data "$RUN/sql" >"$RUN/sqlserver.log" 2>&1 &
+  echo $! >"$RUN/sqlserver.pid"; wait_port $SQL_PORT
+}
+
+start_web() {
+  sed -e "s#@ROOT@#$ROOT#g" -e "s#@RUN@#$RUN#g" -e "s#@WEB_PORT@#$WEB_PORT#g" -e "s#@FCGI_PORT@#$FCGI_PORT#g" \
+    "$ROOT/nginx.conf" >"$RUN/nginx.conf"
+  MONO_ENV_OPTIONS=--debug nohup fastcgi-mono-server4 --applications=/:"$ROOT/src/" --socket=tcp:127.0.0.1:$FCGI_PORT \
+    --logfile="$RUN/fastcgi.log" --loglevels=Standard >"$RUN/fastcgi.out" 2>&1 &
+  echo $! >"$RUN/fastcgi.pid"; wait_port $FCGI_PORT
+  nginx -c "$RUN/nginx.conf"; wait_port $WEB_PORT
+}
+
+install_db() {   # the program's own installer page creates the database on a new machine
+  [ -f "$RUN/sql/purchase.db" ] && return 0
+  rm -f "$ROOT/src/helpdesk/Install/lock.txt"
+  local url="http://127.0.0.1:$WEB_PORT/helpdesk/Install/Default.aspx" page vs ev
+  page=$(curl -s "$url")
+  vs=$(echo "$page" | grep -o 'id="__VIEWSTATE" value="[^"]*"' | sed 's/.*value="//;s/"$//')
+  ev=$(echo "$page" | grep -o 'id="__EVENTVALIDATION" value="[^"]*"' | sed 's/.*value="//;s/"$//')
+  curl -s -o "$RUN/install.html" "$url" --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" \
+    --data-urlencode "svr=127.0.0.1,$SQL_PORT" --data-urlencode "db=purchase" --data-urlencode "uid=sa" \
+    --data-urlencode "pwd=sa" --data-urlencode "Button1=安装"
+  [ -f "$RUN/sql/purchase.db" ] || { echo "database not created, see $RUN/install.html" >&2; return 1; }
+}
+
+stop_all() {
+  [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2>/dev/null; rm -f "$RUN/nginx.pid"
+  stop_pid fastcgi; stop_pid sqlserver
+  type stop_services >/dev/null 2>&1 && stop_services || true
+}
+
+case "${1:-start}" in
+  start) stop_all; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
+         echo "suite started: http://127.0.0.1:$WEB_PORT/Purchase/Default.aspx" ;;
+  install) rm -f "$RUN/sql/purchase.db"; install_db ;;
+  stop) stop_all ;;
+esac
