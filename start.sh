@@ -37,7 +37,7 @@ install_db() {   # the program's own installer page creates the database on a ne
   vs=$(echo "$page" | grep -o 'id="__VIEWSTATE" value="[^"]*"' | sed 's/.*value="//;s/"$//')
   ev=$(echo "$page" | grep -o 'id="__EVENTVALIDATION" value="[^"]*"' | sed 's/.*value="//;s/"$//')
   curl -s -o "$RUN/install.html" "$url" --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" \
-    --data-urlencode "svr=127.0.0.1,$SQL_PORT" --data-urlencode "db=purchase" --data-urlencode "uid=sa" \
+    --data-urlencode "svr=tcp:127.0.0.1,$SQL_PORT" --data-urlencode "db=purchase" --data-urlencode "uid=sa" \
     --data-urlencode "pwd=sa" --data-urlencode "Button1=安装"
   [ -f "$RUN/sql/purchase.db" ] || { echo "database not created, see $RUN/install.html" >&2; return 1; }
 }

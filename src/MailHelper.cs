@@ -14,7 +14,7 @@ public class MailHelper
         foreach (DataRow dr in ds.Tables[0].Rows)
         {
             sb.Append("申请人：" + HttpUtility.HtmlEncode(dr["appusername"]) + " (" + HttpUtility.HtmlEncode(dr["appdept"]) + ")<br>");
-            sb.Append("申请时间：" + dr["createdate"] + "<br>事由：" + HttpUtility.HtmlEncode(dr["reason"]) + "<br>");
+            sb.Append("申请时间：" + DtHelper.GetDayTime(dr["createdate"]) + "<br>事由：" + HttpUtility.HtmlEncode(dr["reason"]) + "<br>");
         }
         sb.Append("<table border=1 cellspacing=0 cellpadding=4><tr><th>物品</th><th>规格</th><th>数量</th><th>单位</th><th>单价</th><th>备注</th></tr>");
         foreach (DataRow dr in ds.Tables[1].Rows)

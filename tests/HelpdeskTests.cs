@@ -141,7 +141,7 @@ namespace Suite.Tests
         /// <summary>Runs a sync page's button and puts users_dept back afterwards.</summary>
         static List<string> SyncDepts(string page, string seedTable)
         {
-            var keep = Site.Query("select catname,orderid from users_dept");
+            var keep = Site.Query("select id,catname,orderid from users_dept");
             Site.Query("delete from " + seedTable);
             Site.Query("insert into " + seedTable + "(deptid,deptname) values(1,'同步部门甲'),(2,'同步部门乙')");
             try
@@ -156,7 +156,7 @@ namespace Suite.Tests
             finally
             {
                 Site.Query("delete from users_dept");
-                foreach (var r in keep) Site.Query("insert into users_dept(catname,orderid) values($c,$o)", ("$c", r["catname"]), ("$o", r["orderid"]));
+                foreach (var r in keep) Site.Query("insert into users_dept(id,catname,orderid) values($i,$c,$o)", ("$i", r["id"]), ("$c", r["catname"]), ("$o", r["orderid"]));
                 Site.Query("delete from " + seedTable);
             }
         }
@@ -224,8 +224,9 @@ namespace Suite.Tests
             finally { File.WriteAllBytes(file, original); }
         }
 
-        /// <summary>GET after a web.config write: the application restarts, so sign in again and retry.</summary>
-        static Site AfterRestart(string page)
+        /// <summary>After a web.config write the application restarts a little later (sign-ins are lost):
+        /// signs in again and opens the page until it shows the switch as expected.</summary>
+        static Site WhenSwitch(string page, bool on)
         {
             for (int i = 0; ; i++)
             {
@@ -233,10 +234,10 @@ namespace Suite.Tests
                 {
                     var s = new Site().Login();
                     s.Get(page);
-                    if (s.Last.StatusCode == HttpStatusCode.OK) return s;
+                    if (s.Last.StatusCode == HttpStatusCode.OK && s.Html.Contains("checked=\"checked\"") == on) return s;
                 }
                 catch (Exception) when (i < 30) { }
-                if (i >= 30) throw new Exception("site did not come back");
+                if (i >= 30) throw new Exception("the switch did not show " + on);
                 Thread.Sleep(1000);
             }
         }
@@ -249,18 +250,16 @@ namespace Suite.Tests
             const string page = "/helpdesk/Admin/qywx_setting_2.aspx";
             try
             {
-                var s = new Site().Login();
-                s.Get(page);
-                Assert.DoesNotContain("checked", s.Html);
+                var s = WhenSwitch(page, false);
                 s.Submit(page, new Dictionary<string, string> { ["cb_wx_notice"] = "on", ["btn_save"] = "保存" });
                 Assert.Contains("操作成功", s.Html);
                 Assert.Contains("<add key=\"is_qywx_notice\" value=\"1\" />", File.ReadAllText(file));
-                Assert.Contains("checked=\"checked\"", AfterRestart(page).Html);
+                WhenSwitch(page, true);
             }
             finally
             {
                 File.WriteAllBytes(file, original);
-                AfterRestart(page);
+                WhenSwitch(page, false);
             }
         }
 

@@ -1,6 +1,6 @@
 // Purchase orders and goods receipt (issue 10): approved request lines -> order (OrderDetail, po_handler),
 // receiving, stock-in by PO number (rk_po), receipts list/delete, reports and exports, the order PDF.
-// The approved requests are fixtures (Site.Query INSERTs): the mobile save handler of requests is empty in the code.
+// Requests are saved through the request forms' handler and approved through the approval pages (PurchaseFixture.Request).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,17 +30,42 @@ namespace Suite.Tests
                 "values(@n,@p,0,@code,'A4','个',2.5,@moq,@s,@sc,@sn)", ("@n", name), ("@p", c2), ("@code", "C" + Tag()), ("@moq", moq), ("@s", stock), ("@sc", scode), ("@sn", name + "供应商"));
         }
 
-        /// <summary>An approved request (levels 1 and 2 and the overall status) of one line per number; returns (request, line ids).</summary>
-        public static (long Sid, long[] Lines) Request(long product, string name, string ckType = "领用", long appuid = 0, params int[] numbers)
+        static Site admin;
+        static Site Admin() => admin ??= new Site().Login();
+
+        /// <summary>A request saved through the request forms' handler as the user signed in on s, its approvers set as
+        /// purchase_nextstep writes them (that page binds its lists on the first GET only, which the expiry check sends
+        /// away) and approved by the administrator: chain=true through auditing.aspx (every level and the overall
+        /// status), false through the level-1 and level-2 popups (the warehouse's issue decision still open).</summary>
+        public static (long Sid, long[] Lines) Request(Site s, long product, bool chain, params int[] numbers)
         {
-            if (appuid == 0) appuid = Convert.ToInt64(Site.Scalar("select uid from users_users where username='admin'"));
-            var sid = Id("insert into purchase_session_lists(appuid,appusername,appdept,uid,useritname,useritdept,reason,product,specs,ck_type,process,issubmit,auditstatus,audit1status,audit2status,audit3status) " +
-                "values(@u,'管理员','管理部',@u,'李四','研发部','日常',@n,'A4',@t,1,1,1,1,1,0)", ("@u", appuid), ("@n", name), ("@t", ckType));
-            var lines = (numbers.Length == 0 ? new[] { 4 } : numbers).Select(n => Id(
-                "insert into purchase_sessiondetails(sid,category1id,category1name,category2id,category2name,category3id,category3name,product_id,product_name,number,price,spec,piece,code,appuid,appuname,useitdept) " +
-                "values(@s,1,'办公',2,'文具',@p,@n,@p,@n,@k,2.5,'A4','个','C1',@u,'管理员','研发部')", ("@s", sid), ("@p", product), ("@n", name), ("@k", n), ("@u", appuid))).ToArray();
+            var f = new List<KeyValuePair<string, string>> { new("appusername", "管理员"), new("appdept", "管理部"), new("appemail", "admin@example.com"),
+                new("useritname", "李四"), new("useritdept", "研发部"), new("reason", "日常") };
+            foreach (var n in numbers.Length == 0 ? new[] { 4 } : numbers) { f.Add(new("proid", product.ToString())); f.Add(new("number", n.ToString())); }
+            s.Post("/Purchase/m/ajax/purchase_new_post.aspx", f);
+            var sid = long.Parse(Regex.Match(s.Html, "\"sid\":\"(\\d+)\",\"status\":\"1\"").Groups[1].Value);
+            var a = Convert.ToInt64(Site.Scalar("select uid from users_users where username='admin'"));
+            if (Site.Scalar("select uid from users_users where username='po_op'") == null)   // audit2_audit mails the admin operators
+            {
+                Site.Query("insert into users_users(username,password,displayname,email,department) values('po_op','po_op','仓管','po_op@example.com','管理部')");
+                Site.Query("insert into users_usersinroles(uid,rolename) select uid,'admin operator' from users_users where username='po_op'");
+            }
+            Site.Query("update purchase_session_lists set audit1uid=@a,audit1name='管理员',audit2uid=@a,audit2name='管理员',cgmgrstatus=1,mgrstatus=1,audit3uid=@c,audit3name=@n,waituid=@a,waitname='管理员',issubmit=1 where id=@id",
+                ("@a", a), ("@c", chain ? a : 0), ("@n", chain ? "管理员" : ""), ("@id", sid));
+            var adm = Admin();
+            foreach (var page in chain ? new[] { "auditing.aspx" } : new[] { "audit1_audit.aspx", "audit2_audit.aspx" })
+            {
+                var path = "/Purchase/Purchase/" + page + "?id=" + sid;
+                adm.Get(path);
+                adm.Submit(path, new Dictionary<string, string> { ["txt_note"] = "同意", ["btnSubmit"] = "提交" });
+                Assert.Equal(HttpStatusCode.OK, adm.Last.StatusCode);
+            }
+            var lines = Site.Query("select id from purchase_sessiondetails where sid=@s order by id", ("@s", sid)).Select(r => Convert.ToInt64(r["id"])).ToArray();
             return (sid, lines);
         }
+
+        /// <summary>Makes the request a loan (the enum name the loan pages compare; no page of the code writes ck_type).</summary>
+        public static void Loan(long sid) => Site.Query("update purchase_session_lists set ck_type='借用' where id=@id", ("@id", sid));
 
         public static int Stock(long product) => Convert.ToInt32(Site.Scalar("select currentInStore from purchase_categories where id=@id", ("@id", product)));
 
@@ -84,6 +109,7 @@ namespace Suite.Tests
             Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
             var url = new Uri(s.Last.RequestMessage.RequestUri, s.Last.Headers.Location);
             var bytes = s.Http.GetByteArrayAsync(url).GetAwaiter().GetResult();
+            File.Delete(Path.Combine(Site.Root, "src", "Purchase", "temp", Path.GetFileName(url.LocalPath)));
             var sheet = new XSSFWorkbook(new MemoryStream(bytes)).GetSheetAt(0);
             var rows = new List<string[]>();
             for (int r = sheet.FirstRowNum; r <= sheet.LastRowNum; r++)
@@ -109,7 +135,7 @@ namespace Suite.Tests
         {
             var name = "订单笔" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 0);
-            var r = PurchaseFixture.Request(pid, name);
+            var r = PurchaseFixture.Request(s, pid, true);
             s.PostBack(P + "orders.aspx", new Dictionary<string, string> { ["btn_unprocessed"] = "新订单" });
             Assert.Contains(name, s.Html);
 
@@ -137,7 +163,7 @@ namespace Suite.Tests
         public void ProcessListTabsAndCancelRefusedForApprovedLines()
         {
             var name = "待处理" + PurchaseFixture.Tag();
-            var r = PurchaseFixture.Request(PurchaseFixture.Product(name, 0), name);
+            var r = PurchaseFixture.Request(s, PurchaseFixture.Product(name, 0), true);
             s.PostBack(P + "Process_Lists.aspx", new Dictionary<string, string> { ["btn_gen"] = "已生成订单" });
             Assert.DoesNotContain(name, s.Html);
             s.PostBack(P + "Process_Lists.aspx", new Dictionary<string, string> { ["btn_ungen"] = "未生成订单" });
@@ -160,7 +186,7 @@ namespace Suite.Tests
             var name = "入库品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 5);
             var po = "PO-" + PurchaseFixture.Tag();
-            var oid = PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(pid, name).Lines);
+            var oid = PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(s, pid, true).Lines);
 
             s.PostBack(P + "receive.aspx", new Dictionary<string, string> { ["btn_unreceive"] = "未收货" });
             Assert.Contains(po, s.Html);
@@ -192,7 +218,7 @@ namespace Suite.Tests
             var name = "退库品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 2);
             var po = "PO-" + PurchaseFixture.Tag();
-            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(pid, name, "领用", 0, 3).Lines);
+            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(s, pid, true, 3).Lines);
             s.PostBack(P + "rk_po.aspx", new Dictionary<string, string> { ["txt_po"] = po, ["btn_add"] = "入库" });
             Assert.Equal(5, PurchaseFixture.Stock(pid));
             var inid = Convert.ToInt64(Site.Scalar("select id from purchase_po_in_lists where ordername=@po", ("@po", po)));
@@ -211,7 +237,7 @@ namespace Suite.Tests
         {
             var name = "导出品" + PurchaseFixture.Tag();
             var po = "PO-" + PurchaseFixture.Tag();
-            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(PurchaseFixture.Product(name, 0), name).Lines);
+            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(s, PurchaseFixture.Product(name, 0), true).Lines);
             s.PostBack(P + "po_lists.aspx", new Dictionary<string, string> { ["txt_supplyname"] = name, ["txt_start"] = DateTime.Now.ToString("yyyy-MM-dd"), ["btn_export"] = "导出" });
             var rows = PurchaseFixture.Excel(s);
             Assert.Contains("物品名称", rows[0]);
@@ -236,7 +262,7 @@ namespace Suite.Tests
             });
             Assert.Equal("1", s.Html);
             var oid = Convert.ToInt64(Site.Scalar("select id from purchase_order_lists where ordernum=@po", ("@po", po)));
-            Assert.Equal("admin", Site.Scalar("select opuser from purchase_order_lists where id=@id", ("@id", oid)));
+            Assert.Equal("管理员", Site.Scalar("select opuser from purchase_order_lists where id=@id", ("@id", oid)));
             s.Get(P + "po_detail.aspx?id=" + oid);
             Assert.Contains(name, s.Html);
             s.PostBack(P + "rk_po.aspx", new Dictionary<string, string> { ["txt_po"] = po, ["btn_add"] = "入库" });
@@ -247,7 +273,7 @@ namespace Suite.Tests
         public void OrderPdfIsMadeByTheConverter()
         {
             var name = "PDF品" + PurchaseFixture.Tag();
-            var oid = PurchaseFixture.MakeOrder(s, "PO-" + PurchaseFixture.Tag(), PurchaseFixture.Request(PurchaseFixture.Product(name, 0), name).Lines);
+            var oid = PurchaseFixture.MakeOrder(s, "PO-" + PurchaseFixture.Tag(), PurchaseFixture.Request(s, PurchaseFixture.Product(name, 0), true).Lines);
             var r = s.Http.GetAsync("/profile/profile/Pdf_Action.aspx?oid=" + oid).GetAwaiter().GetResult();
             var bytes = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
             Assert.Equal(HttpStatusCode.OK, r.StatusCode);

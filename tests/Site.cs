@@ -148,7 +148,18 @@ namespace Suite.Tests
         public static List<string> Mails()
         {
             var dir = Path.Combine(Root, ".run", "mail");
-            return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).Select(File.ReadAllText).ToList() : new List<string>();
+            return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).Select(f => Decoded(File.ReadAllText(f))).ToList() : new List<string>();
+        }
+
+        /// <summary>The raw message followed by its base64 parts and encoded words decoded.</summary>
+        static string Decoded(string raw)
+        {
+            var text = raw;
+            foreach (Match m in Regex.Matches(raw, @"=\?utf-8\?B\?([^?]*)\?=", RegexOptions.IgnoreCase))
+                text += "\n" + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value));
+            foreach (Match m in Regex.Matches(raw, @"base64\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.IgnoreCase))
+                try { text += "\n" + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(m.Groups[1].Value, "\\s", ""))); } catch (FormatException) { }
+            return text;
         }
     }
 }

@@ -166,7 +166,7 @@ namespace Suite.Tests
             Assert.Equal(9, PurchaseFixture.Stock(pid));
             Assert.Equal("管理员", Site.Scalar("select lastpduser from purchase_categories where id=@id", ("@id", pid)));
             var pd = Site.Query("select * from purchase_pd_lists where note=@n", ("@n", name)).Single();
-            Assert.Equal("admin", pd["opuser"]);
+            Assert.Equal("管理员", pd["opuser"]);
             Assert.Equal(9m, Convert.ToDecimal(Site.Scalar("select realnum from purchase_pd_details where pdid=@id", ("@id", pd["id"]))));
             PurchaseFixture.Vendor(s, P + "pd_detail.aspx?id=" + pd["id"]);
 
@@ -198,8 +198,8 @@ namespace Suite.Tests
             s.PostBack(P + "Store_Query.aspx", F("txt_key", name, "cb_showlittle", "on", "btn_search", "查询"));
             Assert.Contains(name, s.Html);
             Assert.Contains("库存不足", s.Html);
-            s.Get(P + "excel_print.aspx?t=" + DateTime.Now.ToString("yyyy-MM-dd"));
-            Assert.Contains(name, s.Html);
+            var day = P + "excel_print.aspx?t=" + DateTime.Now.ToString("yyyy-MM-dd") + "&page=";   // the day's pick list, 20 a page
+            Assert.Contains(Enumerable.Range(1, 30), n => { s.Get(day + n); return s.Html.Contains(name + "</td><td>3</td>"); });
         }
 
         [Fact]

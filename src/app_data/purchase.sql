@@ -571,11 +571,11 @@ FROM purchase_sessiondetails d
 GO
 CREATE VIEW [dbo].[v_price]
 AS
-SELECT c.code, c.catname, c.supplycode, c.supplyname, c.price, c.currency, c.pricenote AS note, 1 AS isdefault
+SELECT c.id, c.code, c.catname, c.supplycode, c.supplyname, c.price, c.currency, c.pricenote AS note, 1 AS isdefault
 FROM purchase_categories c
 WHERE c.iscat = 0 AND c.supplycode <> ''
 UNION ALL
-SELECT sp.mcode, c.catname, sp.scode, sp.sname, sp.price, sp.currency, sp.note, 0
+SELECT sp.id, sp.mcode, c.catname, sp.scode, sp.sname, sp.price, sp.currency, sp.note, 0
 FROM purchase_supply_product sp
 	LEFT JOIN purchase_categories c ON c.code = sp.mcode AND c.iscat = 0
 GO

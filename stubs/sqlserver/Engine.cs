@@ -102,7 +102,7 @@ namespace SqlServerStandIn
             var res = new List<BatchResult>();
             return Guard(res, () =>
             {
-                var args = ps.Select(p => ((string?)(p.Name.Length > 0 ? PName(p.Name) : null), Val.ToDb(p.Value), Val.TypeOf(p))).ToList();
+                var args = ps.Select(p => ((string?)(p.Name.Length > 0 ? PName(p.Name) : null), Val.ToDb(p.Value), (TI?)Val.TypeOf(p))).ToList();
                 int st = Call(name, args, res);
                 res.Add(new ReturnStatus { Value = st });
             });
@@ -209,10 +209,13 @@ namespace SqlServerStandIn
                 case "SAVE": break;
                 case "RAISERROR": case "THROW":
                     {
-                        var a = s.T.Count > 2 && s.T[1].IsOp("(") ? Tr.Args(s.T, 1, Tr.Close(s.T, 1, s.T.Count)) : new List<(int s, int e)> { (1, s.T.Count) };
-                        object? m = a.Count > 0 && a[0].e > a[0].s ? Eval(s.T, a[a.Count > 2 && s.Kind == "THROW" ? 1 : 0].s, a[a.Count > 2 && s.Kind == "THROW" ? 1 : 0].e) : "";
-                        object? sev = s.Kind == "RAISERROR" && a.Count > 1 ? Eval(s.T, a[1].s, a[1].e) : 16L;
-                        if (Convert.ToInt64(sev, CultureInfo.InvariantCulture) >= 11) throw new SqlErr(50000, Convert.ToString(m, CultureInfo.InvariantCulture) ?? "");
+                        var t = s.T; int e = t.Count > 1 && t[1].IsOp("(") ? Tr.Close(t, 1, t.Count) : t.Count;
+                        var a = Tr.Args(t, t.Count > 1 && t[1].IsOp("(") ? 1 : 0, e);
+                        if (s.Kind == "RAISERROR" && a.Count == 0) throw Tr.Syntax(t[0]);
+                        if (s.Kind == "THROW" && a.Count < 3) throw new SqlErr(50000, "THROW without arguments is not supported.");
+                        var m = Eval(t, a[s.Kind == "THROW" ? 1 : 0].s, a[s.Kind == "THROW" ? 1 : 0].e);
+                        long sev = s.Kind == "RAISERROR" && a.Count > 1 ? Convert.ToInt64(Eval(t, a[1].s, a[1].e), CultureInfo.InvariantCulture) : 16;
+                        if (sev >= 11) throw new SqlErr(s.Kind == "THROW" ? Convert.ToInt32(Eval(t, a[0].s, a[0].e), CultureInfo.InvariantCulture) : 50000, Convert.ToString(m, CultureInfo.InvariantCulture) ?? "");
                         break;
                     }
                 case "PRINT": case "GRANT": case "REVOKE": case "DENY": case "DBCC": case "CHECKPOINT": case "WAITFOR": break;
@@ -388,7 +391,7 @@ namespace SqlServerStandIn
             if (m.StartsWith("NOT NULL constraint failed: ")) return new SqlErr(515, "Cannot insert the value NULL into column '" + After(m, "failed: ") + "'; column does not allow nulls. INSERT fails.");
             if (m.Contains("already exists")) return new SqlErr(2714, "There is already an object named '" + m.Split(' ').Skip(1).FirstOrDefault() + "' in the database.");
             if (m.Contains("no such function: ")) return new SqlErr(195, "'" + After(m, "no such function: ") + "' is not a recognized built-in function name.");
-            if (m.Contains("syntax error") || m.StartsWith("near ")) return new SqlErr(102, "Incorrect syntax: " + m);
+            if (m.Contains("syntax error") || m.StartsWith("near ") || m.Contains("incomplete input")) return new SqlErr(102, "Incorrect syntax: " + m);
             if (m.Contains("FOREIGN KEY")) return new SqlErr(547, "The statement conflicted with a FOREIGN KEY constraint.");
             return new SqlErr(50000, m);
         }
@@ -532,7 +535,6 @@ namespace SqlServerStandIn
                 catch (SqlErr) { }
                 tables[ti.Name] = ti;
             }
-            var old = new HashSet<string>(modules.Keys, StringComparer.OrdinalIgnoreCase);
             modules.Clear();
             foreach (var r in Rows("SELECT name, type, definition FROM __mssql_modules", null))
                 modules[(string)r[0]!] = new Module { Name = (string)r[0]!, Type = (string)r[1]!, Def = (string)r[2]! };

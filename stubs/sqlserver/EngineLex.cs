@@ -196,6 +196,7 @@ namespace SqlServerStandIn
                     else if ((u == "SELECT" || u == "EXEC" || u == "EXECUTE") && kind == "INSERT" && !sawBody) { cont = true; sawBody = true; }
                     else if (u == "SET" && kind == "UPDATE" && !sawSet) { cont = true; sawSet = true; }
                     else if ((u == "SET" || u == "ROLLBACK") && kind == "ALTER") cont = true;
+                    else if (u == "IF" && kind == "DROP" && r.Count == 2) cont = true;
                     else if ((u == "DELETE" || u == "UPDATE") && prev != null && prev.Is("ON")) cont = true;
                     else if ((kind == "GRANT" || kind == "REVOKE" || kind == "DENY") && (u == "SELECT" || u == "INSERT" || u == "UPDATE" || u == "DELETE" || u == "EXEC" || u == "EXECUTE")) cont = true;
                     if (!cont) break;

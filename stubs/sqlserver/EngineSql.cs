@@ -42,7 +42,6 @@ namespace SqlServerStandIn
                 case "float": case "real": case "double": case "double precision": return Of(ColType.Float);
                 case "datetime": case "smalldatetime": case "date": case "datetime2": case "datetimeoffset": return Of(ColType.DateTime);
                 case "varbinary": case "binary": case "image": case "timestamp": case "rowversion": case "blob": return Of(ColType.VarBinary);
-                case "real_": return Flt;
             }
             if (d == "text" || d == "ntext" || d.Contains("char") || d == "xml" || d == "sysname" || d == "uniqueidentifier" || d == "time" || d == "sql_variant")
                 return new TI { T = ColType.NVarChar, Len = a.Length > 0 ? a[0] : -1 };
@@ -53,7 +52,7 @@ namespace SqlServerStandIn
     /// <summary>A translated expression: SQLite text, static type, and what it was made of.</summary>
     sealed class R
     {
-        public string Sql = ""; public TI? Ty; public bool Compound, Col, Lit, Var; public string? Raw, ColName;
+        public string Sql = ""; public TI? Ty; public bool Compound, Col, Lit, Var, Star; public string? Raw, ColName;
         public string P => Compound ? "(" + Sql + ")" : Sql;
     }
 
@@ -117,7 +116,15 @@ namespace SqlServerStandIn
             "SELECT","DISTINCT","ALL","TOP","FROM","WHERE","GROUP","BY","ORDER","HAVING","UNION","EXCEPT","INTERSECT","INTO","AS","JOIN","INNER",
             "LEFT","RIGHT","FULL","OUTER","CROSS","ON","ASC","DESC","WITH","OPTION","VALUES","SET","UPDATE","DELETE","INSERT","OUTPUT","PERCENT","TIES" };
         static readonly HashSet<string> Quote = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
-            "limit","notnull","nothing","returning","autoincrement","deferrable","indexed","glob","regexp","offset","isnull","window","filter","over" };
+            "abort","action","add","after","all","alter","always","analyze","and","as","asc","attach","autoincrement","before","begin","between","by","cascade",
+            "case","cast","check","collate","column","commit","conflict","constraint","create","cross","current","current_date","current_time","current_timestamp",
+            "database","default","deferrable","deferred","delete","desc","detach","distinct","do","drop","each","else","end","escape","except","exclude","exclusive",
+            "exists","explain","fail","filter","first","following","for","foreign","from","full","generated","glob","group","groups","having","if","ignore","immediate",
+            "in","index","indexed","initially","inner","insert","instead","intersect","into","is","isnull","join","key","last","left","like","limit","match",
+            "materialized","natural","no","not","nothing","notnull","null","nulls","of","offset","on","or","order","others","outer","over","partition","plan",
+            "pragma","preceding","primary","query","raise","range","recursive","references","regexp","reindex","release","rename","replace","restrict","returning",
+            "right","rollback","row","rows","savepoint","select","set","table","temp","temporary","then","ties","to","transaction","trigger","unbounded","union",
+            "unique","update","using","vacuum","values","view","virtual","when","where","window","with","without" };
         static readonly HashSet<string> Hints = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
             "nolock","readuncommitted","readcommitted","rowlock","updlock","holdlock","tablock","tablockx","paglock","readpast","serializable","xlock","nowait","index","forceseek" };
 
@@ -141,6 +148,7 @@ namespace SqlServerStandIn
 
         public static string NameAt(List<Tok> t, ref int i)
         {
+            while (i < t.Count && t[i].IsOp(".")) i++;
             if (i >= t.Count || !t[i].IsName) throw Syntax(i < t.Count ? t[i] : null);
             string name = t[i++].S;
             while (i + 1 < t.Count && t[i].IsOp(".") && (t[i + 1].IsName || t[i + 1].IsOp(".")))
@@ -303,13 +311,20 @@ namespace SqlServerStandIn
                     cur = new Item { Assign = true, Alias = k.S, Ty = x.Ty }; items?.Add(cur); itemStart = false;
                     continue;
                 }
+                if (inList && itemStart && (k.IsName || k.K == TK.Str) && i + 1 < e && t[i + 1].IsOp("=") && !IsKw(k))
+                {
+                    i += 2; var x = Expr(ref i, e, 0);
+                    Emit(x.Sql + " AS " + Q(k.S));
+                    cur = new Item { Alias = k.S, Ty = x.Ty }; items?.Add(cur); itemStart = false;
+                    continue;
+                }
                 if (inList && !itemStart && (k.IsName || k.K == TK.Str))
                 {
                     Emit(Q(k.S)); if (cur != null) cur.Alias = k.S; i++; continue;
                 }
                 var r = Expr(ref i, e, 0);
                 Emit(r.Sql);
-                if (inList && itemStart) { cur = new Item { Col = r.Col, Ty = r.Ty }; items?.Add(cur); itemStart = false; }
+                if (inList && itemStart) { cur = new Item { Col = r.Col, Ty = r.Ty, Star = r.Star }; items?.Add(cur); itemStart = false; }
             }
             if (limit != null) Emit("LIMIT " + limit);
             return sb.ToString();
@@ -530,7 +545,7 @@ namespace SqlServerStandIn
             if (parts.Count > 3) parts = parts.GetRange(parts.Count - 3, 3);
             string last = parts[parts.Count - 1];
             string sql = string.Join(".", parts.Select(p => p == "*" ? "*" : Q(p)));
-            if (last == "*") return new R { Sql = sql };
+            if (last == "*") return new R { Sql = sql, Star = true };
             var ty = ColType(parts.Count > 1 ? parts[parts.Count - 2] : null, last);
             return new R { Sql = sql, Ty = ty, Col = true, ColName = last };
         }

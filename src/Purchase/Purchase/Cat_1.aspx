@@ -11,9 +11,12 @@
             <asp:Button ID="add" runat="server" Text="添加" OnClick="btnAdd_Click" ValidationGroup="add" /></p>
             <asp:GridView ID="gv_list" runat="server" DataSourceID="SqlDataSource1" DataKeyNames="id" AutoGenerateColumns="False" OnRowUpdating="gv_list_RowUpdating">
                 <Columns>
-                    <asp:CommandField ShowEditButton="True" ShowDeleteButton="True" />
+                    <asp:CommandField ShowEditButton="True" ShowDeleteButton="True" EditText="编辑" DeleteText="删除" UpdateText="保存" CancelText="取消" />
                     <asp:BoundField DataField="catname" HeaderText="分类名称" />
-                    <asp:BoundField DataField="pinyin" HeaderText="拼音" />
+                    <asp:TemplateField HeaderText="拼音">
+                        <ItemTemplate><%# Eval("pinyin") %></ItemTemplate>
+                        <EditItemTemplate><asp:TextBox ID="txt_editpinyin" runat="server" Text='<%# Eval("pinyin") %>'></asp:TextBox></EditItemTemplate>
+                    </asp:TemplateField>
                 </Columns>
             </asp:GridView>
             <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>"

@@ -109,7 +109,8 @@ namespace purchase.purchase
         protected void add_Click(object sender, EventArgs e)
         {
             ORMHelper.Add(pnl_rotate, "purchase_supply", "id");
-            Helper.Result(this, "操作成功,您可以继续添加", "supply_addedit.aspx");
+            // Mended: link case (the file is Supply_Addedit.aspx).
+            Helper.Result(this, "操作成功,您可以继续添加", "Supply_Addedit.aspx");
         }
 
         protected void edit_Click(object sender, EventArgs e)

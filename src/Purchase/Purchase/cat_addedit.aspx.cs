@@ -309,9 +309,10 @@ namespace purchase.purchase
 
             string s1 = Request["avtor_url"];//single url
 
+            // Mended (here and in edit): the picture is read from ~/temp/, where _uploadfile.ashx saves it, not ../temp/.
             if (s1 != "")
             {
-                string fileold = Server.MapPath("../temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + s1);
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString()+".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -444,7 +445,7 @@ namespace purchase.purchase
             if (s1 != null && s1 != "")
             {
 
-                string fileold = Server.MapPath("../temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + s1);
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString() + ".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -481,7 +482,8 @@ namespace purchase.purchase
 
             DBHelper.Instance.ExeNonquery(" update purchase_categories set  attach=@attach,  attachedit=@attachedit   where id="+id, parms);
 
-            Helper.ResultAjax(this, "操作成功", "cat_productlists.aspx?id=" + id);
+            // Mended (here and in delete): the list page is Cat_ProductLists.aspx (case-sensitive paths).
+            Helper.ResultAjax(this, "操作成功", "Cat_ProductLists.aspx?id=" + id);
         }
 
         //删除
@@ -495,7 +497,7 @@ namespace purchase.purchase
 
 
             DBHelper.Instance.ExeNonquery(sql);
-            Helper.ResultAjax(this, "操作成功", "cat_productlists.aspx");
+            Helper.ResultAjax(this, "操作成功", "Cat_ProductLists.aspx");
         }
 
 

@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="ck_detail.aspx.cs" Inherits="Purchase.Purchase.ck_detail" %>
+<%@ Page Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="ck_detail.aspx.cs" Inherits="Purchase.Purchase.ck_detail" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>申请详细</h3>
@@ -8,14 +8,14 @@
         <asp:PlaceHolder ID="pl_fh" runat="server"><a href='__.aspx?id=<%= sid %>' target="pop">发货</a></asp:PlaceHolder>
     </div>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
-        编号：<asp:Label ID="id" runat="server"></asp:Label>
-        申请人：<asp:Label ID="appusername" runat="server"></asp:Label>
-        申请部门：<asp:Label ID="appdept" runat="server"></asp:Label>
-        邮件：<asp:Label ID="appemail" runat="server"></asp:Label><br />
-        使用人：<asp:Label ID="useritname" runat="server"></asp:Label>
-        使用部门：<asp:Label ID="useritdept" runat="server"></asp:Label>
-        申请日期：<asp:Label ID="dt_createdate" runat="server"></asp:Label><br />
-        申请理由：<asp:Label ID="reason" runat="server"></asp:Label>
+        编号：<asp:Label ID="id" runat="server" ClientIDMode="Static"></asp:Label>
+        申请人：<asp:Label ID="appusername" runat="server" ClientIDMode="Static"></asp:Label>
+        申请部门：<asp:Label ID="appdept" runat="server" ClientIDMode="Static"></asp:Label>
+        邮件：<asp:Label ID="appemail" runat="server" ClientIDMode="Static"></asp:Label><br />
+        使用人：<asp:Label ID="useritname" runat="server" ClientIDMode="Static"></asp:Label>
+        使用部门：<asp:Label ID="useritdept" runat="server" ClientIDMode="Static"></asp:Label>
+        申请日期：<asp:Label ID="dt_createdate" runat="server" ClientIDMode="Static"></asp:Label><br />
+        申请理由：<asp:Label ID="reason" runat="server" ClientIDMode="Static"></asp:Label>
     </asp:Panel>
     <div>附件：<asp:Label ID="lbl_attach" runat="server"></asp:Label></div>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">

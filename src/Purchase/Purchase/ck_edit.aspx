@@ -1,15 +1,15 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="ck_edit.aspx.cs" Inherits="purchase.purchase.ck_edit" %>
+<%@ Page Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="ck_edit.aspx.cs" Inherits="purchase.purchase.ck_edit" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>编辑申请</h3>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
-        编号：<asp:Label ID="id" runat="server"></asp:Label>
-        申请人：<asp:Label ID="appusername" runat="server"></asp:Label>
-        申请部门：<asp:Label ID="appdept" runat="server"></asp:Label><br />
-        使用人：<asp:Label ID="useritname" runat="server"></asp:Label>
-        使用部门：<asp:Label ID="useritdept" runat="server"></asp:Label>
-        申请日期：<asp:Label ID="dt_createdate" runat="server"></asp:Label><br />
-        申请理由：<asp:Label ID="reason" runat="server"></asp:Label>
+        编号：<asp:Label ID="id" runat="server" ClientIDMode="Static"></asp:Label>
+        申请人：<asp:Label ID="appusername" runat="server" ClientIDMode="Static"></asp:Label>
+        申请部门：<asp:Label ID="appdept" runat="server" ClientIDMode="Static"></asp:Label><br />
+        使用人：<asp:Label ID="useritname" runat="server" ClientIDMode="Static"></asp:Label>
+        使用部门：<asp:Label ID="useritdept" runat="server" ClientIDMode="Static"></asp:Label>
+        申请日期：<asp:Label ID="dt_createdate" runat="server" ClientIDMode="Static"></asp:Label><br />
+        申请理由：<asp:Label ID="reason" runat="server" ClientIDMode="Static"></asp:Label>
     </asp:Panel>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">
         <ContentTemplate>

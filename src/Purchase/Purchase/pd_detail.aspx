@@ -4,9 +4,9 @@
     <h3>盘点单 <%=id%></h3>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
         <table border="1">
-            <tr><td>盘点类型</td><td><asp:Label ID="pdtypes" runat="server"></asp:Label></td><td>盘点人</td><td><asp:Label ID="pdusername" runat="server"></asp:Label></td></tr>
-            <tr><td>盘点日期</td><td><asp:Label ID="dt_pddate" runat="server"></asp:Label></td><td>操作人</td><td><asp:Label ID="opuser" runat="server"></asp:Label></td></tr>
-            <tr><td>备注</td><td colspan="3"><asp:Label ID="note" runat="server"></asp:Label></td></tr>
+            <tr><td>盘点类型</td><td><asp:Label ID="pdtypes" runat="server" ClientIDMode="Static"></asp:Label></td><td>盘点人</td><td><asp:Label ID="pdusername" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>盘点日期</td><td><asp:Label ID="dt_pddate" runat="server" ClientIDMode="Static"></asp:Label></td><td>操作人</td><td><asp:Label ID="opuser" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>备注</td><td colspan="3"><asp:Label ID="note" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
         </table>
     </asp:Panel>
     <table border="1">

@@ -5,14 +5,14 @@
     <asp:PlaceHolder ID="ph_po" runat="server" Visible="false"><p>订单号：<%=ordername%></p></asp:PlaceHolder>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
         <table border="1">
-            <tr><td>入库日期</td><td><asp:Label ID="dt_pi_date" runat="server"></asp:Label></td><td>入账公司</td><td><asp:Label ID="pi_company" runat="server"></asp:Label></td></tr>
-            <tr><td>经办人</td><td><asp:Label ID="pi_buyuser" runat="server"></asp:Label></td><td>录入时间</td><td><asp:Label ID="createdate" runat="server"></asp:Label></td></tr>
-            <tr><td>操作人</td><td><asp:Label ID="opuser" runat="server"></asp:Label></td><td>供应商</td><td><asp:Label ID="supplyname" runat="server"></asp:Label></td></tr>
-            <tr><td>联系人</td><td><asp:Label ID="supplycontactname" runat="server"></asp:Label></td><td>电话</td><td><asp:Label ID="supplytel" runat="server"></asp:Label></td></tr>
-            <tr><td>手机</td><td><asp:Label ID="supplymobile" runat="server"></asp:Label></td><td>发票类型</td><td><asp:Label ID="tax_type" runat="server"></asp:Label></td></tr>
-            <tr><td>税额</td><td><asp:Label ID="tax_amount" runat="server"></asp:Label></td><td>税率</td><td><asp:Label ID="tax_rate" runat="server"></asp:Label></td></tr>
-            <tr><td>发票抬头</td><td><asp:Label ID="tax_head" runat="server"></asp:Label></td><td>发票号</td><td><asp:Label ID="tax_code" runat="server"></asp:Label></td></tr>
-            <tr><td>备注</td><td colspan="3"><asp:Label ID="note" runat="server"></asp:Label></td></tr>
+            <tr><td>入库日期</td><td><asp:Label ID="dt_pi_date" runat="server" ClientIDMode="Static"></asp:Label></td><td>入账公司</td><td><asp:Label ID="pi_company" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>经办人</td><td><asp:Label ID="pi_buyuser" runat="server" ClientIDMode="Static"></asp:Label></td><td>录入时间</td><td><asp:Label ID="createdate" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>操作人</td><td><asp:Label ID="opuser" runat="server" ClientIDMode="Static"></asp:Label></td><td>供应商</td><td><asp:Label ID="supplyname" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>联系人</td><td><asp:Label ID="supplycontactname" runat="server" ClientIDMode="Static"></asp:Label></td><td>电话</td><td><asp:Label ID="supplytel" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>手机</td><td><asp:Label ID="supplymobile" runat="server" ClientIDMode="Static"></asp:Label></td><td>发票类型</td><td><asp:Label ID="tax_type" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>税额</td><td><asp:Label ID="tax_amount" runat="server" ClientIDMode="Static"></asp:Label></td><td>税率</td><td><asp:Label ID="tax_rate" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>发票抬头</td><td><asp:Label ID="tax_head" runat="server" ClientIDMode="Static"></asp:Label></td><td>发票号</td><td><asp:Label ID="tax_code" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
+            <tr><td>备注</td><td colspan="3"><asp:Label ID="note" runat="server" ClientIDMode="Static"></asp:Label></td></tr>
         </table>
     </asp:Panel>
     <table border="1">

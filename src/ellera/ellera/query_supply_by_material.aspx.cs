@@ -10,8 +10,9 @@ namespace ellera.ellera
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            string mcode = Request.QueryString["mcode"];
-            string scode = Request.QueryString["scode"];
+            // Mended: scode (supplier code) and mcode (material code) were read the wrong way round.
+            string mcode = Request.QueryString["scode"];
+            string scode = Request.QueryString["mcode"];
             if (scode != null)
             {
 

@@ -9,6 +9,8 @@ namespace ellera.ellera
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            // Mended: the targets were spelled as if they sat beside this page (they are under Purchase/Purchase/),
+            // in the wrong case, and as query_supply_material.aspx; query_supply/query_material passed swapped parameters.
             string _type = Request.QueryString["t"];
             string _code = Request.QueryString["code"];
             if (_type == "orderdetail")
@@ -18,13 +20,13 @@ namespace ellera.ellera
                 sql += " select * from purchase_order_lists where  id=@oid ";
                 object obj = DBHelper.Instance.ExeScalar(sql, _ps);
 
-                Response.Redirect("orderdetail.aspx?oid=" + obj + "&t=view");
+                Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + obj + "&t=view");
             }
             if (_type == "material")
             {
                 if (Request.QueryString["defaults"] == "1")
                 {
-                    Response.Redirect("product_addEdit.aspx?id=" + Request.QueryString["id"]);  
+                    Response.Redirect("../../Purchase/Purchase/Product_AddEdit.aspx?id=" + Request.QueryString["id"]);  
                 }
                 else
                 {
@@ -32,7 +34,7 @@ namespace ellera.ellera
                     string sql = "select id from purchase_categories where code=@code";
                     object obj = DBHelper.Instance.ExeScalar(sql, _ps);
 
-                    Response.Redirect("product_addEdit.aspx?id=" + obj);  
+                    Response.Redirect("../../Purchase/Purchase/Product_AddEdit.aspx?id=" + obj);  
                 
                 }
             }
@@ -45,7 +47,7 @@ namespace ellera.ellera
                 if (obj != null)
                 {
 
-                    Response.Redirect("Supply_Addedit.aspx?id=" + obj);
+                    Response.Redirect("../../Purchase/Purchase/Supply_Addedit.aspx?id=" + obj);
                 }
                 else
                 {
@@ -55,18 +57,18 @@ namespace ellera.ellera
 
             if (_type == "query_supply")
             {
-                Response.Redirect("query_supply_material.aspx?scode=" + _code);  
+                Response.Redirect("query_supply_by_material.aspx?mcode=" + _code);  
             }
             if (_type == "query_material")
             {
-                Response.Redirect("query_supply_material.aspx?mcode=" + _code);  
+                Response.Redirect("query_supply_by_material.aspx?scode=" + _code);  
             }
             if (_type == "rk2od")
             {
                 System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@po", Request.QueryString["po"]) };
                 string str = " select id from purchase_order_lists where ordernum=@po";
                 object _obj = DBHelper.Instance.ExeScalar(str, _ps);
-                Response.Redirect("orderdetail.aspx?oid=" + _obj.ToString() + "&t=view");  
+                Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + _obj.ToString() + "&t=view");  
             }
         }
     }

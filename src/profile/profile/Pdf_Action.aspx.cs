@@ -20,7 +20,7 @@ namespace profile.profile
             string guid = Guid.NewGuid().ToString();
             string file = "../temp/" + guid + ".pdf";
             string exe = Helper.GetWebconfig("pdf_exe"); ;
-            Process process = Process.Start("\"" + exe + "\"", purl + " \"" + Server.MapPath(file) + "\"");
+            Process process = Process.Start(exe, purl + " \"" + Server.MapPath(file) + "\""); // mended: a quoted program name is not found by Mono's Process.Start (Windows quoting)
 
             process.WaitForExit();
             FileStream fileStream = new FileStream(Server.MapPath(file), FileMode.Open);
