@@ -57,7 +57,7 @@ namespace Suite.Tests
             {
                 var path = "/Purchase/Purchase/" + page + "?id=" + sid;
                 adm.Get(path);
-                adm.Submit(path, new Dictionary<string, string> { ["txt_note"] = "同意", ["btnSubmit"] = "提交" });
+                adm.Submit(path, new Dictionary<string, string> { ["ddl_auditstatus"] = "1", ["ddl_totalpoint"] = "1", ["txt_note"] = "同意", ["btnSubmit"] = "提交" });
                 Assert.Equal(HttpStatusCode.OK, adm.Last.StatusCode);
             }
             var lines = Site.Query("select id from purchase_sessiondetails where sid=@s order by id", ("@s", sid)).Select(r => Convert.ToInt64(r["id"])).ToArray();

@@ -1,5 +1,5 @@
 // Issuing, shipping, loans and returns, stocktake and warehouses (issue 11), on stock the fixtures book in and
-// approved requests inserted as fixtures (PurchaseFixture in OrderTests.cs).
+// requests saved and approved through the request pages (PurchaseFixture in OrderTests.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace Suite.Tests
         {
             var name = "领用品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 10);
-            var r = PurchaseFixture.Request(pid, name, "领用", 0, 3);
+            var r = PurchaseFixture.Request(s, pid, false, 3);
             s.PostBack(P + "audit_ck_process.aspx", F("txt_key", name, "btnsearch", "查询"));
             Assert.Contains("audit_ck_process_audit.aspx?id=" + r.Sid, s.Html);
 
@@ -34,8 +34,6 @@ namespace Suite.Tests
             s.PostBack(P + "ck_fh.aspx", F("txt_key", name, "btnsearch", "查询"));
             Assert.Contains("已发货", s.Html);
             Assert.DoesNotContain("__.aspx?id=" + r.Sid + "\"", s.Html);
-            s.PostBack(P + "ck_fh_lists2.aspx", F("rbl_types", "1", "txt_key", name, "search", "查询"));
-            Assert.Contains("ck_detail.aspx?sid=" + r.Sid + "\"", s.Html);
             s.PostBack(P + "audit_ck_process.aspx", F("txt_key", name, "btnsearch", "查询"));
             Assert.DoesNotContain("audit_ck_process_audit.aspx?id=" + r.Sid, s.Html);
             Assert.Equal(7, PurchaseFixture.Stock(pid));
@@ -48,7 +46,7 @@ namespace Suite.Tests
         {
             var name = "拒发品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 10);
-            var r = PurchaseFixture.Request(pid, name, "领用", 0, 3);
+            var r = PurchaseFixture.Request(s, pid, false, 3);
             s.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
             s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("txt_note", "无货", "btnDeny", "拒绝"));
             Assert.Equal(-1L, Convert.ToInt64(Col("isgive", r.Sid)));
@@ -61,8 +59,10 @@ namespace Suite.Tests
         {
             var name = "发货品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 10);
-            var r = PurchaseFixture.Request(pid, name, "领用", 0, 2);
+            var r = PurchaseFixture.Request(s, pid, true, 2);
             s.PostBack(P + "ck_fh.aspx", F("cb_showonly", "on", "txt_key", name, "btnsearch", "查询"));
+            Assert.Contains("__.aspx?id=" + r.Sid + "\"", s.Html);
+            s.PostBack(P + "ck_fh_lists2.aspx", F("rbl_types", "0", "txt_key", name, "search", "查询"));
             Assert.Contains("__.aspx?id=" + r.Sid + "\"", s.Html);
             s.Get(P + "__.aspx?id=" + r.Sid);
             Assert.Contains(name, s.Html);
@@ -71,6 +71,8 @@ namespace Suite.Tests
             Assert.Equal(8, PurchaseFixture.Stock(pid));
             Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select isfh from purchase_sessiondetails where id=@id", ("@id", r.Lines[0]))));
+            s.PostBack(P + "ck_fh_lists2.aspx", F("rbl_types", "1", "txt_key", name, "search", "查询"));
+            Assert.Contains("ck_detail.aspx?sid=" + r.Sid + "\"", s.Html);
             s.Html = state;                                  // the same form submitted again
             s.Submit(P + "__.aspx?id=" + r.Sid, F("txt_note", "快递", "btnSubmit", "确认发货"));
             Assert.Equal(8, PurchaseFixture.Stock(pid));
@@ -81,7 +83,7 @@ namespace Suite.Tests
         {
             var name = "分批品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 10);
-            var r = PurchaseFixture.Request(pid, name, "领用", 0, 1, 2);
+            var r = PurchaseFixture.Request(s, pid, true, 1, 2);
             s.Get(P + "fh2.aspx?id=" + r.Lines[0]);
             s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("txt_note", "第一批", "btnSubmit", "确认发货"));
             Assert.Equal(9, PurchaseFixture.Stock(pid));
@@ -99,7 +101,8 @@ namespace Suite.Tests
         {
             var name = "借用品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 4);
-            var r = PurchaseFixture.Request(pid, name, "借用", 0, 1);
+            var r = PurchaseFixture.Request(s, pid, false, 1);
+            PurchaseFixture.Loan(r.Sid);
             s.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
             s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("btnSubmit", "同意发货"));
             Assert.Equal(3, PurchaseFixture.Stock(pid));
@@ -123,14 +126,15 @@ namespace Suite.Tests
         public void ShippedLoanCannotBeCancelledByItsUser()
         {
             var user = "jy" + PurchaseFixture.Tag();
-            var uid = Convert.ToInt64(Site.Scalar("insert into users_users(username,password,displayname,department) values(@u,'pw1','借用人','研发部') returning uid", ("@u", user)));
+            Site.Query("insert into users_users(username,password,displayname,department) values(@u,'pw1','借用人','研发部')", ("@u", user));
             var name = "已发借用" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 4);
-            var r = PurchaseFixture.Request(pid, name, "借用", uid, 1);
-            s.Get(P + "__.aspx?id=" + r.Sid);
+            var u = new Site().Login(user, "pw1");
+            var r = PurchaseFixture.Request(u, pid, false, 1);
+            PurchaseFixture.Loan(r.Sid);
+            s.Get(P + "__.aspx?id=" + r.Sid);                 // shipped from the shipping list, before the issue decision
             s.Submit(P + "__.aspx?id=" + r.Sid, F("btnSubmit", "确认发货"));
 
-            var u = new Site().Login(user, "pw1");
             u.PostBack(P + "ck_myreturn.aspx", F("btnsearch", "查询"));
             Assert.Contains(name, u.Html);
             u.Submit(P + "ck_myreturn.aspx", F("btn_del", "取消"));
@@ -143,7 +147,7 @@ namespace Suite.Tests
         {
             var name = "删除品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 5);
-            var r = PurchaseFixture.Request(pid, name, "领用", 0, 2);
+            var r = PurchaseFixture.Request(s, pid, true, 2);
             s.PostBack(P + "ck_lists.aspx", F("txt_key", "CK-" + r.Sid, "btn_search", "查询"));
             Assert.Contains(name, s.Html);
             s.Submit(P + "ck_lists.aspx", F("btn_del", "删除"));
@@ -194,7 +198,7 @@ namespace Suite.Tests
         {
             var name = "缺货品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 1, 5);
-            PurchaseFixture.Request(pid, name, "领用", 0, 3);
+            PurchaseFixture.Request(s, pid, true, 3);
             s.PostBack(P + "Store_Query.aspx", F("txt_key", name, "cb_showlittle", "on", "btn_search", "查询"));
             Assert.Contains(name, s.Html);
             Assert.Contains("库存不足", s.Html);
@@ -206,7 +210,7 @@ namespace Suite.Tests
         public void IssueListExportReadsBack()
         {
             var name = "出库导出" + PurchaseFixture.Tag();
-            PurchaseFixture.Request(PurchaseFixture.Product(name, 5), name, "领用", 0, 2);
+            PurchaseFixture.Request(s, PurchaseFixture.Product(name, 5), false, 2);
             s.PostBack(P + "audit_ck_process.aspx", F("txt_key", name, "btn_export", "导出"));
             var rows = PurchaseFixture.Excel(s);
             Assert.Contains("物品名称", rows[0]);

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="Reports.cs" Class="purchase.javascript.Reports" %>
