@@ -10,7 +10,7 @@ export ROOT RUN
 mkdir -p "$RUN"
 
 wait_port() { for i in $(seq 1 "${2:-120}"); do (echo >/dev/tcp/127.0.0.1/$1) 2>/dev/null && return 0; sleep 0.5; done; echo "port $1 did not open" >&2; return 1; }
-stop_pid() { [ -f "$RUN/$1.pid" ] && kill "$(cat "$RUN/$1.pid")" 2>/dev/null; rm -f "$RUN/$1.pid"; }
+stop_pid() { [ -f "$RUN/$1.pid" ] && kill "$(cat "$RUN/$1.pid")" 2>/dev/null || true; rm -f "$RUN/$1.pid"; }
 [ -f "$ROOT/stubs/services.sh" ] && source "$ROOT/stubs/services.sh"
 
 start_sql() {
@@ -43,9 +43,12 @@ install_db() {   # the program's own installer page creates the database on a ne
 }
 
 stop_all() {
-  [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2>/dev/null; rm -f "$RUN/nginx.pid"
+  [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2>/dev/null || true; rm -f "$RUN/nginx.pid"
   stop_pid fastcgi; stop_pid sqlserver
   type stop_services >/dev/null 2>&1 && stop_services || true
+  # whatever of ours is still running (a start that did not finish leaves no pid file)
+  pkill -f "nginx -c $RUN/nginx.conf|applications=/:$ROOT/src/|$RUN/sqlbin/sqlserver.dll|slapd -f $RUN/|$ROOT/stubs/" 2>/dev/null || true
+  sleep 0.5; return 0
 }
 
 case "${1:-start}" in

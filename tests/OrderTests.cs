@@ -30,9 +30,6 @@ namespace Suite.Tests
                 "values(@n,@p,0,@code,'A4','个',2.5,@moq,@s,@sc,@sn)", ("@n", name), ("@p", c2), ("@code", "C" + Tag()), ("@moq", moq), ("@s", stock), ("@sc", scode), ("@sn", name + "供应商"));
         }
 
-        static Site admin;
-        static Site Admin() => admin ??= new Site().Login();
-
         /// <summary>A request saved through the request forms' handler as the user signed in on s, its approvers set as
         /// purchase_nextstep writes them (that page binds its lists on the first GET only, which the expiry check sends
         /// away) and approved by the administrator: chain=true through auditing.aspx (every level and the overall
@@ -52,7 +49,7 @@ namespace Suite.Tests
             }
             Site.Query("update purchase_session_lists set audit1uid=@a,audit1name='管理员',audit2uid=@a,audit2name='管理员',cgmgrstatus=1,mgrstatus=1,audit3uid=@c,audit3name=@n,waituid=@a,waitname='管理员',issubmit=1 where id=@id",
                 ("@a", a), ("@c", chain ? a : 0), ("@n", chain ? "管理员" : ""), ("@id", sid));
-            var adm = Admin();
+            var adm = new Site().Login();
             foreach (var page in chain ? new[] { "auditing.aspx" } : new[] { "audit1_audit.aspx", "audit2_audit.aspx" })
             {
                 var path = "/Purchase/Purchase/" + page + "?id=" + sid;
@@ -278,6 +275,7 @@ namespace Suite.Tests
             var bytes = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
             Assert.Equal(HttpStatusCode.OK, r.StatusCode);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+            File.Delete(Path.Combine(Site.Root, "src", "profile", "temp", r.Content.Headers.ContentDisposition.FileName));   // the page keeps its file
         }
 
         [Fact]

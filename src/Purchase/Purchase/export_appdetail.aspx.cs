@@ -70,8 +70,8 @@ case isgive
   when '1' then '已经发货'  
   else ' ' end  as 发货状态,
 
-cat1name 一级分类,
-cat2name 二级分类,
+category1name 一级分类,
+category2name 二级分类,
 product_name 物品名称,
 code 编号,
 spec 规格,
@@ -120,7 +120,8 @@ purchase_sessiondetails.intro 备注
 
             if (txt_key.Text != "")
             {
-                sql = sql + " and purchase_sessiondetails.product+' '+purchase_sessiondetails.spec like '%" + txt_key.Text.Replace("'", "''") + "%' ";
+                // Mended: request lines keep the item name in product_name (and the categories in category1name/category2name above); product is a column of purchase_session_lists.
+                sql = sql + " and purchase_sessiondetails.product_name+' '+purchase_sessiondetails.spec like '%" + txt_key.Text.Replace("'", "''") + "%' ";
 
             }
 

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="table_rk_huizong_supply.aspx.cs" Inherits="purchase.purchase.table_rk_huizong_supply" %>
+<%@ Register Src="~/Purchase/UserControl/ReportingTableTab.ascx" TagPrefix="uc1" TagName="ReportingTableTab" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <uc1:ReportingTableTab ID="ReportingTableTab1" runat="server" CurrentIndex="7" />
+    <h3>供应商入库汇总</h3>
+    <p>
+        日期：<asp:TextBox ID="txt_dt1" runat="server"></asp:TextBox> ~ <asp:TextBox ID="txt_dt2" runat="server"></asp:TextBox>
+        <asp:Button ID="btn_search" runat="server" Text="查询" OnClick="btn_search_Click" />
+        <asp:Button ID="btn_export" runat="server" Text="导出" OnClick="btn_export_Click" />
+        <asp:Literal ID="lbl_dt" runat="server"></asp:Literal>
+    </p>
+    <asp:Repeater ID="rpt_list" runat="server">
+        <HeaderTemplate><table><tr><th>供应商名称</th><th>总数量</th><th>总金额</th></tr></HeaderTemplate>
+        <ItemTemplate><tr><td><%# Eval("供应商名称") %></td><td><%# Eval("总数量") %></td><td><%# Eval("总金额") %></td></tr></ItemTemplate>
+        <FooterTemplate></table></FooterTemplate>
+    </asp:Repeater>
+</asp:Content>
