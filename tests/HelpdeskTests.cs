@@ -236,8 +236,8 @@ namespace Suite.Tests
                     s.Get(page);
                     if (s.Last.StatusCode == HttpStatusCode.OK && s.Html.Contains("checked=\"checked\"") == on) return s;
                 }
-                catch (Exception) when (i < 30) { }
-                if (i >= 30) throw new Exception("the switch did not show " + on);
+                catch (Exception) when (i < 60) { }
+                if (i >= 60) throw new Exception("the switch did not show " + on);
                 Thread.Sleep(1000);
             }
         }

@@ -108,7 +108,7 @@ namespace purchase.purchase
                     }
                     else
                     {
-                        Response.Redirect("../login.aspx");
+                        Response.Redirect("~/Book/login.aspx");
                         return;
                     }
                 }

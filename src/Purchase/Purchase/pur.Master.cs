@@ -47,7 +47,7 @@ namespace Purchase.Purchase
                 }
                 if (uid <= 0)
                 {
-                    Response.Redirect("../login.aspx");
+                    Response.Redirect("~/Book/login.aspx");
                     return;
                 }
 
