@@ -225,15 +225,19 @@ namespace Suite.Tests
         }
 
         /// <summary>After a web.config write the application restarts a little later (sign-ins are lost):
-        /// signs in again and opens the page until it shows the switch as expected.</summary>
-        static Site WhenSwitch(string page, bool on)
+        /// signs in again and opens the page until it shows the switch as expected. Mono now and then
+        /// misses a change made soon after a restart, so the file is written again (same bytes) every
+        /// 10 s; a request caught by the restart may hang, so each try gives up after 10 s.</summary>
+        static Site WhenSwitch(string page, bool on, string file)
         {
             for (int i = 0; ; i++)
             {
+                if (i % 10 == 9) File.WriteAllBytes(file, File.ReadAllBytes(file));
                 try
                 {
-                    var s = new Site().Login();
-                    s.Get(page);
+                    var s = new Site();
+                    s.Http.Timeout = TimeSpan.FromSeconds(10);
+                    s.Login().Get(page);
                     if (s.Last.StatusCode == HttpStatusCode.OK && s.Html.Contains("checked=\"checked\"") == on) return s;
                 }
                 catch (Exception) when (i < 60) { }
@@ -250,16 +254,16 @@ namespace Suite.Tests
             const string page = "/helpdesk/Admin/qywx_setting_2.aspx";
             try
             {
-                var s = WhenSwitch(page, false);
+                var s = WhenSwitch(page, false, file);
                 s.Submit(page, new Dictionary<string, string> { ["cb_wx_notice"] = "on", ["btn_save"] = "保存" });
                 Assert.Contains("操作成功", s.Html);
                 Assert.Contains("<add key=\"is_qywx_notice\" value=\"1\" />", File.ReadAllText(file));
-                WhenSwitch(page, true);
+                WhenSwitch(page, true, file);
             }
             finally
             {
                 File.WriteAllBytes(file, original);
-                WhenSwitch(page, false);
+                WhenSwitch(page, false, file);
             }
         }
 
