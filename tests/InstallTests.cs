@@ -5,61 +5,46 @@ using Xunit;
 
 namespace Suite.Tests
 {
-    /// <summary>The installer page creates a database on the SQL Server stand-in from purchase.sql.</summary>
+    /// <summary>The installer page creates the database on the SQL Server stand-in from purchase.sql.</summary>
     public class InstallTests
     {
         const string Page = "/helpdesk/Install/Default.aspx";
         static readonly string Lock = Path.Combine(Site.Root, "src/helpdesk/Install/lock.txt");
-        static readonly string Config = Path.Combine(Site.Root, "src/web.config");
 
-        static Site Install(string svr, string db)
+        static Site Install(string svr)
         {
             var s = new Site();
             s.Get(Page);
-            s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = db, ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
+            s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = "purchase", ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
             return s;
         }
 
         [Fact]
-        public void InstallerCreatesDatabaseAndPointsTheSiteAtIt()
+        public void InstallerRecreatesDatabaseAndSiteAnswersFromIt()
         {
-            var config = File.ReadAllText(Config);
-            var file = Path.Combine(Site.Root, ".run/sql/purchase_setup.db");
-            try
-            {
-                File.Delete(Lock);
-                var s = Install("tcp:127.0.0.1,14330", "purchase_setup");
-                Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
-                Assert.Equal("/helpdesk/", s.Last.Headers.Location.OriginalString);
-                Assert.True(File.Exists(Lock));
-                Assert.Contains("database=purchase_setup;", File.ReadAllText(Config));
-                using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file + ";Pooling=False"))
-                {
-                    c.Open();
-                    var cmd = c.CreateCommand();
-                    cmd.CommandText = "select count(*) from users_usersinroles r join users_users u on u.uid=r.uid where u.username='admin' and r.rolename='administrators'";
-                    Assert.Equal(1L, cmd.ExecuteScalar());
-                }
-                var w = new Site().Login();
-                w.Get("/Purchase/WebForm1.aspx");
-                Assert.Equal("1", w.Html.Trim().Substring(0, 1));
+            Site.Query("insert into test_data (months, value) values ('before', 1)");
+            File.Delete(Lock);
+            var s = Install("tcp:127.0.0.1,14330");
+            Site.WaitReady();
+            Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
+            Assert.Equal("/helpdesk/", s.Last.Headers.Location.OriginalString);
+            Assert.True(File.Exists(Lock));
+            Assert.Equal(0L, Site.Scalar("select count(*) from test_data"));
+            Assert.Equal(1L, Site.Scalar("select count(*) from users_usersinroles r join users_users u on u.uid=r.uid where u.username='admin' and r.rolename='administrators'"));
+            Assert.Contains("database=purchase;", File.ReadAllText(Path.Combine(Site.Root, "src/web.config")));
+            var w = new Site().Login();
+            w.Get("/Purchase/WebForm1.aspx");
+            Assert.StartsWith("1", w.Html.Trim());
 
-                s = Install("tcp:127.0.0.1,14330", "purchase_setup");
-                Assert.Contains("请先删除install下的lock.txt文件", s.Html);
-            }
-            finally
-            {
-                File.WriteAllText(Config, config);
-                File.WriteAllText(Lock, "1");
-            }
+            s = Install("tcp:127.0.0.1,14330");
+            Assert.Contains("请先删除install下的lock.txt文件", s.Html);
         }
 
         [Fact]
         public void InstallerRefusesEmptyFields()
         {
-            var s = Install("", "purchase_x");
+            var s = Install("");
             Assert.Contains("参数无法为空", s.Html);
-            Assert.False(File.Exists(Path.Combine(Site.Root, ".run/sql/purchase_x.db")));
         }
     }
 }

@@ -115,6 +115,16 @@ namespace Suite.Tests
             return Post(path, all, follow);
         }
 
+        /// <summary>Waits until the application answers again (Mono restarts it when web.config changes).</summary>
+        public static void WaitReady()
+        {
+            System.Threading.Thread.Sleep(3000);
+            using var h = new HttpClient { BaseAddress = new Uri(Base), Timeout = TimeSpan.FromSeconds(10) };
+            for (var until = DateTime.Now.AddSeconds(150); DateTime.Now < until; System.Threading.Thread.Sleep(1000))
+                try { if (h.GetAsync("/Purchase/deny.aspx").GetAwaiter().GetResult().StatusCode == HttpStatusCode.OK) return; }
+                catch (Exception) { }
+        }
+
         public Site Login(string user = Admin, string password = AdminPassword)
         {
             Get("/Book/login.aspx");
