@@ -287,7 +287,7 @@ namespace Suite.Tests
         [Fact]
         public void DingTalkRedirectForMobileAndPc()
         {
-            var s = new Site().Login();
+            var s = new Site(); // a signed-out user starts the DingTalk sign-in here
             const string back = "redirect_uri=http%3a%2f%2f127.0.0.1%3a8080%2fhelpdesk%2fdd%2fAutoLogin_dd.aspx";
             s.Get("/helpdesk/dd/GetCode_dd.aspx", follow: false);
             Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
