@@ -66,12 +66,12 @@ where process<>2 and process<>4  and auditstatus=1  ";
 
              if (txt_id.Text !="")
             {
-                where += " and purchase_sessiondetails.id=" + int.Parse(txt_id.Text).ToString(); // mended: bare id is ambiguous in the join
+                where += " and purchase_sessiondetails.id=" + int.Parse(txt_id.Text).ToString();
             }
 
             
 
-            sql += " and " + where; // mended: the tab/ID filter was built but never added to the query
+            sql += " and " + where;
             sql += "     order by purchase_sessiondetails.id desc ";
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 

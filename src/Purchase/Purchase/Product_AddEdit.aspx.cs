@@ -90,7 +90,6 @@ namespace purchase.purchase
             }
             object pid = ORMHelper.Add(this.pnl_rotate, "purchase_categories", "id");
 
-            // Mended: link case (the file is Cat_ProductLists.aspx).
             string css = "<script language=javascript> parent.location='Cat_ProductLists.aspx';</script>";
 
             this.Page.RegisterClientScriptBlock("close", css);

@@ -109,7 +109,6 @@ namespace purchase.purchase
         protected void add_Click(object sender, EventArgs e)
         {
             ORMHelper.Add(pnl_rotate, "purchase_supply", "id");
-            // Mended: link case (the file is Supply_Addedit.aspx).
             Helper.Result(this, "操作成功,您可以继续添加", "Supply_Addedit.aspx");
         }
 

@@ -21,7 +21,6 @@ namespace purchase.purchase
 
         public void Bind()
         {
-            // mended: isback added to the select, GetGiveStatus(isgive, isback) reads it
             string sql = $@" select ck_type, process, id,appusername,appdept, audit3status,createdate , specs, product, useritname, useritdept,isgive,isback,reason    from purchase_session_lists where  process={(int)ProcessStatus.正常}  and audit1status=1 and audit2status=1  and audit3status=0   ";
 
             

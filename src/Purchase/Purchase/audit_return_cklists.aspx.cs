@@ -74,7 +74,7 @@ namespace purchase.purchase
                     sql += " and isgive=1 and isreturn=-1  ";
                     break;
                 case "-9":
-                    sql += " and isgive=1 and isreturn=9  "; // mended: a return in progress is isreturn=9 (ReturnStatus.归还中)
+                    sql += " and isgive=1 and isreturn=9  ";
                     break;
             }
 

@@ -309,7 +309,6 @@ namespace purchase.purchase
 
             string s1 = Request["avtor_url"];//single url
 
-            // Mended (here and in edit): the picture is read from ~/temp/, where _uploadfile.ashx saves it, not ../temp/.
             if (s1 != "")
             {
                 string fileold = Server.MapPath("~/temp/" + s1);
@@ -482,7 +481,6 @@ namespace purchase.purchase
 
             DBHelper.Instance.ExeNonquery(" update purchase_categories set  attach=@attach,  attachedit=@attachedit   where id="+id, parms);
 
-            // Mended (here and in delete): the list page is Cat_ProductLists.aspx (case-sensitive paths).
             Helper.ResultAjax(this, "操作成功", "Cat_ProductLists.aspx?id=" + id);
         }
 

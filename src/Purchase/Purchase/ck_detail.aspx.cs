@@ -30,7 +30,7 @@ namespace Purchase.Purchase
             else
             { return; }
             uid = UserHelper.GetUserId;
-            username = UserHelper.GetUserName; // mended: the log entries used username, which was never set
+            username = UserHelper.GetUserName;
         
             isadmin = RoleHelper.IsAdmin;
             isopadmin = RoleHelper.IsOpAdmin;
@@ -280,7 +280,7 @@ namespace Purchase.Purchase
             string oldprice = ((Label)gridRow.FindControl("lbl_oldprice")).Text;
 
             //for updating statement
-            string id = gv_applist.DataKeys[e.RowIndex]["id"].ToString(); // mended: e.Keys is empty for a grid bound in code
+            string id = gv_applist.DataKeys[e.RowIndex]["id"].ToString();
             string sql = "";
             int rowid;
             if (!int.TryParse(id, out rowid))

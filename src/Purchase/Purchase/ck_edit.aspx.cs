@@ -54,7 +54,7 @@ namespace purchase.purchase
                         if (!isadmin)
                         {
                             Helper.Result(this, "物品已经发放，无法再次编辑");
-                            pl_edit.Visible = false; // mended: was true, leaving the lines editable after the "无法再次编辑" message
+                            pl_edit.Visible = false;
                             pl_fh.Visible = false;
                         }
                     }
@@ -143,7 +143,7 @@ namespace purchase.purchase
             string oldqy = ((Label)gvr.FindControl("lbl_oldnum")).Text;
             string oldpri =((Label)gvr.FindControl("lbl_oldprice")).Text; ;
             //具体参阅：http://msdn.microsoft.com/zh-cn/library/system.web.ui.webcontrols.gridviewupdateeventargs.keys.aspx
-            string id = int.Parse(gv_applist.DataKeys[e.RowIndex]["id"].ToString()).ToString() ; // mended: e.Keys is empty for a grid bound in code
+            string id = int.Parse(gv_applist.DataKeys[e.RowIndex]["id"].ToString()).ToString() ;
             string sql = "";
             sql =" update purchase_sessiondetails set number='" + qty.Replace("'", "''") + "', price='" + price.Replace("'", "''") + "', intro='" + mdfcont.Replace("'", "''") + "'" +
             " where id=" + id  + " ; ";

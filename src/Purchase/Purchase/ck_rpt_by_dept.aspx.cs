@@ -32,7 +32,7 @@ namespace purchase.purchase
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            dt.Text = txt_from.Text + " - " + txt_to.Text; // Mended: the range label was set on the first load only and kept the old range after a search.
+            dt.Text = txt_from.Text + " - " + txt_to.Text;
             
 
         }

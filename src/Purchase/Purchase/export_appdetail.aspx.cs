@@ -120,7 +120,6 @@ purchase_sessiondetails.intro 备注
 
             if (txt_key.Text != "")
             {
-                // Mended: request lines keep the item name in product_name (and the categories in category1name/category2name above); product is a column of purchase_session_lists.
                 sql = sql + " and purchase_sessiondetails.product_name+' '+purchase_sessiondetails.spec like '%" + txt_key.Text.Replace("'", "''") + "%' ";
 
             }

@@ -43,7 +43,7 @@ namespace purchase.purchase
                      }
                  }
                  DataRow drow = ds.Tables[0].Rows[0];
-                 txt_orderno.Text = drow["ordernum"].ToString(); // mended: the PO number column is ordernum
+                 txt_orderno.Text = drow["ordernum"].ToString();
                  txt_date.Text = DateTime.Parse( drow["orderdate"].ToString()).ToString("yyyy-MM-dd");
                  txt_orderno.Enabled = false;
                  txt_date.Enabled = false;
@@ -54,7 +54,7 @@ namespace purchase.purchase
         }
         public void BindProduct()
         {
-            sql = "  select *  from purchase_order_details  where oid=" + oid ; // mended: the lines point at their order through oid
+            sql = "  select *  from purchase_order_details  where oid=" + oid ;
             DataSet ds2= DBHelper.Instance.ExeDataSet(sql);
             rpt_details.DataSource = ds2;
             rpt_details.DataBind();

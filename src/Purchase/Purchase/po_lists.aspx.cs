@@ -16,9 +16,9 @@ namespace purchase.purchase
             {
                 string id = e.CommandArgument.ToString();
                 SqlParameter[] prams = { new SqlParameter("@id", id) };
-                // One batch removes the order header and every detail row whose odid points at it,
+                // One batch removes the order header and every detail row whose oid points at it,
                 // so no orphaned details remain.
-                DBHelper.Instance.ExeNonquery(" delete  from  purchase_order_lists  where id=@id; delete from purchase_order_details where oid=@id", prams); // mended: odid -> oid, the lines' column
+                DBHelper.Instance.ExeNonquery(" delete  from  purchase_order_lists  where id=@id; delete from purchase_order_details where oid=@id", prams);
                 ListView1.DataBind();
             }
         }
@@ -31,7 +31,6 @@ namespace purchase.purchase
         {
 
 
-            // mended: order lines are cat3name/number/oid in the table (were product_name/purchasenum/odid)
             string sql = @"
 
   select 
@@ -76,8 +75,6 @@ where 1=1
 
             if (txt_start.Text != "")
             {
-                // The start bound filters on pi_date while the end bound filters on orderdate, so
-                // the two ends of the range test different columns. (mended: pi_date is a receipt column; the order's is orderdate)
                 sql += " and purchase_order_lists.orderdate>='" + txt_start.Text.Replace("'", "''") + "'";
             }
             if (txt_end.Text != "")

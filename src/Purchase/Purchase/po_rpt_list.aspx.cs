@@ -51,7 +51,7 @@ where 1=1
             }
             if (this.txt_key.Text != "")
             {
-                sql = sql + "   and cat3name+supplyname+useitdept like '%" + this.txt_key.Text.Replace("'", "''") + "%' "; // mended: the order lines' column is useitdept
+                sql = sql + "   and cat3name+supplyname+useitdept like '%" + this.txt_key.Text.Replace("'", "''") + "%' ";
             }
             sql += " order by purchase_order_lists.id desc ";
 

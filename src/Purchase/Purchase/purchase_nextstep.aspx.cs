@@ -274,7 +274,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             }
 
 
-            Response.Redirect("ck_mylist.aspx"); // mended: was Ck_MyList.aspx (no such file on a case-sensitive system)
+            Response.Redirect("ck_mylist.aspx");
         }
 
         public string GetNextUserInfo()

@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using Purchase.BLL; // mended: PurchaseHelper lives in Purchase.BLL
+using Purchase.BLL;
 
 namespace purchase.purchase
 {

@@ -79,7 +79,7 @@ namespace purchase.purchase
                 {
                     value = ""; 
                     DataView dv = dt.DefaultView;
-                    dv.RowFilter = "dept='" + item.Replace("'", "''") + "' and month=" + i; // Mended: a department name with an apostrophe broke the filter expression.
+                    dv.RowFilter = "dept='" + item.Replace("'", "''") + "' and month=" + i;
                     if (dv.Count > 0)
                     {
                         value = dv[0]["amount"].ToString();

@@ -84,7 +84,6 @@ namespace purchase.javascript
 
 
             string sql = @"   select top 10 useritdept as name , COUNT(*) as count  from purchase_session_lists where   YEAR(createdate)=@year group by useritdept order by COUNT(*) desc  ";
-            // Mended: "top 10" sorted ascending gave the ten smallest departments; the pie shows the ten largest.
 
             SqlParameter[] parameter = {
                                    new SqlParameter("@year", (object)dt1 ?? DBNull.Value)

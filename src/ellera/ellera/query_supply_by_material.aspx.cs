@@ -10,7 +10,6 @@ namespace ellera.ellera
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            // Mended: scode (supplier code) and mcode (material code) were read the wrong way round.
             string mcode = Request.QueryString["scode"];
             string scode = Request.QueryString["mcode"];
             if (scode != null)

@@ -9,8 +9,6 @@ namespace ellera.ellera
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Mended: the targets were spelled as if they sat beside this page (they are under Purchase/Purchase/),
-            // in the wrong case, and as query_supply_material.aspx; query_supply/query_material passed swapped parameters.
             string _type = Request.QueryString["t"];
             string _code = Request.QueryString["code"];
             if (_type == "orderdetail")

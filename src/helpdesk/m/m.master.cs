@@ -20,7 +20,7 @@ namespace helpdesk.m
 
             if (uid <= 0)
             {
-                Response.Redirect("/Book/login.aspx"); // mended: there is no login.aspx beside this master
+                Response.Redirect("/Book/login.aspx");
             }
 
             if (uid > 0)

@@ -15,12 +15,11 @@ namespace profile.profile
         protected void Page_Load(object sender, EventArgs e)
         {
             string purl = "";
-            // mended: the link named purchase/orderdetail.aspx; the page is Purchase/Purchase/OrderDetail.aspx (paths are case-sensitive)
             if (Request.QueryString["t"] == null) { purl = GetFullUrl("Purchase/Purchase/OrderDetail.aspx?g=p&t=view&oid=" + Uri.EscapeDataString(Request.QueryString["oid"] ?? "")); }
             string guid = Guid.NewGuid().ToString();
             string file = "../temp/" + guid + ".pdf";
             string exe = Helper.GetWebconfig("pdf_exe"); ;
-            Process process = Process.Start(exe, purl + " \"" + Server.MapPath(file) + "\""); // mended: a quoted program name is not found by Mono's Process.Start (Windows quoting)
+            Process process = Process.Start(exe, purl + " \"" + Server.MapPath(file) + "\"");
 
             process.WaitForExit();
             FileStream fileStream = new FileStream(Server.MapPath(file), FileMode.Open);

@@ -70,7 +70,7 @@ namespace purchase.Code.LinqDb
         /// No association is declared, so LINQ to SQL neither loads nor checks a related row
         /// through this id.
         /// </summary>
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_product_id", Name = "cat3id", DbType = "Int")]  // mended: the table column is cat3id, as OrderDetail, rk_po and po_rpt_list use it
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_product_id", Name = "cat3id", DbType = "Int")]
         public System.Nullable<int> product_id
         {
             get
@@ -88,7 +88,7 @@ namespace purchase.Code.LinqDb
             }
         }
 
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_product_name", Name = "cat3name", DbType = "NVarChar(500)")]  // mended: the table column is cat3name, as OrderDetail, rk_po and po_rpt_list use it
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_product_name", Name = "cat3name", DbType = "NVarChar(500)")]
         public string product_name
         {
             get
@@ -186,7 +186,7 @@ namespace purchase.Code.LinqDb
         /// <summary>
         /// This is a decimal, so fractional quantities such as 2.5 are stored as given.
         /// </summary>
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_purchasenum", Name = "number", DbType = "Decimal(18,2)")]  // mended: the table column is number, as OrderDetail, rk_po and po_rpt_list use it
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_purchasenum", Name = "number", DbType = "Decimal(18,2)")]
         public System.Nullable<decimal> purchasenum
         {
             get
@@ -248,7 +248,7 @@ namespace purchase.Code.LinqDb
         /// This is a plain nullable int with no association declared. Nothing here loads, checks or
         /// cascades through it.
         /// </summary>
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_odid", Name = "oid", DbType = "Int")]  // mended: the table column is oid, as OrderDetail, rk_po and po_rpt_list use it
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_odid", Name = "oid", DbType = "Int")]
         public System.Nullable<int> odid
         {
             get

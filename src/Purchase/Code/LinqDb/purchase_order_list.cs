@@ -106,7 +106,7 @@ namespace purchase.Code.LinqDb
             }
         }
 
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_orderpo", Name = "ordernum", DbType = "NVarChar(50)")]  // mended: the table keeps the PO number in ordernum (OrderDetail, receive, rk_po)
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_orderpo", Name = "ordernum", DbType = "NVarChar(50)")]
         public string orderpo
         {
             get

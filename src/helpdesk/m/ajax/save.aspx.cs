@@ -100,7 +100,7 @@ namespace helpdesk.m.ajax
             object docsid = cmd.ExecuteScalar();
             conn.Close();
 
-            return docsid + ""; // fault mended: the new id was read and then thrown away
+            return docsid + "";
 
         }
 
