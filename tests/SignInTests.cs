@@ -56,6 +56,36 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void DirectorySignInWhenAdIsOn()
+        {
+            var config = System.IO.Path.Combine(Site.Root, "src/web.config");
+            var original = System.IO.File.ReadAllBytes(config);
+            try
+            {
+                System.IO.File.WriteAllText(config, System.Text.Encoding.UTF8.GetString(original).Replace("key=\"isusead\" value=\"0\"", "key=\"isusead\" value=\"1\""));
+                var s = new Site();
+                for (int i = 0; i < 5 && s.Last?.StatusCode != HttpStatusCode.Found; i++)
+                {
+                    Site.WaitReady();
+                    s.Get("/Book/login.aspx");
+                    s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = "zhangsan", ["txt_pwd"] = "Pass1234", ["Button1"] = "登录" });
+                }
+                Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
+                Assert.Single(Site.Query("select uid from users_users where username='zhangsan'"));
+
+                s = new Site();
+                s.Get("/Book/login.aspx");
+                s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = "zhangsan", ["txt_pwd"] = "wrong", ["Button1"] = "登录" });
+                Assert.Contains("登录失败", s.Html);
+            }
+            finally
+            {
+                System.IO.File.WriteAllBytes(config, original);
+                Site.WaitReady();
+            }
+        }
+
+        [Fact]
         public void PurchasePageSendsSignedInUserToVendorSiteAfterDate()
         {
             var s = new Site().Login();
