@@ -48,7 +48,9 @@ stop_all() {
   type stop_services >/dev/null 2>&1 && stop_services || true
   # whatever of ours is still running (a start that did not finish leaves no pid file)
   pkill -f "nginx -c $RUN/nginx.conf|applications=/:$ROOT/src/|$RUN/sqlbin/sqlserver.dll|slapd -f $RUN/|$ROOT/stubs/" 2>/dev/null || true
-  sleep 0.5; return 0
+  for port in $WEB_PORT $FCGI_PORT $SQL_PORT 3890 2525 8091; do
+    for i in $(seq 1 40); do (echo >/dev/tcp/127.0.0.1/$port) 2>/dev/null || break; sleep 0.25; done
+  done
 }
 
 case "${1:-start}" in
