@@ -5,7 +5,7 @@
 set -e
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 RUN="$ROOT/.run"
-WEB_PORT=8080; FCGI_PORT=9000; SQL_PORT=14330
+WEB_PORT=${WEB_PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9000}; SQL_PORT=${SQL_PORT:-14330}
 export ROOT RUN
 mkdir -p "$RUN"
 
