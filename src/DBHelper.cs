@@ -38,6 +38,10 @@ public class DBHelper
 
     public int ExeNonquery(string sql, SqlParameter[] ps)
     {
+        if (string.IsNullOrWhiteSpace(sql))
+        {
+            return 0;
+        }
         using (SqlConnection conn = new SqlConnection(Helper.GetCon()))
         {
             conn.Open();

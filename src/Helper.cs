@@ -189,6 +189,10 @@ public class Helper
         {
             mail.To.Add(address.Trim());
         }
+        if (mail.To.Count == 0)
+        {
+            return;
+        }
         mail.Subject = subject;
         mail.Body = body;
         mail.IsBodyHtml = true;

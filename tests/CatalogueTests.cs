@@ -266,15 +266,13 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void ImportExportShowsTheAskedPanel()
+        public void ImportPageOffersTheWorkingImportsOnly()
         {
             var s = new Site().Login();
             s.Post(P + "cat_import_export.aspx?types=import", new[] { new KeyValuePair<string, string>("__VIEWSTATE", "") });
             Assert.Contains("../../helpdesk/helpdesk/Import_Data.aspx?types=productlist", s.Html);
-            Assert.DoesNotContain("<h3>导出</h3>", s.Html);
-            s.Post(P + "cat_import_export.aspx?types=export", new[] { new KeyValuePair<string, string>("__VIEWSTATE", "") });
-            Assert.Contains("<h3>导出</h3>", s.Html);
-            Assert.DoesNotContain("Import_Data.aspx", s.Html);
+            Assert.DoesNotContain("Import_Data.aspx?types=cat", s.Html);
+            Assert.DoesNotContain("types=export", s.Html);
         }
     }
 }

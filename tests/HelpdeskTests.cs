@@ -55,6 +55,17 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void DeleteFirstBoxOnlyWhereThereIsATableToEmpty()
+        {
+            var s = new Site().Login();
+            foreach (var (types, shown) in new[] { ("supplylist", true), ("productlist", true), ("price", false) })
+            {
+                s.Get("/helpdesk/helpdesk/Import_Data.aspx?types=" + types);
+                Assert.Equal(shown, s.Html.Contains("name=\"cb_del\""));
+            }
+        }
+
+        [Fact]
         public void ImportSuppliersDeletesFirst()
         {
             Site.Query("insert into purchase_supply(supplyname,supplycode) values('旧供应商','OLD-1')");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Net;
 using Xunit;
@@ -22,14 +23,16 @@ namespace Suite.Tests
         [Fact]
         public void InstallerRecreatesDatabaseAndSiteAnswersFromIt()
         {
-            Site.Query("insert into test_data (months, value) values ('before', 1)");
+            Site.Query("insert into purchase_param (types, paramname) values ('before', '1')");
             File.Delete(Lock);
             var s = Install("tcp:127.0.0.1,14330");
             Site.WaitReady();
             Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
             Assert.Equal("/helpdesk/", s.Last.Headers.Location.OriginalString);
             Assert.True(File.Exists(Lock));
-            Assert.Equal(0L, Site.Scalar("select count(*) from test_data"));
+            Assert.Equal(0L, Site.Scalar("select count(*) from purchase_param where types='before'"));
+            Assert.Equal("admin manager;admin operator;administrators;general manager;manager;supervisor",   // the approver lists' roles
+                string.Join(";", Site.Query("select rolename from users_usersinroles r join users_users u on u.uid=r.uid where u.username='admin' order by rolename").Select(r => r["rolename"])));
             Assert.Equal(1L, Site.Scalar("select count(*) from users_usersinroles r join users_users u on u.uid=r.uid where u.username='admin' and r.rolename='administrators'"));
             Assert.Contains("database=purchase;", File.ReadAllText(Path.Combine(Site.Root, "src/web.config")));
             var w = new Site().Login();

@@ -34,10 +34,13 @@ namespace Suite.Tests
         /// purchase_nextstep writes them (that page binds its lists on the first GET only, which the expiry check sends
         /// away) and approved by the administrator: chain=true through auditing.aspx (every level and the overall
         /// status), false through the level-1 and level-2 popups (the warehouse's issue decision still open).</summary>
-        public static (long Sid, long[] Lines) Request(Site s, long product, bool chain, params int[] numbers)
+        public static (long Sid, long[] Lines) Request(Site s, long product, bool chain, params int[] numbers) => Request(s, product, chain, "领用", numbers);
+
+        /// <summary>A request of the given type (领用 or 借用, as the request forms offer it).</summary>
+        public static (long Sid, long[] Lines) Request(Site s, long product, bool chain, string type, params int[] numbers)
         {
             var f = new List<KeyValuePair<string, string>> { new("appusername", "管理员"), new("appdept", "管理部"), new("appemail", "admin@example.com"),
-                new("useritname", "李四"), new("useritdept", "研发部"), new("reason", "日常") };
+                new("useritname", "李四"), new("useritdept", "研发部"), new("reason", "日常"), new("ck_type", type) };
             foreach (var n in numbers.Length == 0 ? new[] { 4 } : numbers) { f.Add(new("proid", product.ToString())); f.Add(new("number", n.ToString())); }
             s.Post("/Purchase/m/ajax/purchase_new_post.aspx", f);
             var sid = long.Parse(Regex.Match(s.Html, "\"sid\":\"(\\d+)\",\"status\":\"1\"").Groups[1].Value);
@@ -60,9 +63,6 @@ namespace Suite.Tests
             var lines = Site.Query("select id from purchase_sessiondetails where sid=@s order by id", ("@s", sid)).Select(r => Convert.ToInt64(r["id"])).ToArray();
             return (sid, lines);
         }
-
-        /// <summary>Makes the request a loan (the enum name the loan pages compare; no page of the code writes ck_type).</summary>
-        public static void Loan(long sid) => Site.Query("update purchase_session_lists set ck_type='借用' where id=@id", ("@id", sid));
 
         public static int Stock(long product) => Convert.ToInt32(Site.Scalar("select currentInStore from purchase_categories where id=@id", ("@id", product)));
 
@@ -98,6 +98,14 @@ namespace Suite.Tests
             PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = po, ["btn_agree"] = "确认生成采购单" });
             Assert.Contains("生成成功", s.Html);
             return Convert.ToInt64(Site.Scalar("select id from purchase_order_lists where ordernum=@po", ("@po", po)));
+        }
+
+        /// <summary>A receipt without an order saved from rk_new, its lines as the form's script posts them.</summary>
+        public static void StockIn(Site s, string supply, params (long Pid, int Number, int Price)[] lines)
+        {
+            var json = "[" + string.Join(",", lines.Select(l => "{\"proid\":\"" + l.Pid + "\",\"number\":\"" + l.Number + "\",\"price\":\"" + l.Price + "\"}")) + "]";
+            s.PostBack("/Purchase/Purchase/rk_new.aspx", new Dictionary<string, string> { ["pi_date"] = DateTime.Now.ToString("yyyy-MM-dd"), ["supplyname"] = supply, ["note"] = "无单入库", ["hf_lines"] = json, ["btn_save"] = "保存" });
+            Assert.Contains("操作成功", s.Html);
         }
 
         /// <summary>Follows an export's redirect to the .xlsx and returns its cells, row by row.</summary>
@@ -168,6 +176,75 @@ namespace Suite.Tests
             s.Submit(P + "Process_Lists.aspx", new Dictionary<string, string> { ["btn_del"] = "取消" });
             Assert.Contains("该记录已经完成，无法在进行取消操作", s.Html);
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select process from purchase_session_lists where id=@id", ("@id", r.Sid))));
+        }
+
+        [Fact]
+        public void ProcessListLinesOpenTheirOrderFormAndTheirOrder()
+        {
+            var name = "行单" + PurchaseFixture.Tag();
+            var r = PurchaseFixture.Request(s, PurchaseFixture.Product(name, 0), true);
+            var line = r.Lines[0];
+            s.PostBack(P + "Process_Lists.aspx", new Dictionary<string, string> { ["btn_ungen"] = "未生成订单" });
+            Assert.Contains("OrderDetail.aspx?ids=" + line + "&#39;", s.Html);
+            var oid = PurchaseFixture.MakeOrder(s, "PO-" + PurchaseFixture.Tag(), line);
+            s.PostBack(P + "Process_Lists.aspx", new Dictionary<string, string> { ["txt_id"] = line.ToString(), ["search"] = "查询" });
+            Assert.Contains(name, s.Html);
+            Assert.Equal(1, Regex.Matches(s.Html, "name=\"chk\"").Count);
+            Assert.Contains("r.aspx?t=orderdetail&amp;sid=" + r.Sid + "&amp;ids=" + line + "&#39;", s.Html);
+            s.Get("/ellera/ellera/r.aspx?t=orderdetail&sid=" + r.Sid + "&ids=" + line, follow: false);
+            Assert.Equal("/Purchase/Purchase/OrderDetail.aspx?oid=" + oid + "&t=view", s.Last.Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public void RemovedLinesStayWaitingForAnOrder()
+        {
+            var r = PurchaseFixture.Request(s, PurchaseFixture.Product("移除品" + PurchaseFixture.Tag(), 0), true, 1, 2);
+            var path = P + "OrderDetail.aspx?ids=" + string.Join(",", r.Lines);
+            s.Get(path);
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["btn_edit"] = "编辑" });
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["chk_id"] = "on", ["btn_remove"] = "移除" });
+            Assert.Equal("/Purchase/Purchase/OrderDetail.aspx?ids=" + r.Lines[1], s.Last.Headers.Location.OriginalString);
+            PurchaseFixture.MakeOrder(s, "PO-" + PurchaseFixture.Tag(), r.Lines[1]);
+            Assert.Equal(0L, Site.Scalar("select isgenorder from purchase_sessiondetails where id=@id", ("@id", r.Lines[0])));
+            Assert.Equal(1L, Site.Scalar("select isgenorder from purchase_sessiondetails where id=@id", ("@id", r.Lines[1])));
+        }
+
+        [Fact]
+        public void LineRemarkReachesTheOrderExportAndTheReceipt()
+        {
+            var name = "备注品" + PurchaseFixture.Tag();
+            var po = "PO-" + PurchaseFixture.Tag();
+            var path = P + "OrderDetail.aspx?ids=" + PurchaseFixture.Request(s, PurchaseFixture.Product(name, 0), true).Lines[0];
+            s.Get(path);
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["btn_edit"] = "编辑" });
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_intro"] = "加急", ["btn_update"] = "保存" });
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = po, ["btn_agree"] = "确认生成采购单" });
+            Assert.Contains("生成成功", s.Html);
+            s.PostBack(P + "po_lists.aspx", new Dictionary<string, string> { ["txt_supplyname"] = name, ["btn_export"] = "导出" });
+            Assert.Contains("加急", PurchaseFixture.Excel(s).Single(row => row.Contains(name)));
+            s.PostBack(P + "rk_po.aspx", new Dictionary<string, string> { ["txt_po"] = po, ["btn_add"] = "入库" });
+            Assert.Equal("加急", Site.Scalar("select d.note from purchase_po_in_details d join purchase_po_in_lists l on l.id=d.po_in_id where l.ordername=@po", ("@po", po)));
+        }
+
+        [Fact]
+        public void StockInWithoutOrderRaisesStockAndItsDeleteTakesItBack()
+        {
+            var name = "无单" + PurchaseFixture.Tag();
+            long a = PurchaseFixture.Product(name + "甲", 1), b = PurchaseFixture.Product(name + "乙", 0);
+            PurchaseFixture.StockIn(s, name + "供应商", (a, 3, 2), (b, 5, 1));
+            Assert.Equal(4, PurchaseFixture.Stock(a));
+            Assert.Equal(5, PurchaseFixture.Stock(b));
+            var inid = Convert.ToInt64(Site.Scalar("select po_in_id from purchase_po_in_details where product_id=@p", ("@p", a)));
+            Assert.Equal(6.0, Convert.ToDouble(Site.Scalar("select subtotal from purchase_po_in_details where product_id=@p", ("@p", a))));
+
+            s.PostBack(P + "rk_lists.aspx", new Dictionary<string, string> { ["txt_key"] = name, ["btnsearch"] = "查询" });
+            Assert.Contains("<a href=\"rk_new.aspx\">入库登记</a>", s.Html);
+            Assert.Contains(name + "甲;" + name + "乙;", s.Html);
+            Assert.Contains(name + "供应商", s.Html);
+            var target = Regex.Match(s.Html, "rk_detail.aspx\\?id=" + inid + "\".*?__doPostBack\\((?:&#39;|')([^&']+)", RegexOptions.Singleline);
+            s.Submit(P + "rk_lists.aspx", new Dictionary<string, string> { ["__EVENTTARGET"] = target.Groups[1].Value });
+            Assert.Equal(1, PurchaseFixture.Stock(a));
+            Assert.Equal(0, PurchaseFixture.Stock(b));
         }
 
         [Fact]
@@ -275,6 +352,7 @@ namespace Suite.Tests
             var bytes = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
             Assert.Equal(HttpStatusCode.OK, r.StatusCode);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+            Assert.Contains("WenQuanYi", System.Text.Encoding.Latin1.GetString(bytes));   // the Chinese text is drawn with the CJK font
             File.Delete(Path.Combine(Site.Root, "src", "profile", "temp", r.Content.Headers.ContentDisposition.FileName));   // the page keeps its file
         }
 

@@ -56,6 +56,21 @@ namespace Suite.Tests
             return Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)).Select(r => Enumerable.Range(0, r.LastCellNum).Select(c => r.GetCell(c)?.ToString() ?? "").ToArray()).ToList();
         }
 
+        [Fact]
+        public void MonthBarsShowThisMonthsStockInAndIssues()
+        {
+            var month = DateTime.Now.ToString("yyyy-MM");
+            decimal Bar(string group) => Chart("GetMomthBars").Where(e => e.GetProperty("name").GetString() == month && e.GetProperty("group").GetString() == group).Sum(e => e.GetProperty("value").GetDecimal());
+            decimal stockIn = Bar("入库"), issued = Bar("出库");
+            var pid = PurchaseFixture.Product("图表品" + tag, 10);
+            PurchaseFixture.StockIn(site, "图表供应商" + tag, (pid, 4, 3));
+            var r = PurchaseFixture.Request(site, pid, false, 2);
+            site.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
+            site.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, new Dictionary<string, string> { ["btnSubmit"] = "同意发货" });
+            Assert.Equal(stockIn + 12, Bar("入库"));
+            Assert.Equal(issued + 5, Bar("出库"));   // 2 at 2.5
+        }
+
         JsonElement[] Chart(string cmd, string year = null)
         {
             site.Get("/Purchase/javascript/Reports.ashx?cmd=" + cmd + (year == null ? "" : "&dt1=" + year));
@@ -164,8 +179,6 @@ namespace Suite.Tests
             Assert.Equal("2=150/订单金额;5=30/订单金额", J(Chart("GetPoAmountBar", "2003")).Replace(".00", ""));
             Assert.Equal("大部=3;中部=2;小部=1", J(Chart("GetDeptPie", "2003")));   // largest first (mended)
             Assert.Equal("文具=10;纸张=2", J(Chart("GetCategoryPie", "2003")));
-            Site.Query("insert into test_data(months,dates,value,groups) values(@m,'2003-01-31',5,'入库'),(@m,'2003-01-31',3,'出库')", ("@m", "1月" + tag));
-            Assert.Equal("1月" + tag + "=3/出库;1月" + tag + "=5/入库", J(Chart("GetMomthBars").Where(e => e.GetProperty("name").GetString() == "1月" + tag).OrderBy(e => e.GetProperty("value").GetDecimal()).ToArray()).Replace(".00", ""));
             Assert.Empty(Chart("GetDeptPie"));                                        // no year asked: nothing matches
             site.PostBack(P + "chart_num.aspx", new Dictionary<string, string>());
             Assert.Contains("../javascript/echarts.simple.min.js", site.Html);

@@ -245,6 +245,21 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void ApprovalWhoseNextApproverHasNoAddressIsSaved()
+        {
+            if (Site.Scalar("select uid from users_users where username='rq_noaddr'") == null)
+                Site.Query("insert into users_users(username,password,displayname,department) values('rq_noaddr','p','无邮箱',$d)", ("$d", Dept));
+            int sid = Save(As("rq_app"));
+            Route(sid);
+            Site.Query("update purchase_session_lists set audit2uid=$u where id=$id", ("$u", Uid("rq_noaddr")), ("$id", sid));
+            var sup = As("rq_sup");
+            sup.Get("/Purchase/Purchase/audit1_audit.aspx?id=" + sid);
+            sup.Submit("/Purchase/Purchase/audit1_audit.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "一级同意", ["btnSubmit"] = "提交" });
+            Assert.Equal(HttpStatusCode.OK, sup.Last.StatusCode);
+            Assert.Equal(1, Int(Row(sid)["audit1status"]));
+        }
+
+        [Fact]
         public void ApprovedRequestIsShippedAndReceived()
         {
             string user = "领用人" + DateTime.Now.Ticks;
@@ -276,6 +291,9 @@ namespace Suite.Tests
             app.Submit("/Purchase/Purchase/isok.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "收到", ["btnSubmit"] = "提交" });
             Assert.Contains("_c_" + sid, app.Html);
             Assert.Equal(2, Int(Row(sid)["isgive"]));
+            app.PostBack("/Purchase/Purchase/ck_mylist.aspx", new Dictionary<string, string> { ["btnsearch"] = "查询" });
+            var row = app.Html.Substring(app.Html.IndexOf("ck_detail.aspx?sid=" + sid + "'"));
+            Assert.Contains("已经发货", row.Substring(0, row.IndexOf("</tr>")));
             Assert.Equal("用户已经确认收货，备注：收到", Site.Scalar("select contents from purchase_log where appid=$id and types='确认收货'", ("$id", sid)));
         }
 

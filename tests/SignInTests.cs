@@ -19,6 +19,19 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void DirectSignInAndTheRootLeadIntoThePurchaseModule()
+        {
+            var s = new Site().Login();
+            Assert.Equal("/Default.aspx", s.Last.Headers.Location.OriginalString);
+            foreach (var path in new[] { "/Default.aspx", "/" })
+            {
+                s.Get(path, follow: false);
+                Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
+                Assert.Equal("/Purchase/Default.aspx", s.Last.Headers.Location.OriginalString);
+            }
+        }
+
+        [Fact]
         public void DenyPageRendersForAnyone()
         {
             var s = new Site();

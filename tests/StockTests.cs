@@ -48,7 +48,10 @@ namespace Suite.Tests
             var pid = PurchaseFixture.Product(name, 10);
             var r = PurchaseFixture.Request(s, pid, false, 3);
             s.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
+            var mails = Site.Mails();
             s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("txt_note", "无货", "btnDeny", "拒绝"));
+            Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
+            Assert.Contains(Site.Mails().Except(mails), m => m.Contains("To: admin@example.com") && m.Contains("拒绝原因无货"));
             Assert.Equal(-1L, Convert.ToInt64(Col("isgive", r.Sid)));
             Assert.Equal(-1L, Convert.ToInt64(Col("audit3status", r.Sid)));
             Assert.Equal(10, PurchaseFixture.Stock(pid));
@@ -101,8 +104,10 @@ namespace Suite.Tests
         {
             var name = "借用品" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 4);
-            var r = PurchaseFixture.Request(s, pid, false, 1);
-            PurchaseFixture.Loan(r.Sid);
+            s.Get("/Purchase/m/ck_new.aspx");
+            Assert.Contains("<option>领用</option><option>借用</option>", s.Html);   // the mobile form offers the type, 领用 first
+            var r = PurchaseFixture.Request(s, pid, false, "借用", 1);
+            Assert.Equal("借用", Col("ck_type", r.Sid));
             s.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
             s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("btnSubmit", "同意发货"));
             Assert.Equal(3, PurchaseFixture.Stock(pid));
@@ -130,8 +135,7 @@ namespace Suite.Tests
             var name = "已发借用" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 4);
             var u = new Site().Login(user, "pw1");
-            var r = PurchaseFixture.Request(u, pid, false, 1);
-            PurchaseFixture.Loan(r.Sid);
+            var r = PurchaseFixture.Request(u, pid, false, "借用", 1);
             s.Get(P + "__.aspx?id=" + r.Sid);                 // shipped from the shipping list, before the issue decision
             s.Submit(P + "__.aspx?id=" + r.Sid, F("btnSubmit", "确认发货"));
 

@@ -62,6 +62,7 @@ namespace Suite.Tests
             var page = P + "Supply_Group.aspx";
             s.PostBack(page, new Dictionary<string, string> { ["txtgroupname"] = "供应测试五金", ["btnAdd"] = "添加" });
             Assert.Equal(1L, Site.Scalar("select count(*) from purchase_supply_group where groupname='供应测试五金'"));
+            var sup = Supplier("供应测试分组厂", "SP-G1", "供应测试五金");
             Assert.Matches("<li class=\"active\"><a href=\"Supply_Group.aspx\">", s.Html);
             var edit = Regex.Match(s.Html, @"Edit\$(\d+)&#39;\)"">编辑</a>&nbsp;<a[^>]*>删除</a></td><td>供应测试五金</td>").Groups[1].Value;
             s.Submit(page, new Dictionary<string, string> { ["__EVENTTARGET"] = "ctl00$ContentPlaceHolder1$gv_group_list", ["__EVENTARGUMENT"] = "Edit$" + edit });
@@ -69,9 +70,11 @@ namespace Suite.Tests
             var update = Regex.Match(s.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">保存").Groups[1].Value;
             s.Submit(page, new Dictionary<string, string> { ["__EVENTTARGET"] = update, ["__EVENTARGUMENT"] = "", [box] = "供应测试电子" });
             Assert.Equal(1L, Site.Scalar("select count(*) from purchase_supply_group where groupname='供应测试电子'"));
+            Assert.Equal("供应测试电子", Site.Scalar("select groupname from purchase_supply where id=$i", ("$i", sup)));   // its suppliers move along
             var del = Regex.Match(s.Html, @"Delete\$(\d+)&#39;\)"">删除</a></td><td>供应测试电子</td>").Groups[1].Value;
             s.Submit(page, new Dictionary<string, string> { ["__EVENTTARGET"] = "ctl00$ContentPlaceHolder1$gv_group_list", ["__EVENTARGUMENT"] = "Delete$" + del });
             Assert.Equal(0L, Site.Scalar("select count(*) from purchase_supply_group where groupname like '供应测试%'"));
+            Clean();
         }
 
         [Fact]
@@ -228,6 +231,7 @@ namespace Suite.Tests
             Assert.Equal("/Purchase/Purchase/Product_AddEdit.aspx?id=7", To("t=material&defaults=1&id=7"));
             Assert.Equal("/ellera/ellera/query_supply_by_material.aspx?mcode=SP-R2", To("t=query_supply&code=SP-R2"));
             Assert.Equal("/ellera/ellera/query_supply_by_material.aspx?scode=SP-R1", To("t=query_material&code=SP-R1"));
+            Assert.Equal("/ellera/ellera/query_supply_by_material.aspx?mcode=SP-A%26B", To("t=query_supply&code=SP-A%26B"));
             Assert.Null(To("t=supply&code=SP-NONE"));
             Assert.Contains("此供应商号不存在", s.Html);
             Clean();

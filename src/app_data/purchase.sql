@@ -458,15 +458,6 @@ CREATE TABLE [dbo].[car_docs] (
 	CONSTRAINT [PK_car_docs] PRIMARY KEY ([id])
 )
 GO
-CREATE TABLE [dbo].[test_data] (
-	[id] [int] IDENTITY(1,1) NOT NULL,
-	[months] [nvarchar](20) NULL,
-	[dates] [nvarchar](20) NULL,
-	[value] [decimal](18, 2) NULL,
-	[groups] [nvarchar](20) NULL,
-	CONSTRAINT [PK_test_data] PRIMARY KEY ([id])
-)
-GO
 CREATE TABLE [dbo].[users_users] (
 	[uid] [int] IDENTITY(1,1) NOT NULL,
 	[username] [nvarchar](50) NULL,
@@ -595,6 +586,21 @@ FROM purchase_sessiondetails d
 	INNER JOIN purchase_session_lists l ON d.sid = l.id
 WHERE l.process IN (1, 3, 5)
 GO
+CREATE VIEW [dbo].[test_data]
+AS
+SELECT year(l.pi_date) * 100 + month(l.pi_date) AS id, CONVERT(nvarchar(7), l.pi_date, 120) AS months,
+	CONVERT(nvarchar(7), l.pi_date, 120) + '-01' AS dates, SUM(d.number * d.price) AS value, N'入库' AS groups
+FROM purchase_po_in_details d
+	INNER JOIN purchase_po_in_lists l ON d.po_in_id = l.id
+GROUP BY year(l.pi_date), month(l.pi_date), CONVERT(nvarchar(7), l.pi_date, 120)
+UNION ALL
+SELECT year(l.createdate) * 100 + month(l.createdate), CONVERT(nvarchar(7), l.createdate, 120),
+	CONVERT(nvarchar(7), l.createdate, 120) + '-01', SUM(d.number * d.price), N'出库'
+FROM purchase_sessiondetails d
+	INNER JOIN purchase_session_lists l ON d.sid = l.id
+WHERE l.isgive IN (1, 2) OR d.isfh = 1
+GROUP BY year(l.createdate), month(l.createdate), CONVERT(nvarchar(7), l.createdate, 120)
+GO
 CREATE FUNCTION [dbo].[GetSessionDetail] (@id int)
 RETURNS nvarchar(4000)
 AS
@@ -663,4 +669,9 @@ GO
 INSERT INTO [dbo].[users_users] ([username], [password], [displayname], [email], [department], [isstaff]) VALUES ('admin', 'admin', N'管理员', 'admin@example.com', N'管理部', 1)
 GO
 INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'administrators' FROM [dbo].[users_users] WHERE [username] = 'admin'
+INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'supervisor' FROM [dbo].[users_users] WHERE [username] = 'admin'
+INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'manager' FROM [dbo].[users_users] WHERE [username] = 'admin'
+INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'general manager' FROM [dbo].[users_users] WHERE [username] = 'admin'
+INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'admin manager' FROM [dbo].[users_users] WHERE [username] = 'admin'
+INSERT INTO [dbo].[users_usersinroles] ([uid], [rolename]) SELECT [uid], 'admin operator' FROM [dbo].[users_users] WHERE [username] = 'admin'
 GO

@@ -156,7 +156,7 @@ namespace Purchase.BLL
             //表示审批完成
             else if (auditstatus == "1")
             {
-                if (isgive == "1")
+                if (isgive == "1" || isgive == "2")
                 {
                     return "<font color=green>已经发货</font>";
                 }

@@ -8,6 +8,7 @@
             <td>邮件</td><td><asp:TextBox ID="appemail" runat="server"></asp:TextBox></td></tr>
         <tr id="tr_useitinfo" runat="server"><td>使用人</td><td><asp:TextBox ID="useritname" runat="server"></asp:TextBox></td>
             <td>使用部门</td><td><asp:DropDownList ID="useritdept" runat="server"></asp:DropDownList></td><td></td><td></td></tr>
+        <tr><td>类型</td><td colspan="5"><select id="ck_type"><% foreach (string n in Enum.GetNames(typeof(CKType))) { %><option><%= n %></option><% } %></select></td></tr>
         <tr><td>申请理由</td><td colspan="5"><asp:TextBox ID="reason" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
     </table>
     <p><input id="key" /> <a href="#" onclick="return searchPro()">搜索物品</a> | <a href="#" onclick="window.open('Pop_Products.aspx');return false;">选择物品</a></p>
@@ -48,6 +49,7 @@
             f.append('useritname', document.getElementById('<%= useritname.ClientID %>').value);
             f.append('useritdept', document.getElementById('<%= useritdept.ClientID %>').value);
             f.append('reason', document.getElementById('<%= reason.ClientID %>').value);
+            f.append('ck_type', document.getElementById('ck_type').value);
             document.querySelectorAll('#lines tr').forEach(function (tr) {
                 f.append('proid', tr.getAttribute('data-id')); f.append('number', tr.querySelector('.num').value);
             });

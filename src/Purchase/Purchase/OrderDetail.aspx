@@ -77,7 +77,7 @@
             </table>
             <asp:Button ID="btn_update" runat="server" Text="保存" OnClick="btn_update_Click" />
             <asp:Button ID="btn_cancel" runat="server" Text="取消" OnClick="btn_calcel_Click" />
-            <asp:Button ID="btn_remove" runat="server" Text="移除" />
+            <asp:Button ID="btn_remove" runat="server" Text="移除" OnClick="btn_remove_Click" />
         </asp:Panel>
         <asp:Panel ID="pnl_4" runat="server" ClientIDMode="Static">
             <table border="1">

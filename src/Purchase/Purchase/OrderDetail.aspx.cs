@@ -454,6 +454,22 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
         }
         #endregion
 
+        #region 移除
+        protected void btn_remove_Click(object sender, EventArgs e)
+        {
+            string keep = "";
+            foreach (System.Web.UI.WebControls.RepeaterItem item in rpt_edit.Items)
+            {
+                System.Web.UI.WebControls.CheckBox chk = (System.Web.UI.WebControls.CheckBox)item.FindControl("chk_id");
+                if (!chk.Checked)
+                {
+                    keep += (keep == "" ? "" : ",") + chk.Text;
+                }
+            }
+            Response.Redirect(keep == "" ? "Process_Lists.aspx" : "OrderDetail.aspx?ids=" + keep);
+        }
+        #endregion
+
         #region 确认生成采购单
 
         protected void btn_agree_Click(object sender, EventArgs e)

@@ -29,7 +29,7 @@ namespace purchase.purchase
 
       
 
-            this.rpt_pro2.DataSource=ds ;
+            this.rpt_pro2.DataSource = new DataView(ds.Tables[0], ddl_cat1.SelectedValue == "" ? "" : "cat1id=" + int.Parse(ddl_cat1.SelectedValue), "", DataViewRowState.CurrentRows);
             this.rpt_pro2.DataBind();
         }
 

@@ -101,14 +101,14 @@ where process<>2 and process<>4  and auditstatus=1  ";
                     {
                         btngoth.Visible=true;
                         btnState.Visible = false;
-                        btngoth.OnClientClick = "window.open('New_Order.aspx?sids=" + drv.Row["id"].ToString()+"');return false;";
+                        btngoth.OnClientClick = "window.open('OrderDetail.aspx?ids=" + drv.Row["id"].ToString()+"');return false;";
                         
                     }
                     else
                     {
                         btngoth.Visible = false;
                         btnState.Visible=true;
-                        btnState.OnClientClick = "window.open('" + drv.Row["filename"].ToString() + "');return false;";
+                        btnState.OnClientClick = "window.open('../../ellera/ellera/r.aspx?t=orderdetail&sid=" + drv.Row["sid"].ToString() + "&ids=" + drv.Row["id"].ToString() + "');return false;";
                     }
 
 
@@ -144,7 +144,8 @@ where process<>2 and process<>4  and auditstatus=1  ";
         }
         protected void Search_Click(object sender, EventArgs e)
         {
-
+            thetypes = "";
+            Bind();
         }
         protected void btn_ungen_Click(object sender, EventArgs e)
         {

@@ -16,7 +16,7 @@
             </asp:GridView>
             <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>"
                 SelectCommand="select id,groupname from purchase_supply_group order by groupname"
-                UpdateCommand="update purchase_supply_group set groupname=@groupname where id=@id"
+                UpdateCommand="update purchase_supply set groupname=@groupname where groupname=(select groupname from purchase_supply_group where id=@id); update purchase_supply_group set groupname=@groupname where id=@id"
                 DeleteCommand="delete from purchase_supply_group where id=@id">
                 <UpdateParameters>
                     <asp:Parameter Name="groupname" />

@@ -85,8 +85,11 @@ namespace purchase.purchase
 
             if (Helper.IsSendmail)
             {
-
-                throw new Exception("not support");
+                string toemail = Convert.ToString(DBHelper.Instance.ExeScalar(" declare @appuid int  select @appuid=appuid from purchase_session_lists where id=@id  select email from users_users where uid=@appuid ", new SqlParameter[] { new SqlParameter("@id", id) }));
+                if (toemail.Contains("@"))
+                {
+                    Helper.Sendmail(toemail, "您申请的ID为" + id + "的用品，发放已被拒绝。", "拒绝原因" + txt_note.Text + "  详细请到采购系统上查看。 " + Helper.GetFullUrl(""));
+                }
             }
 
 

@@ -46,7 +46,7 @@ namespace purchase.purchase
   companycontact 采购联系人,
   userdept 使用部门 ,
   paycircle 账期, 
-  purchase_order_details.note 物品备注 ,
+  purchase_order_details.intro 物品备注 ,
   address 交易地点 
   
  from purchase_order_lists inner join purchase_order_details

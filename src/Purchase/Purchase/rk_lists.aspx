@@ -22,7 +22,7 @@
         <ItemTemplate>
             <tr>
                 <td><a href="rk_detail.aspx?id=<%#Eval("id")%>"><%#Eval("id")%></a></td>
-                <td><%#Eval("ordername")%></td>
+                <td><%# Eval("ordername") + "" == "" ? "" : "<a href=\"../../ellera/ellera/r.aspx?t=rk2od&amp;po=" + Server.UrlEncode(Eval("ordername") + "") + "\">" + Server.HtmlEncode(Eval("ordername") + "") + "</a>" %></td>
                 <td><%#Eval("pi_date","{0:yyyy-MM-dd}")%></td>
                 <td><%#Eval("supplyname")%></td>
                 <td><%#Eval("supplycontactname")%></td>

@@ -103,7 +103,7 @@ SELECT
       
      ,[number]
       ,[price]
-      ,[note] 
+      ,[intro] 
       ,[totalprice] 
       ,[appdate]
       ,'" + Esc(username) + @"' ," + inid + @"  FROM  [purchase_order_details] where oid=" + oid + @"";

@@ -12,7 +12,7 @@
     <asp:GridView ID="gv_list" runat="server" AutoGenerateColumns="false" EmptyDataText="没有记录">
         <Columns>
             <asp:HyperLinkField DataTextField="sid" DataNavigateUrlFields="sid" DataNavigateUrlFormatString="rk_detail.aspx?id={0}" HeaderText="入库单" />
-            <asp:BoundField DataField="ordername" HeaderText="订单号" />
+            <asp:TemplateField HeaderText="订单号"><ItemTemplate><%# Eval("ordername") + "" == "" ? "" : "<a href=\"../../ellera/ellera/r.aspx?t=rk2od&amp;po=" + Server.UrlEncode(Eval("ordername") + "") + "\">" + Server.HtmlEncode(Eval("ordername") + "") + "</a>" %></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="product_name" HeaderText="物品名称" />
             <asp:BoundField DataField="spec" HeaderText="规格" />
             <asp:BoundField DataField="number" HeaderText="数量" />

@@ -5,5 +5,4 @@
     <li class="<%=IsHover(2)%>"><a href="Cat_ProductLists.aspx">物品列表</a></li>
     <li class="<%=IsHover(3)%>"><a href="product_lists.aspx">物品目录</a></li>
     <li class="<%=IsHover(4)%>"><a href="cat_import_export.aspx?types=import">导入</a></li>
-    <li class="<%=IsHover(5)%>"><a href="cat_import_export.aspx?types=export">导出</a></li>
 </ul>

@@ -9,6 +9,7 @@
         <div>邮件 <asp:TextBox ID="appemail" runat="server"></asp:TextBox></div>
         <div>使用人 <asp:TextBox ID="useritname" runat="server"></asp:TextBox></div>
         <div>使用部门 <asp:DropDownList ID="useritdept" runat="server"></asp:DropDownList></div>
+        <div>类型 <select id="ck_type"><% foreach (string n in Enum.GetNames(typeof(CKType))) { %><option><%= n %></option><% } %></select></div>
         <div>申请理由 <asp:TextBox ID="reason" runat="server" TextMode="MultiLine"></asp:TextBox></div>
         <div><input id="key" /> <a href="#" onclick="return searchPro()">搜索物品</a></div>
         <div id="found"></div>
@@ -38,7 +39,7 @@
         }
         function save() {
             var f = new URLSearchParams();
-            ['appusername', 'appdept', 'appemail', 'useritname', 'useritdept', 'reason'].forEach(function (n) { f.append(n, document.getElementById(n).value); });
+            ['appusername', 'appdept', 'appemail', 'useritname', 'useritdept', 'reason', 'ck_type'].forEach(function (n) { f.append(n, document.getElementById(n).value); });
             document.querySelectorAll('#lines tr').forEach(function (tr) {
                 f.append('proid', tr.getAttribute('data-id')); f.append('number', tr.querySelector('.num').value);
             });

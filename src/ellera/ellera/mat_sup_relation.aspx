@@ -8,16 +8,16 @@
     <asp:Button ID="btn_search" runat="server" Text="搜索" /></p>
     <asp:GridView ID="gv_list" runat="server" DataSourceID="SqlDataSource1" AutoGenerateColumns="False" AllowPaging="True" PageSize="20" EmptyDataText="没有记录">
         <Columns>
-            <asp:BoundField DataField="code" HeaderText="物品编号" />
+            <asp:TemplateField HeaderText="物品编号"><ItemTemplate><a href="r.aspx?t=material&amp;code=<%# Server.UrlEncode(Eval("code") + "") %>&amp;id=<%# Eval("id") %>&amp;defaults=<%# Eval("isdefault") %>"><%# Eval("code") %></a> <a href="r.aspx?t=query_supply&amp;code=<%# Server.UrlEncode(Eval("code") + "") %>">查询</a></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="catname" HeaderText="物品名称" />
-            <asp:BoundField DataField="supplycode" HeaderText="商户编号VNR" />
+            <asp:TemplateField HeaderText="商户编号VNR"><ItemTemplate><a href="r.aspx?t=supply&amp;code=<%# Server.UrlEncode(Eval("supplycode") + "") %>"><%# Eval("supplycode") %></a> <a href="r.aspx?t=query_material&amp;code=<%# Server.UrlEncode(Eval("supplycode") + "") %>">查询</a></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="supplyname" HeaderText="供应商名称" />
             <asp:BoundField DataField="price" HeaderText="价格" />
             <asp:BoundField DataField="currency" HeaderText="货币" />
             <asp:BoundField DataField="note" HeaderText="价格说明" />
             <asp:BoundField DataField="isdefault" HeaderText="默认供应商" />
             <asp:TemplateField>
-                <ItemTemplate><a href="ajax/del_mat_sup_relation.aspx?id=<%# Eval("id") %>&amp;defaults=<%# Eval("isdefault") %>" onclick="return confirm('确定删除吗？');">删除</a></ItemTemplate>
+                <ItemTemplate><a href="ajax/del_mat_sup_relation.aspx?id=<%# Eval("id") %>&amp;defaults=<%# Eval("isdefault") %>" onclick="return del(this)">删除</a></ItemTemplate>
             </asp:TemplateField>
         </Columns>
     </asp:GridView>
@@ -30,4 +30,14 @@
             <asp:ControlParameter Name="supplyname" ControlID="txt_supplyname" PropertyName="Text" DefaultValue="" ConvertEmptyStringToNull="false" />
         </SelectParameters>
     </asp:SqlDataSource>
+    <script>
+        function del(a) {
+            if (confirm('确定删除吗？')) {
+                var x = new XMLHttpRequest(); x.open('GET', a.href);
+                x.onload = function () { document.getElementById('<%= btn_search.ClientID %>').click(); };
+                x.send();
+            }
+            return false;
+        }
+    </script>
 </asp:Content>

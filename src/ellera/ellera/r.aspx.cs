@@ -55,11 +55,11 @@ namespace ellera.ellera
 
             if (_type == "query_supply")
             {
-                Response.Redirect("query_supply_by_material.aspx?mcode=" + _code);  
+                Response.Redirect("query_supply_by_material.aspx?mcode=" + Server.UrlEncode(_code));  
             }
             if (_type == "query_material")
             {
-                Response.Redirect("query_supply_by_material.aspx?scode=" + _code);  
+                Response.Redirect("query_supply_by_material.aspx?scode=" + Server.UrlEncode(_code));  
             }
             if (_type == "rk2od")
             {

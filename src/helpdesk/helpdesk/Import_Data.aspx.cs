@@ -67,6 +67,7 @@ namespace helpdesk.helpdesk
             }
             hf_tablename.Value = tablename;
             lbl_title.Text = title;
+            cb_del.Visible = types == "supplylist" || types == "productlist";
         }
 
         protected void Button1_Click(object sender, EventArgs e)

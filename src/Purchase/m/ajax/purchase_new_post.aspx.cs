@@ -11,7 +11,7 @@ namespace purchase.m.ajax
 public class purchase_new_post : System.Web.UI.Page
 {
     // Saves the request posted by the request forms (Purchase/Ck_New.aspx, m/ck_new.aspx): the header
-    // fields and the lines as repeated proid/number; answers _item {sid, status, email} as JSON.
+    // fields, the type (ck_type) and the lines as repeated proid/number; answers _item {sid, status, email} as JSON.
     protected void Page_Load(object sender, EventArgs e)
     {
         global::purchase.purchase._item item = new global::purchase.purchase._item { sid = "0", status = "0" };
@@ -52,8 +52,8 @@ public class purchase_new_post : System.Web.UI.Page
             }
             // The lists search the header's product/specs and the issue pages read the lines' product_id/product_name;
             // the helpers write neither.
-            DBHelper.Instance.ExeNonquery(" update purchase_session_lists set product=@product, specs=@specs where id=@sid; update purchase_sessiondetails set product_id=category3id, product_name=category3name where sid=@sid ",
-                new SqlParameter[] { new SqlParameter("@product", product.Length > 500 ? product.Substring(0, 500) : product), new SqlParameter("@specs", specs.Length > 500 ? specs.Substring(0, 500) : specs), new SqlParameter("@sid", sid) });
+            DBHelper.Instance.ExeNonquery(" update purchase_session_lists set product=@product, specs=@specs, ck_type=@ck_type where id=@sid; update purchase_sessiondetails set product_id=category3id, product_name=category3name where sid=@sid ",
+                new SqlParameter[] { new SqlParameter("@product", product.Length > 500 ? product.Substring(0, 500) : product), new SqlParameter("@specs", specs.Length > 500 ? specs.Substring(0, 500) : specs), new SqlParameter("@sid", sid), new SqlParameter("@ck_type", Request.Form["ck_type"] ?? CKType.领用.ToString()) });
             item.sid = sid.ToString();
             item.status = "1";
             item.email = appemail;

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" %>
+<% Response.Redirect("~/Purchase/Default.aspx"); %>
