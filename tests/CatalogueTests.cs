@@ -141,6 +141,9 @@ namespace Suite.Tests
             Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
             Assert.Equal("BSMLCS", Site.Scalar("select pinyin from purchase_categories where id=$i", ("$i", empty)));
             Assert.Equal("QZ-OWN", Site.Scalar("select pinyin from purchase_categories where id=$i", ("$i", kept)));
+            s.Get(P + "XfPinyin.aspx");                                           // nothing left to fill: an empty batch
+            s.Submit(P + "XfPinyin.aspx", new Dictionary<string, string> { ["btn_part"] = "补全空拼音" });
+            Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
             Site.Query("delete from purchase_categories where id in ($a,$b)", ("$a", empty), ("$b", kept));
         }
 

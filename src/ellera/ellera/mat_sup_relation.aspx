@@ -5,7 +5,7 @@
     物品名称：<asp:TextBox ID="txt_name" runat="server"></asp:TextBox>
     商户编号VNR：<asp:TextBox ID="txt_supplycode" runat="server"></asp:TextBox>
     供应商名称：<asp:TextBox ID="txt_supplyname" runat="server"></asp:TextBox>
-    <asp:Button ID="btn_search" runat="server" Text="搜索" /></p>
+    <asp:Button ID="btn_search" runat="server" Text="搜索" OnClick="btn_search_Click" /></p>
     <asp:GridView ID="gv_list" runat="server" DataSourceID="SqlDataSource1" AutoGenerateColumns="False" AllowPaging="True" PageSize="20" EmptyDataText="没有记录">
         <Columns>
             <asp:TemplateField HeaderText="物品编号"><ItemTemplate><a href="r.aspx?t=material&amp;code=<%# Server.UrlEncode(Eval("code") + "") %>&amp;id=<%# Eval("id") %>&amp;defaults=<%# Eval("isdefault") %>"><%# Eval("code") %></a> <a href="r.aspx?t=query_supply&amp;code=<%# Server.UrlEncode(Eval("code") + "") %>">查询</a></ItemTemplate></asp:TemplateField>

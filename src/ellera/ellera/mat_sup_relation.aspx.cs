@@ -13,5 +13,10 @@ namespace ellera.ellera
         {
 
         }
+
+        protected void btn_search_Click(object sender, EventArgs e)
+        {
+            gv_list.DataBind();
+        }
     }
 }
