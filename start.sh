@@ -20,6 +20,10 @@ start_sql() {
   echo $! >"$RUN/sqlserver.pid"; wait_port $SQL_PORT
 }
 
+libs() {   # the browser libraries of package.json, from the npm registry into src/lib/ (its postinstall copies them)
+  [ -f "$ROOT/src/lib/layer/layer.js" ] && [ "$ROOT/node_modules/.package-lock.json" -nt "$ROOT/package-lock.json" ] || (cd "$ROOT" && npm ci --no-audit --no-fund)
+}
+
 start_web() {
   sed -e "s#@ROOT@#$ROOT#g" -e "s#@RUN@#$RUN#g" -e "s#@WEB_PORT@#$WEB_PORT#g" -e "s#@FCGI_PORT@#$FCGI_PORT#g" \
     "$ROOT/nginx.conf" >"$RUN/nginx.conf"
@@ -54,7 +58,7 @@ stop_all() {
 }
 
 case "${1:-start}" in
-  start) stop_all; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
+  start) stop_all; libs; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
          echo "suite started: http://127.0.0.1:$WEB_PORT/Purchase/Default.aspx" ;;
   install) rm -f "$RUN/sql/purchase.db"; install_db ;;
   stop) stop_all ;;

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="chart_amount.aspx.cs" Inherits="purchase.purchase.chart_amount" %>
 <%@ Register Src="~/Purchase/UserControl/ReportingChartTab.ascx" TagPrefix="uc1" TagName="ReportingChartTab" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
-    <script src="../javascript/echarts.simple.min.js"></script>
+    <script src="../../lib/echarts.simple.min.js"></script>
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <uc1:ReportingChartTab ID="ReportingChartTab1" runat="server" CurrentIndex="0" />
