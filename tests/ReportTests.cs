@@ -168,9 +168,9 @@ namespace Suite.Tests
             Assert.Equal("1月" + tag + "=3/出库;1月" + tag + "=5/入库", J(Chart("GetMomthBars").Where(e => e.GetProperty("name").GetString() == "1月" + tag).OrderBy(e => e.GetProperty("value").GetDecimal()).ToArray()).Replace(".00", ""));
             Assert.Empty(Chart("GetDeptPie"));                                        // no year asked: nothing matches
             site.PostBack(P + "chart_num.aspx", new Dictionary<string, string>());
-            Assert.Contains("../javascript/echarts.simple.min.js", site.Html);
+            Assert.Contains("../../lib/echarts.simple.min.js", site.Html);
             Assert.Contains("drawChart(\"chart_dept\", \"GetDeptPie\", \"pie\")", site.Html);
-            site.Get("/Purchase/javascript/echarts.simple.min.js");
+            site.Get("/lib/echarts.simple.min.js");
             Assert.Contains("echarts", site.Html.Substring(0, 2000).ToLower());
         }
 
