@@ -10,8 +10,8 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("appdept") %></td><td><%# Eval("createdate") %></td>
-                <td><%# Purchase.BLL.PurchaseHelper.GetAuditStatus(Eval("issubmit").ToString(), Eval("id").ToString(), Eval("auditstatus").ToString(), Eval("process").ToString()) %> <a id='_a_<%# Eval("id") %>' href='auditing.aspx?id=<%# Eval("id") %>' target="pop">审批</a></td></tr>
+            <tr id='_a_<%# Eval("id") %>'><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("appdept") %></td><td><%# Eval("createdate") %></td>
+                <td><%# Purchase.BLL.PurchaseHelper.GetAuditStatus(Eval("issubmit").ToString(), Eval("id").ToString(), Eval("auditstatus").ToString(), Eval("process").ToString()) %> <a href='auditing.aspx?id=<%# Eval("id") %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></td></tr>
         </ItemTemplate>
         <EmptyDataTemplate>没有记录</EmptyDataTemplate>
     </asp:ListView>
@@ -22,5 +22,4 @@
         SelectCommand="select id, issubmit, process, auditstatus, appusername, appdept, reason, product, createdate from purchase_session_lists where process=1 and auditstatus=0 and waituid=@uid order by id desc">
         <SelectParameters><asp:Parameter Name="uid" Type="Int32" /></SelectParameters>
     </asp:SqlDataSource>
-    <iframe name="pop" style="width:100%;height:300px;border:0"></iframe>
 </asp:Content>

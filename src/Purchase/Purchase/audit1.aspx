@@ -11,13 +11,12 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("useritname") %></td><td><%# Eval("useritdept") %></td><td><%# Eval("createdate") %></td>
-                <td><asp:Label ID="lbl_audit1result" runat="server"></asp:Label> <a id='_a_<%# Eval("id") %>' href='audit1_audit.aspx?id=<%# Eval("id") %>' target="pop">审批</a></td></tr>
+            <tr id='_a_<%# Eval("id") %>'><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("useritname") %></td><td><%# Eval("useritdept") %></td><td><%# Eval("createdate") %></td>
+                <td><asp:Label ID="lbl_audit1result" runat="server"></asp:Label> <a href='audit1_audit.aspx?id=<%# Eval("id") %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></td></tr>
         </ItemTemplate>
         <EmptyDataTemplate>没有记录</EmptyDataTemplate>
     </asp:ListView>
     <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lv_lists" PageSize="20" QueryStringField="page">
         <Fields><asp:NumericPagerField /></Fields>
     </asp:DataPager>
-    <iframe name="pop" style="width:100%;height:300px;border:0"></iframe>
 </asp:Content>

@@ -11,13 +11,12 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("useritname") %></td><td><%# Eval("useritdept") %></td><td><%# Eval("createdate") %></td>
-                <td><%# Eval("audit2status").ToString()=="1" ? "审批同意" : Eval("audit2status").ToString()=="-1" ? "<font color=red>审批拒绝</font>" : "" %> <a id='_a_<%# Eval("id") %>' href='audit2_audit.aspx?id=<%# Eval("id") %>' target="pop">审批</a></td></tr>
+            <tr id='_a_<%# Eval("id") %>'><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("reason") %></td><td><%# Eval("appusername") %></td><td><%# Eval("useritname") %></td><td><%# Eval("useritdept") %></td><td><%# Eval("createdate") %></td>
+                <td><%# Eval("audit2status").ToString()=="1" ? "审批同意" : Eval("audit2status").ToString()=="-1" ? "<font color=red>审批拒绝</font>" : "" %> <a href='audit2_audit.aspx?id=<%# Eval("id") %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></td></tr>
         </ItemTemplate>
         <EmptyDataTemplate>没有记录</EmptyDataTemplate>
     </asp:ListView>
     <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lv_lists" PageSize="20" QueryStringField="page">
         <Fields><asp:NumericPagerField /></Fields>
     </asp:DataPager>
-    <iframe name="pop" style="width:100%;height:300px;border:0"></iframe>
 </asp:Content>

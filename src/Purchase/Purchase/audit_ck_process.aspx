@@ -19,7 +19,7 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr>
+            <tr id="_a_<%#Eval("id")%>">
                 <td><a href="ck_detail.aspx?sid=<%#Eval("id")%>" target="_blank"><%#Eval("id")%></a></td>
                 <td><%#Eval("ck_type")%></td>
                 <td><%#Eval("appusername")%></td>
@@ -32,7 +32,7 @@
                 <td><%#Eval("createdate","{0:yyyy-MM-dd}")%></td>
                 <td><%#GetGiveStatus(Eval("isgive"), Eval("isback"))%></td>
                 <td>
-                    <asp:PlaceHolder ID="pl_fh" runat="server"><a id="_a_<%#Eval("id")%>" href="audit_ck_process_audit.aspx?id=<%#Eval("id")%>" target="_blank">审批发货</a></asp:PlaceHolder>
+                    <asp:PlaceHolder ID="pl_fh" runat="server"><a href="audit_ck_process_audit.aspx?id=<%#Eval("id")%>" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批发货</a></asp:PlaceHolder>
                     <asp:PlaceHolder ID="pl_edit" runat="server"><a id="_b_<%#Eval("id")%>" href="ck_edit.aspx?sid=<%#Eval("id")%>" target="_blank">编辑</a></asp:PlaceHolder>
                 </td>
             </tr>

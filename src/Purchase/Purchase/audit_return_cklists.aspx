@@ -29,7 +29,7 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr>
+            <tr id="_a_<%#Eval("id")%>">
                 <td><a href="ck_detail.aspx?sid=<%#Eval("id")%>" target="_blank"><%#Eval("id")%></a></td>
                 <td><%#Eval("appusername")%></td>
                 <td><%#Eval("appdept")%></td>
@@ -46,7 +46,7 @@
                     <asp:Label ID="lbl_isgive" runat="server" Text='<%#Eval("isgive")%>' Visible="false"></asp:Label>
                     <asp:Button ID="btn_del" runat="server" Text="取消" CommandName="del" CommandArgument='<%#Eval("id")%>' />
                     <asp:PlaceHolder ID="ph_return" runat="server" Visible="false"><asp:Button ID="btn_return" runat="server" Text="归还" CommandName="return" CommandArgument='<%#Eval("id")%>' /></asp:PlaceHolder>
-                    <%#Eval("isreturn").ToString()=="9" ? "<a id=\"_a_"+Eval("id")+"\" href=\"audit_return_audit.aspx?id="+Eval("id")+"\" target=\"_blank\">确认归还</a><span id=\"_b_"+Eval("id")+"\"></span>" : ""%>
+                    <%#Eval("isreturn").ToString()=="9" ? "<a href=\"audit_return_audit.aspx?id="+Eval("id")+"\" onclick=\"layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;\">确认归还</a><span id=\"_b_"+Eval("id")+"\"></span>" : ""%>
                 </td>
             </tr>
         </ItemTemplate>

@@ -3,9 +3,9 @@
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>申请详细</h3>
     <div>状态：<asp:Label ID="lbl_process" runat="server"></asp:Label> <asp:Label ID="lbl_isgive" runat="server" style="display:none"></asp:Label>
-        <asp:PlaceHolder ID="ph_audit" runat="server"><a href='auditing.aspx?id=<%= sid %>' target="pop">审批</a></asp:PlaceHolder>
+        <asp:PlaceHolder ID="ph_audit" runat="server"><a id='_a_<%= sid %>' href='auditing.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></asp:PlaceHolder>
         <asp:PlaceHolder ID="ph_cancel" runat="server"><asp:Button ID="btn_del" runat="server" Text="取消申请" OnClick="btn_del_Click" OnClientClick="return confirm('确定取消?')" /></asp:PlaceHolder>
-        <asp:PlaceHolder ID="pl_fh" runat="server"><a href='__.aspx?id=<%= sid %>' target="pop">发货</a></asp:PlaceHolder>
+        <asp:PlaceHolder ID="pl_fh" runat="server"><a id='_a_<%= sid %>' href='__.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">发货</a></asp:PlaceHolder>
     </div>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
         编号：<asp:Label ID="id" runat="server" ClientIDMode="Static"></asp:Label>
@@ -51,5 +51,4 @@
         <tr><td>行政归档</td><td><asp:Label ID="lbl_note3" runat="server"></asp:Label></td></tr>
     </table>
     <div>流程：<asp:Label ID="lbl_flow" runat="server"></asp:Label></div>
-    <iframe name="pop" style="width:100%;height:300px;border:0"></iframe>
 </asp:Content>

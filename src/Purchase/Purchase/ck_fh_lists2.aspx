@@ -18,7 +18,7 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr>
+            <tr id="_a_<%#Eval("id")%>">
                 <td><a href="ck_detail.aspx?sid=<%#Eval("id")%>" target="_blank"><%#Eval("id")%></a></td>
                 <td><%#Eval("appusername")%></td>
                 <td><%#Eval("useritname")%></td>
@@ -29,7 +29,7 @@
                 <td><%#Eval("createdate","{0:yyyy-MM-dd}")%></td>
                 <td><%#GetGiveStatus(Eval("isgive"))%></td>
                 <td>
-                    <asp:PlaceHolder ID="pl_fh" runat="server"><a id="_a_<%#Eval("id")%>" href="__.aspx?id=<%#Eval("id")%>" target="_blank">发货</a></asp:PlaceHolder>
+                    <asp:PlaceHolder ID="pl_fh" runat="server"><a href="__.aspx?id=<%#Eval("id")%>" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">发货</a></asp:PlaceHolder>
                     <asp:PlaceHolder ID="pl_edit" runat="server"><a href="ck_edit.aspx?sid=<%#Eval("id")%>" target="_blank">编辑</a></asp:PlaceHolder>
                 </td>
             </tr>

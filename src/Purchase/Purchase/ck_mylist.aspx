@@ -23,7 +23,7 @@
             <tr><td><a href='ck_detail.aspx?sid=<%# Eval("id") %>'><%# Eval("id") %></a></td><td><%# Eval("product") %></td><td><%# Eval("specs") %></td><td><%# Eval("appusername") %></td><td><%# Eval("appdept") %></td><td><%# Eval("useritname") %></td><td><%# Eval("useritdept") %></td><td><%# Eval("createdate") %></td>
                 <td><%# Purchase.BLL.PurchaseHelper.GetAuditStatus(Eval("issubmit").ToString(), Eval("id").ToString(), Eval("auditstatus").ToString(), Eval("process").ToString()) %></td>
                 <td><%# Purchase.BLL.PurchaseHelper.GetFhStatus(Eval("process").ToString(), Eval("auditstatus").ToString(), Eval("isgive").ToString()) %>
-                    <%# Eval("isgive").ToString() == "1" ? "<a id='_c_" + Eval("id") + "' href='isok.aspx?id=" + Eval("id") + "' target='pop'>确认收货</a>" : "" %></td>
+                    <%# Eval("isgive").ToString() == "1" ? "<a id='_c_" + Eval("id") + "' href='isok.aspx?id=" + Eval("id") + "' onclick=\"layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;\">确认收货</a>" : "" %></td>
                 <td><asp:Button ID="btn_del" runat="server" Text="取消" CommandName="del" CommandArgument='<%# Eval("id") %>' OnClientClick="return confirm('确定取消?')" />
                     <asp:PlaceHolder ID="ph_print" runat="server"><a href='../m/ck_detail.aspx?sid=<%# Eval("id") %>' target="_blank">打印</a></asp:PlaceHolder></td></tr>
         </ItemTemplate>
@@ -32,5 +32,4 @@
     <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lv_lists" PageSize="20">
         <Fields><asp:NumericPagerField /></Fields>
     </asp:DataPager>
-    <iframe name="pop" style="width:100%;height:300px;border:0"></iframe>
 </asp:Content>
