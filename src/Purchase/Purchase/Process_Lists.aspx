@@ -1,7 +1,22 @@
 <%@ Page Title="" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="Process_Lists.aspx.cs" Inherits="purchase.purchase.Process_Lists" %>
-<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+    <script type="text/javascript">
+        function fh() {
+            var a = [], c = document.getElementsByName('chk');
+            for (var i = 0; i < c.length; i++) if (c[i].checked) a.push(c[i].value);
+            if (a.length == 0) { alert('请选择'); return false; }
+            layer.open({type: 2, area: ['800px', '500px'], content: 'fh2.aspx?id=' + a.join(',')});
+            return false;
+        }
+        function _hide(ids) {
+            var a = ids.split(',');
+            for (var i = 0; i < a.length; i++) document.getElementById('_a_' + a[i]).style.display = 'none';
+        }
+    </script>
+</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>待处理采购</h3>
+    <p><input type="button" value="发货" onclick="return fh()" /></p>
     <p>
         <asp:Button ID="btn_ungen" runat="server" Text="未生成订单" OnClick="btn_ungen_Click" />
         <asp:Button ID="btn_gen" runat="server" Text="已生成订单" OnClick="btn_gen_Click" />
@@ -18,7 +33,7 @@
             </table>
         </LayoutTemplate>
         <ItemTemplate>
-            <tr>
+            <tr id="_a_<%#Eval("id")%>">
                 <td><input type="checkbox" name="chk" value="<%#Eval("id")%>" /></td>
                 <td><%#Eval("id")%></td>
                 <td><a href="ck_detail.aspx?sid=<%#Eval("sid")%>" target="_blank"><%#Eval("sid")%></a></td>
