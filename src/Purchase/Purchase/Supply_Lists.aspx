@@ -8,6 +8,10 @@
             document.getElementById('hf_ids').value = a.join(',');
             return a.length > 0;
         }
+        function edit(a) {
+            layer.open({type: 2, area: ['800px', '500px'], content: a.href, end: function () { document.getElementById('<%= btn_search.ClientID %>').click(); }});
+            return false;
+        }
     </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
@@ -18,7 +22,7 @@
             <p>关键字：<asp:TextBox ID="txt_key" runat="server"></asp:TextBox>
             所属分组：<asp:DropDownList ID="ddl_group" runat="server" AppendDataBoundItems="True"><asp:ListItem Value="">全部</asp:ListItem></asp:DropDownList>
             <asp:Button ID="btn_search" runat="server" Text="搜索" OnClick="btn_search_Click" />
-            <a href="Supply_Addedit.aspx" target="_blank">添加供应商</a>
+            <a href="Supply_Addedit.aspx" onclick="return edit(this)">添加供应商</a>
             <asp:LinkButton ID="btn_del" runat="server" OnClick="btn_del_Click" OnClientClick="return getids() && confirm('确定删除选中的供应商吗？');">删除</asp:LinkButton></p>
             <asp:ListView ID="ListView1" runat="server" DataSourceID="SqlDataSource1">
                 <LayoutTemplate>
@@ -30,7 +34,7 @@
                 <ItemTemplate>
                     <tr>
                         <td><input type="checkbox" name="cb_id" value="<%# Eval("id") %>" /></td>
-                        <td><a href="Supply_Addedit.aspx?id=<%# Eval("id") %>" target="_blank"><%# Eval("supplyname") %></a></td>
+                        <td><a href="Supply_Addedit.aspx?id=<%# Eval("id") %>" onclick="return edit(this)"><%# Eval("supplyname") %></a></td>
                         <td><%# Eval("supplycode") %></td>
                         <td><%# Eval("contactname") %></td>
                         <td><%# Eval("mobile") %></td>
