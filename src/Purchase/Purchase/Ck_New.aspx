@@ -10,7 +10,7 @@
             <td>使用部门</td><td><asp:DropDownList ID="useritdept" runat="server"></asp:DropDownList></td><td></td><td></td></tr>
         <tr><td>申请理由</td><td colspan="5"><asp:TextBox ID="reason" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
     </table>
-    <p><input id="key" /> <a href="#" onclick="return searchPro()">搜索物品</a> | <a href="#" onclick="window.open('Pop_Products.aspx');return false;">选择物品</a></p>
+    <p><input id="key" /> <a href="#" onclick="return searchPro()">搜索物品</a> | <a href="#" onclick="layer.open({type: 2, area: ['800px', '500px'], content: 'Pop_Products.aspx'});return false;">选择物品</a></p>
     <div id="found"></div>
     <table>
         <thead><tr><th>物品</th><th>规格</th><th>单位</th><th>数量</th><th></th></tr></thead>

@@ -18,7 +18,9 @@
         <p>最小库存MOQ：<asp:TextBox ID="moq" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>运输方式：<asp:DropDownList ID="ddl_shipmethod" runat="server" ClientIDMode="Static"></asp:DropDownList></p>
         <p>供应商V.Nr：<asp:TextBox ID="supplycode" runat="server" ClientIDMode="Static"></asp:TextBox>
-        供应商名：<asp:TextBox ID="supplyname" runat="server" ClientIDMode="Static"></asp:TextBox></p>
+        供应商名：<asp:TextBox ID="supplyname" runat="server" ClientIDMode="Static"></asp:TextBox>
+        <a href="Pop_Supply2.aspx" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">选择供应商</a>
+        <a href="Supply_search.aspx" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">搜索供应商</a></p>
         <p>供应商料号：<asp:TextBox ID="supplyprocode" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>价格备注：<asp:TextBox ID="pricenote" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>制造商：<asp:TextBox ID="manufacturer" runat="server" ClientIDMode="Static"></asp:TextBox>

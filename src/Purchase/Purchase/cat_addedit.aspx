@@ -1,7 +1,6 @@
 <%@ Page Title="物品" Language="C#" MasterPageFile="~/Purchase/Purchase/pur.Master" AutoEventWireup="true" CodeBehind="cat_addedit.aspx.cs" Inherits="purchase.purchase.Cat_AddEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server">
     <script type="text/javascript">
-        var layer = { closeAll: function () { } };
         function Rrfresh(cid) {
             var a = document.getElementById('hfatta_' + cid).value.split('|'), s = '';
             for (var i = 0; i < a.length; i++) if (a[i] != '') s += '<a href="' + a[i] + '" target="_blank">' + a[i] + '</a> ';
@@ -42,10 +41,12 @@
         <p>供应商料号：<asp:TextBox ID="supplyprocode" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>最小库存MOQ：<asp:TextBox ID="moq" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>供应商V.Nr：<asp:TextBox ID="supplycode" runat="server" ClientIDMode="Static"></asp:TextBox>
-        供应商名：<asp:TextBox ID="supplyname" runat="server" ClientIDMode="Static"></asp:TextBox></p>
+        供应商名：<asp:TextBox ID="supplyname" runat="server" ClientIDMode="Static"></asp:TextBox>
+        <a href="Pop_Supply2.aspx" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">选择供应商</a>
+        <a href="Supply_search.aspx" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">搜索供应商</a></p>
         <p>默认采购人：<asp:TextBox ID="defaultuser" runat="server" ClientIDMode="Static"></asp:TextBox></p>
         <p>附件：<span id="list_t123"></span>
-        <iframe src="<%= apppath %>SimlpeUploadFile.aspx?cid=t123" style="height:40px;border:0"></iframe>
+        <a href="<%= apppath %>SimlpeUploadFile.aspx?cid=t123" onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">上传附件</a>
         <asp:Literal ID="lt_upload" runat="server"></asp:Literal>
         <textarea name="hfatta_t123" id="hfatta_t123" style="display:none"><asp:Literal ID="lt_attach" runat="server"></asp:Literal></textarea>
         <textarea name="hfatta_t123_with_remove" id="hfatta_t123_with_remove" style="display:none"><asp:Literal ID="lt_editattach" runat="server"></asp:Literal></textarea></p>
