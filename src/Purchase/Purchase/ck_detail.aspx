@@ -3,9 +3,11 @@
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>申请详细</h3>
     <div>状态：<asp:Label ID="lbl_process" runat="server"></asp:Label> <asp:Label ID="lbl_isgive" runat="server" style="display:none"></asp:Label>
-        <asp:PlaceHolder ID="ph_audit" runat="server"><a id='_a_<%= sid %>' href='auditing.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></asp:PlaceHolder>
+        <span id='_a_<%= sid %>'>
+        <asp:PlaceHolder ID="ph_audit" runat="server"><a href='auditing.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">审批</a></asp:PlaceHolder>
         <asp:PlaceHolder ID="ph_cancel" runat="server"><asp:Button ID="btn_del" runat="server" Text="取消申请" OnClick="btn_del_Click" OnClientClick="return confirm('确定取消?')" /></asp:PlaceHolder>
-        <asp:PlaceHolder ID="pl_fh" runat="server"><a id='_a_<%= sid %>' href='__.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">发货</a></asp:PlaceHolder>
+        <asp:PlaceHolder ID="pl_fh" runat="server"><a href='__.aspx?id=<%= sid %>' onclick="layer.open({type: 2, area: ['800px', '500px'], content: this.href}); return false;">发货</a></asp:PlaceHolder>
+        </span>
     </div>
     <asp:Panel ID="pnl1" runat="server" ClientIDMode="Static">
         编号：<asp:Label ID="id" runat="server" ClientIDMode="Static"></asp:Label>
