@@ -20,6 +20,10 @@ start_sql() {
   echo $! >"$RUN/sqlserver.pid"; wait_port $SQL_PORT
 }
 
+libs() {   # the browser libraries of package.json, from the npm registry into src/lib/ (its postinstall copies them)
+  [ -f "$ROOT/src/lib/layer/layer.js" ] && [ "$ROOT/node_modules/.package-lock.json" -nt "$ROOT/package-lock.json" ] || (cd "$ROOT" && npm ci --no-audit --no-fund)
+}
+
 start_web() {
   sed -e "s#@ROOT@#$ROOT#g" -e "s#@RUN@#$RUN#g" -e "s#@WEB_PORT@#$WEB_PORT#g" -e "s#@FCGI_PORT@#$FCGI_PORT#g" \
     "$ROOT/nginx.conf" >"$RUN/nginx.conf"
@@ -33,7 +37,7 @@ install_db() {   # the program's own installer page creates the database on a ne
   [ -f "$RUN/sql/purchase.db" ] && return 0
   rm -f "$ROOT/src/helpdesk/Install/lock.txt"
   local url="http://127.0.0.1:$WEB_PORT/helpdesk/Install/Default.aspx" page vs ev
-  page=$(curl -s "$url")
+  for i in $(seq 1 30); do page=$(curl -s "$url") && [[ "$page" == *__VIEWSTATE* ]] && break; sleep 1; done   # the first request compiles the folder
   vs=$(echo "$page" | grep -o 'id="__VIEWSTATE" value="[^"]*"' | sed 's/.*value="//;s/"$//')
   ev=$(echo "$page" | grep -o 'id="__EVENTVALIDATION" value="[^"]*"' | sed 's/.*value="//;s/"$//')
   curl -s -o "$RUN/install.html" "$url" --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" \
@@ -54,7 +58,7 @@ stop_all() {
 }
 
 case "${1:-start}" in
-  start) stop_all; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
+  start) stop_all; libs; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
          echo "suite started: http://127.0.0.1:$WEB_PORT/Purchase/Default.aspx" ;;
   install) rm -f "$RUN/sql/purchase.db"; install_db ;;
   stop) stop_all ;;

@@ -181,9 +181,9 @@ namespace Suite.Tests
             Assert.Equal("文具=10;纸张=2", J(Chart("GetCategoryPie", "2003")));
             Assert.Empty(Chart("GetDeptPie"));                                        // no year asked: nothing matches
             site.PostBack(P + "chart_num.aspx", new Dictionary<string, string>());
-            Assert.Contains("../javascript/echarts.simple.min.js", site.Html);
+            Assert.Contains("../../lib/echarts.simple.min.js", site.Html);
             Assert.Contains("drawChart(\"chart_dept\", \"GetDeptPie\", \"pie\")", site.Html);
-            site.Get("/Purchase/javascript/echarts.simple.min.js");
+            site.Get("/lib/echarts.simple.min.js");
             Assert.Contains("echarts", site.Html.Substring(0, 2000).ToLower());
         }
 
