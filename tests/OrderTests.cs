@@ -189,7 +189,7 @@ namespace Suite.Tests
             var oid = PurchaseFixture.MakeOrder(s, "PO-" + PurchaseFixture.Tag(), line);
             s.PostBack(P + "Process_Lists.aspx", new Dictionary<string, string> { ["txt_id"] = line.ToString(), ["search"] = "查询" });
             Assert.Contains(name, s.Html);
-            Assert.Equal(1, Regex.Matches(s.Html, "name=\"chk\"").Count);
+            Assert.Single(Regex.Matches(s.Html, "name=\"chk\""));
             Assert.Contains("r.aspx?t=orderdetail&amp;sid=" + r.Sid + "&amp;ids=" + line + "&#39;", s.Html);
             s.Get("/ellera/ellera/r.aspx?t=orderdetail&sid=" + r.Sid + "&ids=" + line, follow: false);
             Assert.Equal("/Purchase/Purchase/OrderDetail.aspx?oid=" + oid + "&t=view", s.Last.Headers.Location.OriginalString);

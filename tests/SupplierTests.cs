@@ -187,9 +187,13 @@ namespace Suite.Tests
             s.Submit(E + "mat_sup_relation.aspx", new Dictionary<string, string> { ["txt_code"] = "SP-M2", ["btn_search"] = "搜索" });
             Assert.Contains("ajax/del_mat_sup_relation.aspx?id=" + m + "&amp;defaults=1", s.Html);    // the default supplier on the material
             Assert.Contains("ajax/del_mat_sup_relation.aspx?id=" + link + "&amp;defaults=0", s.Html); // a price link
+            var list = s.Html;
             s.Get(E + "ajax/del_mat_sup_relation.aspx?id=" + link + "&defaults=0");
             Assert.Equal("", s.Html);
             Assert.Null(Site.Scalar("select id from purchase_supply_product where id=$i", ("$i", link)));
+            s.Html = list;                                                                              // the list's script searches again, same filter
+            s.Submit(E + "mat_sup_relation.aspx", new Dictionary<string, string> { ["txt_code"] = "SP-M2", ["btn_search"] = "搜索" });
+            Assert.DoesNotContain("id=" + link + "&amp;defaults=0", s.Html);
             s.Get(E + "ajax/del_mat_sup_relation.aspx?id=" + m + "&defaults=1");
             var row = Site.Query("select supplycode,supplyname,pricenote from purchase_categories where id=$i", ("$i", m)).Single();
             Assert.All(row.Values, v => Assert.Equal("", v));                                          // default cleared, material kept
