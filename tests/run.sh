@@ -5,7 +5,6 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 cd "$ROOT"
 dotnet build web.csproj -nologo -v q 2>&1 | grep -E " error |Warn|Error" | sort -u
 [ "${PIPESTATUS[0]}" = 0 ] || { echo "0 passed, 1 failed"; exit 1; }
-npm ci --no-audit --no-fund || { echo "0 passed, 1 failed"; exit 1; }
 rm -rf .run/sql .run/sqlbin .run/mail .run/qywx
 ./start.sh start || { ./start.sh stop; echo "0 passed, 1 failed"; exit 1; }
 dotnet test tests/Tests.csproj -nologo 2>&1 | tee .run/test.log
