@@ -42,8 +42,11 @@ install_db() {   # the program's own installer page creates the database on a ne
   ev=$(echo "$page" | grep -o 'id="__EVENTVALIDATION" value="[^"]*"' | sed 's/.*value="//;s/"$//')
   curl -s -o "$RUN/install.html" "$url" --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" \
     --data-urlencode "svr=tcp:127.0.0.1,$SQL_PORT" --data-urlencode "db=purchase" --data-urlencode "uid=sa" \
-    --data-urlencode "pwd=sa" --data-urlencode "Button1=安装"
+    --data-urlencode "pwd=sa" --data-urlencode "Button1=安装" || true   # the page rewrites web.config, and the restart may cut its answer off
+  for i in $(seq 1 30); do [ -f "$RUN/sql/purchase.db" ] && break; sleep 1; done
   [ -f "$RUN/sql/purchase.db" ] || { echo "database not created, see $RUN/install.html" >&2; return 1; }
+  sleep 3; for i in $(seq 1 150); do [ "$(curl -s -m 10 -o /dev/null -w '%{http_code}' "http://127.0.0.1:$WEB_PORT/Purchase/deny.aspx")" = 200 ] && return 0; sleep 1; done
+  echo "the application did not answer after the install" >&2; return 1
 }
 
 stop_all() {

@@ -152,12 +152,13 @@ namespace Suite.Tests
         {
             var name = "分类选择" + PurchaseFixture.Tag();
             var pid = PurchaseFixture.Product(name, 1);
+            var other = PurchaseFixture.Product(name + "另类", 1);                                                                       // in a category of its own
             var s = new Site().Login();
             s.PostBack(P + "Cat_1.aspx", new Dictionary<string, string> { ["txt_catname"] = name, ["txt_pinyin"] = "", ["add"] = "添加" });   // drops the cached categories
             s.Post(P + "product_lists.aspx", new[] { new KeyValuePair<string, string>("__VIEWSTATE", "") });                              // and the cached products
             s.Get(P + "Pop_Products.aspx");
             Assert.Contains(name, s.Html);
-            Assert.True(Regex.Matches(s.Html, "data-id=").Count > 1);
+            Assert.Contains("data-id='" + other + "'", s.Html);
             s.Submit(P + "Pop_Products.aspx", new Dictionary<string, string> { ["ddl_cat1"] = Site.Scalar("select cat1id from v_proTable where proid=$p", ("$p", pid)).ToString(), ["__EVENTTARGET"] = "ddl_cat1" });
             Assert.Equal("data-id='" + pid + "'", Regex.Matches(s.Html, "data-id='[^']*'").Single().Value);
             Site.Query("delete from purchase_categories where catname=$n and iscat=1", ("$n", name));

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.Json;
-using System.Threading;
 using NPOI.XSSF.UserModel;
 using Xunit;
 
@@ -235,27 +234,9 @@ namespace Suite.Tests
             finally { File.WriteAllBytes(file, original); }
         }
 
-        /// <summary>After a web.config write the application restarts a little later (sign-ins are lost):
-        /// signs in again and opens the page until it shows the switch as expected. Mono now and then
-        /// misses a change made soon after a restart, so the file is written again (same bytes) every
-        /// 10 s; a request caught by the restart may hang, so each try gives up after 10 s.</summary>
-        static Site WhenSwitch(string page, bool on, string file)
-        {
-            for (int i = 0; ; i++)
-            {
-                if (i % 10 == 9) File.WriteAllBytes(file, File.ReadAllBytes(file));
-                try
-                {
-                    var s = new Site();
-                    s.Http.Timeout = TimeSpan.FromSeconds(10);
-                    s.Login().Get(page);
-                    if (s.Last.StatusCode == HttpStatusCode.OK && s.Html.Contains("checked=\"checked\"") == on) return s;
-                }
-                catch (Exception) when (i < 60) { }
-                if (i >= 60) throw new Exception("the switch did not show " + on);
-                Thread.Sleep(1000);
-            }
-        }
+        /// <summary>Signs in and opens the page until the restarted application shows the switch as expected.</summary>
+        static Site WhenSwitch(string page, bool on, string file) =>
+            Site.AfterConfigWrite(file, s => s.Login().Get(page).StatusCode == HttpStatusCode.OK && s.Html.Contains("checked=\"checked\"") == on);
 
         [Fact]
         public void NoticeSwitchSavedInWebConfig()

@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Suite.Tests
@@ -14,10 +17,19 @@ namespace Suite.Tests
 
         static Site Install(string svr)
         {
-            var s = new Site();
-            s.Get(Page);
-            s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = "purchase", ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
-            return s;
+            for (int i = 0; ; i++)
+                try
+                {
+                    var s = new Site();
+                    s.Get(Page);
+                    s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = "purchase", ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
+                    return s;
+                }
+                catch (Exception e) when (i < 2 && (e is HttpRequestException || e is TaskCanceledException))
+                {   // the page rewrites web.config, and the restart may cut its answer off: install again
+                    Site.WaitReady();
+                    File.Delete(Lock);
+                }
         }
 
         [Fact]

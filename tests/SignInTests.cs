@@ -76,17 +76,10 @@ namespace Suite.Tests
             try
             {
                 System.IO.File.WriteAllText(config, System.Text.Encoding.UTF8.GetString(original).Replace("key=\"isusead\" value=\"0\"", "key=\"isusead\" value=\"1\""));
-                var s = new Site();
-                for (int i = 0; i < 5 && s.Last?.StatusCode != HttpStatusCode.Found; i++)
-                {
-                    Site.WaitReady();
-                    s.Get("/Book/login.aspx");
-                    s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = "zhangsan", ["txt_pwd"] = "Pass1234", ["Button1"] = "登录" });
-                }
-                Assert.Equal(HttpStatusCode.Found, s.Last.StatusCode);
+                Site.AfterConfigWrite(config, s => SignIn(s, "zhangsan", "Pass1234"));   // a directory account signs in
                 Assert.Single(Site.Query("select uid from users_users where username='zhangsan'"));
 
-                s = new Site();
+                var s = new Site();
                 s.Get("/Book/login.aspx");
                 s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = "zhangsan", ["txt_pwd"] = "wrong", ["Button1"] = "登录" });
                 Assert.Contains("登录失败", s.Html);
@@ -94,8 +87,15 @@ namespace Suite.Tests
             finally
             {
                 System.IO.File.WriteAllBytes(config, original);
-                Site.WaitReady();
+                Site.AfterConfigWrite(config, s => SignIn(s, Site.Admin, Site.AdminPassword));   // the program's own accounts sign in again
             }
+        }
+
+        static bool SignIn(Site s, string user, string password)
+        {
+            s.Get("/Book/login.aspx");
+            s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = user, ["txt_pwd"] = password, ["Button1"] = "登录" });
+            return s.Last.StatusCode == HttpStatusCode.Found;
         }
 
         [Fact]
@@ -131,12 +131,12 @@ namespace Suite.Tests
         {
             Site.Query("delete from users_users where username='mailme'");
             Site.Query("insert into users_users (username,password,displayname,email) values ('mailme','secret9','M','mailme@example.com')");
-            var before = Site.Mails().Count;
+            var before = Site.Mails();
             var s = new Site();
             s.Get("/Purchase/getpassword.aspx");
             s.Submit("/Purchase/getpassword.aspx", new Dictionary<string, string> { ["myemail"] = "mailme@example.com", ["btn_getpassword"] = "发送" });
             Assert.Contains("系统已经把账户发送到您的邮件里", s.Html);
-            var mail = Site.Mails().Skip(before).Single();
+            var mail = Site.Mails().Except(before).Single();
             Assert.Contains("mailme@example.com", mail);
             Assert.Contains("secret9", mail);
 

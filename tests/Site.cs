@@ -125,6 +125,26 @@ namespace Suite.Tests
                 catch (Exception) { }
         }
 
+        /// <summary>After a web.config write the application restarts a little later: tries on a new Site until
+        /// it answers as wanted. Mono now and then misses a change made soon after a restart, so the file is
+        /// written again (same bytes) every 10 s; a request caught by the restart may hang, so each try gives up after 10 s.</summary>
+        public static Site AfterConfigWrite(string file, Func<Site, bool> wanted)
+        {
+            for (int i = 0; ; i++)
+            {
+                if (i % 10 == 9) File.WriteAllBytes(file, File.ReadAllBytes(file));
+                try
+                {
+                    var s = new Site();
+                    s.Http.Timeout = TimeSpan.FromSeconds(10);
+                    if (wanted(s)) return s;
+                }
+                catch (Exception) when (i < 60) { }
+                if (i >= 60) throw new Exception("the application did not answer as wanted after " + file + " changed");
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+
         public Site Login(string user = Admin, string password = AdminPassword)
         {
             Get("/Book/login.aspx");
