@@ -76,7 +76,7 @@ namespace Suite.Tests
             try
             {
                 System.IO.File.WriteAllText(config, System.Text.Encoding.UTF8.GetString(original).Replace("key=\"isusead\" value=\"0\"", "key=\"isusead\" value=\"1\""));
-                Site.AfterConfigWrite(config, s => SignIn(s, "zhangsan", "Pass1234"));   // a directory account signs in
+                Site.AfterConfigWrite(config, s => s.Login("zhangsan", "Pass1234") != null);   // a directory account signs in
                 Assert.Single(Site.Query("select uid from users_users where username='zhangsan'"));
 
                 var s = new Site();
@@ -87,15 +87,8 @@ namespace Suite.Tests
             finally
             {
                 System.IO.File.WriteAllBytes(config, original);
-                Site.AfterConfigWrite(config, s => SignIn(s, Site.Admin, Site.AdminPassword));   // the program's own accounts sign in again
+                Site.AfterConfigWrite(config, s => s.Login() != null);   // the program's own accounts sign in again
             }
-        }
-
-        static bool SignIn(Site s, string user, string password)
-        {
-            s.Get("/Book/login.aspx");
-            s.Submit("/Book/login.aspx", new Dictionary<string, string> { ["txt_username"] = user, ["txt_pwd"] = password, ["Button1"] = "登录" });
-            return s.Last.StatusCode == HttpStatusCode.Found;
         }
 
         [Fact]
