@@ -25,6 +25,7 @@ libs() {   # the browser libraries of package.json, from the npm registry into s
 }
 
 start_web() {
+  [ -f "$ROOT/src/bin/purchase.dll" ] || dotnet build "$ROOT/web.csproj" >"$RUN/webbuild.log" 2>&1
   sed -e "s#@ROOT@#$ROOT#g" -e "s#@RUN@#$RUN#g" -e "s#@WEB_PORT@#$WEB_PORT#g" -e "s#@FCGI_PORT@#$FCGI_PORT#g" \
     "$ROOT/nginx.conf" >"$RUN/nginx.conf"
   MONO_ENV_OPTIONS=--debug nohup fastcgi-mono-server4 --applications=/:"$ROOT/src/" --socket=tcp:127.0.0.1:$FCGI_PORT \
@@ -61,8 +62,8 @@ stop_all() {
 }
 
 case "${1:-start}" in
+  install) stop_all; rm -f "$RUN/sql/purchase.db" "$RUN/sql/purchase.db-wal" "$RUN/sql/purchase.db-shm" ;&
   start) stop_all; libs; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
          echo "suite started: http://127.0.0.1:$WEB_PORT/Purchase/Default.aspx" ;;
-  install) rm -f "$RUN/sql/purchase.db"; install_db ;;
   stop) stop_all ;;
 esac
