@@ -62,8 +62,8 @@ stop_all() {
 }
 
 case "${1:-start}" in
-  install) stop_all; rm -f "$RUN/sql/purchase.db" "$RUN/sql/purchase.db-wal" "$RUN/sql/purchase.db-shm" ;&
-  start) stop_all; libs; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
+  start|install) stop_all; [ "$1" != install ] || rm -f "$RUN/sql/purchase.db" "$RUN/sql/purchase.db-wal" "$RUN/sql/purchase.db-shm"
+         libs; start_sql; type start_services >/dev/null 2>&1 && start_services; start_web; install_db
          echo "suite started: http://127.0.0.1:$WEB_PORT/Purchase/Default.aspx" ;;
   stop) stop_all ;;
 esac
