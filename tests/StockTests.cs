@@ -26,10 +26,20 @@ namespace Suite.Tests
 
             s.Get(P + "audit_ck_process_audit.aspx?id=" + r.Sid);
             Assert.Contains(name, s.Html);
+            var state = s.Html;
             s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("txt_note", "已备好", "btnSubmit", "同意发货"));
             Assert.Equal(7, PurchaseFixture.Stock(pid));
             Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
             Assert.Equal(1L, Convert.ToInt64(Col("audit3status", r.Sid)));
+            foreach (var button in new[] { "btnSubmit", "btnDeny" })     // the same form sent again: approved or refused
+            {
+                s.Html = state;
+                s.Submit(P + "audit_ck_process_audit.aspx?id=" + r.Sid, F("txt_note", "再次", button, button == "btnDeny" ? "拒绝" : "同意发货"));
+            }
+            s.Get(P + "fh2.aspx?id=" + r.Lines[0]);                       // its line ticked in the pending list
+            s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("btnSubmit", "确认发货"));
+            Assert.Equal(7, PurchaseFixture.Stock(pid));
+            Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
 
             s.PostBack(P + "ck_fh.aspx", F("txt_key", name, "btnsearch", "查询"));
             Assert.Contains("已发货", s.Html);
@@ -88,11 +98,16 @@ namespace Suite.Tests
             var pid = PurchaseFixture.Product(name, 10);
             var r = PurchaseFixture.Request(s, pid, true, 1, 2);
             s.Get(P + "fh2.aspx?id=" + r.Lines[0]);
+            var state = s.Html;
             s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("txt_note", "第一批", "btnSubmit", "确认发货"));
             Assert.Equal(9, PurchaseFixture.Stock(pid));
             Assert.Equal(0L, Convert.ToInt64(Col("isgive", r.Sid)));
-            s.Get(P + "fh2.aspx?id=" + r.Lines[1]);
-            s.Submit(P + "fh2.aspx?id=" + r.Lines[1], F("txt_note", "第二批", "btnSubmit", "确认发货"));
+            s.Html = state;                                  // the same form submitted again
+            s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("txt_note", "第一批", "btnSubmit", "确认发货"));
+            Assert.Equal(9, PurchaseFixture.Stock(pid));
+            var both = r.Lines[0] + "," + r.Lines[1];         // the shipped line ticked again with the next one
+            s.Get(P + "fh2.aspx?id=" + both);
+            s.Submit(P + "fh2.aspx?id=" + both, F("txt_note", "第二批", "btnSubmit", "确认发货"));
             Assert.Equal(7, PurchaseFixture.Stock(pid));
             Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
             s.Get(P + "fh2.aspx?id=1;x");                    // ids the page cannot use: no ship button

@@ -55,10 +55,10 @@ namespace  purchase.purchase
                                                    new SqlParameter("@fhnote", note)
                                               };
 
-            string sql = " update purchase_session_lists    set isgive=1 ,  fhnote=fhnote+' '+@fhnote where id=" + id + "; ";
+            string sql = " update purchase_session_lists    set isgive=1 ,  fhnote=fhnote+' '+@fhnote where id=" + id + " and isgive=0; ";
 
-            DBHelper.Instance.ExeNonquery(sql, parms);
-
+            if (DBHelper.Instance.ExeNonquery(sql, parms) > 0)
+            {
 
             sql = "";
             DataSet d = DBHelper.Instance.ExeDataSet("select product_id, number from  purchase_sessiondetails where isfh=0 and sid=" + id);
@@ -75,6 +75,7 @@ namespace  purchase.purchase
 
             sql = " update purchase_sessiondetails set isfh=1 where sid=" + id + "";
             DBHelper.Instance.ExeNonquery(sql);
+            }
 
 
             Cache.Remove("purchase_products");

@@ -38,9 +38,9 @@ namespace purchase.purchase
 
                                          };
 
-            var sql = $@" update purchase_session_lists set isgive=1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=1 where id={id}; ";
+            var sql = $@" update purchase_session_lists set isgive=1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=1 where id={id} and isgive=0; ";
 
-            DBHelper.Instance.ExeNonquery(sql, parameters);
+            int count = DBHelper.Instance.ExeNonquery(sql, parameters);
             
             var sql0 = "";
             
@@ -48,12 +48,14 @@ namespace purchase.purchase
             
 
 
+            if (count > 0)
             {
-                var ds = DBHelper.Instance.ExeDataSet($"select product_id, number from  purchase_sessiondetails where sid={id}");
+                var ds = DBHelper.Instance.ExeDataSet($"select product_id, number from  purchase_sessiondetails where sid={id} and isfh=0");
                 foreach (System.Data.DataRow r in ds.Tables[0].Rows)
                 {
                     sql0 +=$" update purchase_categories set currentInStore=currentInStore-({r["number"]})  where id={r["product_id"]} ; ";
                 }
+                sql0 += $" update purchase_sessiondetails set isfh=1 where sid={id} ; ";
 
                 DBHelper.Instance.ExeNonquery(sql0);
 
@@ -78,12 +80,12 @@ namespace purchase.purchase
 
                                          };
 
-            var sql = $@" update purchase_session_lists set isgive=-1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=-1 where id={id}; ";
+            var sql = $@" update purchase_session_lists set isgive=-1 , audit3uid={uid}, audit3name=@name, audit3date=getdate(), audit3note=@contents, audit3status=-1 where id={id} and isgive=0; ";
 
-            DBHelper.Instance.ExeNonquery(sql, parameters);
+            int count = DBHelper.Instance.ExeNonquery(sql, parameters);
 
 
-            if (Helper.IsSendmail)
+            if (count > 0 && Helper.IsSendmail)
             {
                 string toemail = Convert.ToString(DBHelper.Instance.ExeScalar(" declare @appuid int  select @appuid=appuid from purchase_session_lists where id=@id  select email from users_users where uid=@appuid ", new SqlParameter[] { new SqlParameter("@id", id) }));
                 if (toemail.Contains("@"))

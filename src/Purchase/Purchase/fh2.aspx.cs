@@ -44,8 +44,12 @@ namespace purchase.purchase
 
             string sql = "";
 
-            sql = " update purchase_sessiondetails set isfh=1 where id in (" + id + ")";
-            DBHelper.Instance.ExeNonquery(sql);
+            string fhids = "0";
+            foreach (string one in id.Split(','))
+            {
+                sql = " update purchase_sessiondetails set isfh=1 where isfh=0 and id=" + one;
+                if (DBHelper.Instance.ExeNonquery(sql) > 0) fhids += "," + one;
+            }
 
             sql = " select sid from purchase_sessiondetails where id in (" + id + ") group by sid  ";
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
@@ -56,7 +60,7 @@ namespace purchase.purchase
 
                     sql = "";
 
-                    ds = DBHelper.Instance.ExeDataSet("select product_id, sum(number) as number from  purchase_sessiondetails where id in (" + id + ") group by product_id ");
+                    ds = DBHelper.Instance.ExeDataSet("select product_id, sum(number) as number from  purchase_sessiondetails where id in (" + fhids + ") group by product_id ");
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         sql = sql + " update purchase_categories set currentInStore=currentInStore-(" + row["number"] + ")  where id=" + row["product_id"] + " ; ";
