@@ -8,7 +8,7 @@ namespace purchase.purchase
 {
     public partial class table_ck_huizong : System.Web.UI.Page
     {
-        public bool isshowme = false;//只显示自己的
+        public bool isshowme { get { return ViewState["isshowme"] as bool? == true; } set { ViewState["isshowme"] = value; } }//只显示自己的
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!Page.IsPostBack)

@@ -11,7 +11,7 @@ namespace purchase.purchase
     public partial class table_ck_detail : System.Web.UI.Page
     {
         
-        public bool isshowme=false;
+        public bool isshowme { get { return ViewState["isshowme"] as bool? == true; } set { ViewState["isshowme"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {
