@@ -295,9 +295,13 @@ auditstatus,process,
 appdept,types
 from purchase_sessiondetails left   join purchase_session_lists on
 purchase_sessiondetails.sid=purchase_session_lists.id 
-
+where auditstatus=@auditstatus and process=@process
 ";
-            return DBHelper.Instance.ExeDataSet(sql);
+            SqlParameter[] parms = {
+                                  new SqlParameter("@auditstatus", EnumHelper.GetNumberByEnum(auditstatus)),
+                                  new SqlParameter("@process", EnumHelper.GetNumberByEnum(applystatus))
+                              };
+            return DBHelper.Instance.ExeDataSet(sql, parms);
         }
 
         /// <summary>
