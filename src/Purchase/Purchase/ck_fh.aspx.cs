@@ -30,7 +30,7 @@ namespace purchase.purchase
             }
             if (txt_end.Text != "")
             {
-                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1) + "'";
+                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1).ToString("yyyy-MM-dd") + "'";
             }
             if (txt_key.Text != "")
             {
@@ -86,7 +86,7 @@ where 1=1
             }
             if (txt_useritdept.Text != "")
             {
-                sql += " and purchase_session_lists.appdept like '%" + txt_useritdept.Text.Replace("'", "''") + "%'";
+                sql += " and purchase_session_lists.useritdept like '%" + txt_useritdept.Text.Replace("'", "''") + "%'";
             }
             if (txt_start.Text != "")
             {
@@ -94,7 +94,7 @@ where 1=1
             }
             if (txt_end.Text != "")
             {
-                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1) + "'";
+                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1).ToString("yyyy-MM-dd") + "'";
             }
             if (txt_key.Text != "")
             {

@@ -54,7 +54,7 @@ namespace purchase.purchase
  sum(number*price) as rowtotal  
 
   from v_report_sessiondetails  where 
-          createdate>='" + txt_from.Text.Replace("'", "''") + "' and createdate<'" + DateTime.Parse(txt_to.Text).AddDays(1) + "'  group by useritdept, useritname, cat3name, spec";
+          createdate>='" + txt_from.Text.Replace("'", "''") + "' and createdate<'" + DateTime.Parse(txt_to.Text).AddDays(1).ToString("yyyy-MM-dd") + "'  group by useritdept, useritname, cat3name, spec";
             DataSet d = DBHelper.Instance.ExeDataSet(sql);
             string fileurl = Guid.NewGuid() + ".xlsx";
 
