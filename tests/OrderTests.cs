@@ -287,6 +287,19 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void StockInSentTwiceAtOnceIsBookedOnce()
+        {
+            var pid = PurchaseFixture.Product("双入库" + PurchaseFixture.Tag(), 5);
+            var po = "PO-" + PurchaseFixture.Tag();
+            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(s, pid, true).Lines);
+            var many = Enumerable.Range(0, 8).Select(i => new Site().Login()).ToArray();
+            foreach (var t in many) t.Post(P + "rk_po.aspx", new[] { new KeyValuePair<string, string>("__VIEWSTATE", "") });
+            System.Threading.Tasks.Parallel.ForEach(many, t => t.Submit(P + "rk_po.aspx", new Dictionary<string, string> { ["txt_po"] = po, ["btn_add"] = "入库" }));
+            Assert.Equal(9, PurchaseFixture.Stock(pid));
+            Assert.Single(Site.Query("select id from purchase_po_in_lists where ordername=@po", ("@po", po)));
+        }
+
+        [Fact]
         public void DeletedReceiptTakesItsStockBack()
         {
             var name = "退库品" + PurchaseFixture.Tag();

@@ -27,9 +27,9 @@ namespace purchase.purchase
                 return;
             }
 
-            sql = "select  COUNT(*)  from purchase_order_lists where ordernum='" + po + @"' and isrk=1 ";
-            num = int.Parse(DBHelper.Instance.ExeScalar(sql).ToString());
-            if (num > 0)
+            sql = "update purchase_order_lists set isrk=1 where ordernum='" + po + @"' and isnull(isrk,0)<>1 ";
+            num = DBHelper.Instance.ExeNonquery(sql);
+            if (num == 0)
             {
                 Helper.Result(this, "该订单号已经入库");
                 return;
