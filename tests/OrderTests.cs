@@ -145,6 +145,7 @@ namespace Suite.Tests
             Assert.Contains(name, s.Html);
 
             var po = "PO-" + PurchaseFixture.Tag();
+            Site.Query("update purchase_sessiondetails set price=1234567.89 where id=@id", ("@id", r.Lines[0]));
             var oid = PurchaseFixture.MakeOrder(s, po, r.Lines);
             var o = Site.Query("select * from purchase_order_lists where id=@id", ("@id", oid)).Single();
             Assert.Equal(name + "供应商", o["supplyname"]);
@@ -152,6 +153,7 @@ namespace Suite.Tests
             var d = Site.Query("select * from purchase_order_details where oid=@id", ("@id", oid)).Single();
             Assert.Equal(pid, Convert.ToInt64(d["cat3id"]));
             Assert.Equal(4m, Convert.ToDecimal(d["number"]));
+            Assert.Equal(4938271.56m, Convert.ToDecimal(d["totalprice"]));   // more digits than a float holds
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select isgenorder from purchase_sessiondetails where id=@id", ("@id", r.Lines[0]))));
 
             s.Get(P + "OrderDetail.aspx?t=view&oid=" + oid);

@@ -397,7 +397,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     string piece = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_piece")).Text;
                     string number = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_number")).Text;
                     string price = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_price")).Text;
-                    string totalprice = (float.Parse(number) * float.Parse(price)).ToString();
+                    string totalprice = (decimal.Parse(number) * decimal.Parse(price)).ToString();
                     string intro = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_intro")).Text;
                     string appdate = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_appdate")).Text;
                     string useitdept = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_useitdept")).Text;
@@ -573,7 +573,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     string piece = ((System.Web.UI.WebControls.Label)item.FindControl("piece")).Text;
                     string number = ((System.Web.UI.WebControls.Label)item.FindControl("number")).Text;
                     string price = ((System.Web.UI.WebControls.Label)item.FindControl("price")).Text;
-                    string totalprice = (float.Parse(number) * float.Parse(price)).ToString();
+                    string totalprice = (decimal.Parse(number) * decimal.Parse(price)).ToString();
                     string intro = ((System.Web.UI.WebControls.Label)item.FindControl("intro")).Text;
                     string appdate = ((System.Web.UI.WebControls.Label)item.FindControl("appdate")).Text;
                     string useitdept = ((System.Web.UI.WebControls.Label)item.FindControl("useitdept")).Text;
