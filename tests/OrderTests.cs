@@ -167,6 +167,22 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void OrderFormRefusesVisitorsAndASecondSubmit()
+        {
+            var line = PurchaseFixture.Request(s, PurchaseFixture.Product("访客品" + PurchaseFixture.Tag(), 0), true).Lines[0];
+            var path = P + "OrderDetail.aspx?ids=" + line;
+            s.Get(path);
+            var form = s.Html;
+            var visitor = new Site { Html = form };   // not signed in, posting the order form back
+            PurchaseFixture.PostForm(visitor, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            Assert.Empty(Site.Query("select id from purchase_order_details where siddetailid=@id", ("@id", line)));
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            s.Html = form;                            // the same form sent again, as a double click does
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            Assert.Single(Site.Query("select id from purchase_order_details where siddetailid=@id", ("@id", line)));
+        }
+
+        [Fact]
         public void ProcessListTabsAndCancelRefusedForApprovedLines()
         {
             var name = "待处理" + PurchaseFixture.Tag();

@@ -102,7 +102,7 @@ namespace purchase.purchase
 
                 if (uid <= 0)
                 {
-                    if (Request.QueryString["g"] == "p")
+                    if (Request.QueryString["g"] == "p" && Request.IsLocal)
                     {
                         ph_pdf.Visible = false;
                     }
@@ -281,6 +281,11 @@ namespace purchase.purchase
                     btn_edit.Visible = false;
 
                 }
+            }
+            else if (uid <= 0)
+            {
+                Response.Redirect("~/Book/login.aspx");
+                return;
             }
 
         }
@@ -475,6 +480,11 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
         protected void btn_agree_Click(object sender, EventArgs e)
         {
             Session["c"] = null;
+            if (DBHelper.Instance.ExeNonquery(" update purchase_sessiondetails set isgenorder=1 where id in (" + this.ids + ") and isnull(isgenorder,0)=0 ") == 0)
+            {
+                Helper.Result(this, "该记录已经生成订单");
+                return;
+            }
             string procodes = "";
             string codes = "";
             string txt = "insert into  purchase_order_lists (ordernum,";
