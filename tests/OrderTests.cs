@@ -145,6 +145,7 @@ namespace Suite.Tests
             Assert.Contains(name, s.Html);
 
             var po = "PO-" + PurchaseFixture.Tag();
+            Site.Query("update purchase_sessiondetails set price=1234567.89 where id=@id", ("@id", r.Lines[0]));
             var oid = PurchaseFixture.MakeOrder(s, po, r.Lines);
             var o = Site.Query("select * from purchase_order_lists where id=@id", ("@id", oid)).Single();
             Assert.Equal(name + "供应商", o["supplyname"]);
@@ -152,6 +153,7 @@ namespace Suite.Tests
             var d = Site.Query("select * from purchase_order_details where oid=@id", ("@id", oid)).Single();
             Assert.Equal(pid, Convert.ToInt64(d["cat3id"]));
             Assert.Equal(4m, Convert.ToDecimal(d["number"]));
+            Assert.Equal(4938271.56m, Convert.ToDecimal(d["totalprice"]));   // more digits than a float holds
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select isgenorder from purchase_sessiondetails where id=@id", ("@id", r.Lines[0]))));
 
             s.Get(P + "OrderDetail.aspx?t=view&oid=" + oid);
@@ -162,6 +164,22 @@ namespace Suite.Tests
             Assert.Contains(name, s.Html);
             s.PostBack(P + "orders.aspx", new Dictionary<string, string> { ["btn_processed"] = "已处理订单" });
             Assert.Contains(name, s.Html);
+        }
+
+        [Fact]
+        public void OrderFormRefusesVisitorsAndASecondSubmit()
+        {
+            var line = PurchaseFixture.Request(s, PurchaseFixture.Product("访客品" + PurchaseFixture.Tag(), 0), true).Lines[0];
+            var path = P + "OrderDetail.aspx?ids=" + line;
+            s.Get(path);
+            var form = s.Html;
+            var visitor = new Site { Html = form };   // not signed in, posting the order form back
+            PurchaseFixture.PostForm(visitor, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            Assert.Empty(Site.Query("select id from purchase_order_details where siddetailid=@id", ("@id", line)));
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            s.Html = form;                            // the same form sent again, as a double click does
+            PurchaseFixture.PostForm(s, path, new Dictionary<string, string> { ["txt_orderno"] = "PO-" + PurchaseFixture.Tag(), ["btn_agree"] = "确认生成采购单" });
+            Assert.Single(Site.Query("select id from purchase_order_details where siddetailid=@id", ("@id", line)));
         }
 
         [Fact]
@@ -284,6 +302,19 @@ namespace Suite.Tests
             PurchaseFixture.Vendor(s, P + "rk_detail.aspx?id=" + inid);
             s.Get(P + "JY_rkMx.aspx?pid=" + pid);
             Assert.Contains(name + "供应商", s.Html);
+        }
+
+        [Fact]
+        public void StockInSentTwiceAtOnceIsBookedOnce()
+        {
+            var pid = PurchaseFixture.Product("双入库" + PurchaseFixture.Tag(), 5);
+            var po = "PO-" + PurchaseFixture.Tag();
+            PurchaseFixture.MakeOrder(s, po, PurchaseFixture.Request(s, pid, true).Lines);
+            var many = Enumerable.Range(0, 8).Select(i => new Site().Login()).ToArray();
+            foreach (var t in many) t.Post(P + "rk_po.aspx", new[] { new KeyValuePair<string, string>("__VIEWSTATE", "") });
+            System.Threading.Tasks.Parallel.ForEach(many, t => t.Submit(P + "rk_po.aspx", new Dictionary<string, string> { ["txt_po"] = po, ["btn_add"] = "入库" }));
+            Assert.Equal(9, PurchaseFixture.Stock(pid));
+            Assert.Single(Site.Query("select id from purchase_po_in_lists where ordername=@po", ("@po", po)));
         }
 
         [Fact]

@@ -102,7 +102,7 @@ namespace purchase.purchase
 
                 if (uid <= 0)
                 {
-                    if (Request.QueryString["g"] == "p")
+                    if (Request.QueryString["g"] == "p" && Request.IsLocal)
                     {
                         ph_pdf.Visible = false;
                     }
@@ -282,6 +282,11 @@ namespace purchase.purchase
 
                 }
             }
+            else if (uid <= 0)
+            {
+                Response.Redirect("~/Book/login.aspx");
+                return;
+            }
 
         }
         #region 绑定商品
@@ -397,7 +402,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     string piece = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_piece")).Text;
                     string number = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_number")).Text;
                     string price = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_price")).Text;
-                    string totalprice = (float.Parse(number) * float.Parse(price)).ToString();
+                    string totalprice = (decimal.Parse(number) * decimal.Parse(price)).ToString();
                     string intro = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_intro")).Text;
                     string appdate = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_appdate")).Text;
                     string useitdept = ((System.Web.UI.WebControls.TextBox)item.FindControl("txt_useitdept")).Text;
@@ -475,6 +480,11 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
         protected void btn_agree_Click(object sender, EventArgs e)
         {
             Session["c"] = null;
+            if (DBHelper.Instance.ExeNonquery(" update purchase_sessiondetails set isgenorder=1 where id in (" + this.ids + ") and isnull(isgenorder,0)=0 ") == 0)
+            {
+                Helper.Result(this, "该记录已经生成订单");
+                return;
+            }
             string procodes = "";
             string codes = "";
             string txt = "insert into  purchase_order_lists (ordernum,";
@@ -573,7 +583,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     string piece = ((System.Web.UI.WebControls.Label)item.FindControl("piece")).Text;
                     string number = ((System.Web.UI.WebControls.Label)item.FindControl("number")).Text;
                     string price = ((System.Web.UI.WebControls.Label)item.FindControl("price")).Text;
-                    string totalprice = (float.Parse(number) * float.Parse(price)).ToString();
+                    string totalprice = (decimal.Parse(number) * decimal.Parse(price)).ToString();
                     string intro = ((System.Web.UI.WebControls.Label)item.FindControl("intro")).Text;
                     string appdate = ((System.Web.UI.WebControls.Label)item.FindControl("appdate")).Text;
                     string useitdept = ((System.Web.UI.WebControls.Label)item.FindControl("useitdept")).Text;
