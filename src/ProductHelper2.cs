@@ -594,10 +594,9 @@ values(
     /// <returns></returns>
     public static DataSet ProductAllGetOut(AuditStatus auditstatus, ApplyingStatus applystatus)
     {
-        // The auditstatus and applystatus arguments do not filter; the result is the same as for
-        // all lines.
-        string sql = "\r\n\r\nselect purchase_sessiondetails.*, \r\nauditstatus,process,\r\nappdept,types\r\nfrom purchase_sessiondetails left   join purchase_session_lists on\r\npurchase_sessiondetails.sid=purchase_session_lists.id \r\n\r\n";
-        return DBHelper.Instance.ExeDataSet(sql);
+        string sql = "\r\n\r\nselect purchase_sessiondetails.*, \r\nauditstatus,process,\r\nappdept,types\r\nfrom purchase_sessiondetails left   join purchase_session_lists on\r\npurchase_sessiondetails.sid=purchase_session_lists.id \r\nwhere auditstatus=@auditstatus and process=@process\r\n";
+        SqlParameter[] parms = { new SqlParameter("@auditstatus", EnumHelper.GetNumberByEnum(auditstatus)), new SqlParameter("@process", EnumHelper.GetNumberByEnum(applystatus)) };
+        return DBHelper.Instance.ExeDataSet(sql, parms);
     }
 
     #endregion
