@@ -146,6 +146,15 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void SupplierYearTableShowsNamesAsText()
+        {
+            // on a postback the year buttons keep their offsets: the fourth (0) asks for "0-1-1" to "1-1-1", which the stand-in reads as before 2001
+            Receipt("A<B & C" + tag, "笔" + tag, 2, 3, "1999-03-05 00:00:00.000");
+            site.PostBack(P + "table_rk_supply.aspx", new Dictionary<string, string> { ["__EVENTTARGET"] = "ctl00$ContentPlaceHolder1$lb_y4", ["__EVENTARGUMENT"] = "" });
+            Assert.Contains("<td>A&lt;B &amp; C" + tag + "</td><td>--</td><td>--</td><td>6</td>", site.Html);
+        }
+
+        [Fact]
         public void RequestExportFiltersByApplicantStatusKeyAndDates()
         {
             var app = "导出人" + tag;

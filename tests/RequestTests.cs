@@ -140,6 +140,18 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void MobileDetailShowsStoredTextAsText()
+        {
+            int sid = Save(As("rq_app"), reason: "A<B & C");
+            Route(sid);
+            Decide(As("rq_sup"), sid, "1", "X<Y & Z");
+            var s = As("rq_app");
+            s.Get("/Purchase/m/ck_detail.aspx?sid=" + sid, false);
+            Assert.Contains("id=\"reason\">A&lt;B &amp; C<", s.Html);
+            Assert.Contains("【同意】 X&lt;Y &amp; Z<br>主管乙<br>", s.Html);   // the approval's own line breaks stay
+        }
+
+        [Fact]
         public void SaveWithoutLinesSavesNothing()
         {
             var s = As("rq_app");

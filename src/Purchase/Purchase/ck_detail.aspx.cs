@@ -54,19 +54,19 @@ namespace Purchase.Purchase
 
                 ///状态
                 lbl_flow.Text = "(1)";
-                lbl_flow.Text += dr["audit1name"].ToString() == "" ? "--" : dr["audit1name"];
+                lbl_flow.Text += dr["audit1name"].ToString() == "" ? "--" : HttpUtility.HtmlEncode(dr["audit1name"].ToString());
                 lbl_flow.Text += " -> ";
                 lbl_flow.Text += "(2)";
-                lbl_flow.Text += dr["audit2name"].ToString() == "" ? "--" : dr["audit2name"];
+                lbl_flow.Text += dr["audit2name"].ToString() == "" ? "--" : HttpUtility.HtmlEncode(dr["audit2name"].ToString());
                 lbl_flow.Text += " -> ";
                 lbl_flow.Text += "(3)";
-                lbl_flow.Text += dr["cgmgrname"].ToString() == "" ? "--" : dr["cgmgrname"];
+                lbl_flow.Text += dr["cgmgrname"].ToString() == "" ? "--" : HttpUtility.HtmlEncode(dr["cgmgrname"].ToString());
                 lbl_flow.Text += " -> ";
                 lbl_flow.Text += "(4)";
-                lbl_flow.Text += dr["mgrname"].ToString() == "" ? "--" : dr["mgrname"];
+                lbl_flow.Text += dr["mgrname"].ToString() == "" ? "--" : HttpUtility.HtmlEncode(dr["mgrname"].ToString());
                 lbl_flow.Text += " -> ";
                 lbl_flow.Text += "(5)";
-                lbl_flow.Text += dr["audit3name"].ToString() == "" ? "--" : dr["audit3name"];
+                lbl_flow.Text += dr["audit3name"].ToString() == "" ? "--" : HttpUtility.HtmlEncode(dr["audit3name"].ToString());
                 lbl_flow.Text += " ->(6)等待仓库发货";
 
                 //当前登陆人是审核人
@@ -94,7 +94,7 @@ namespace Purchase.Purchase
                         }
                         else
                         {
-                            l.Text = dr[id].ToString().Replace("<br>", "\r\n");
+                            l.Text = HttpUtility.HtmlEncode(dr[id].ToString().Replace("<br>", "\r\n"));
                         }
                     }
 
@@ -103,37 +103,37 @@ namespace Purchase.Purchase
 
               
 
-                this.lbl_noteapp.Text = dr["appusername"] + "<br>" + DtHelper.GetDayTime(dr["createdate"]);
+                this.lbl_noteapp.Text = HttpUtility.HtmlEncode(dr["appusername"].ToString()) + "<br>" + DtHelper.GetDayTime(dr["createdate"]);
 
 
                 if (dr["audit1uid"].ToString() == "0")
                 { this.lbl_note1.Text = "--"; }
                 else
-                { this.lbl_note1.Text = dr["audit1note"].ToString(); }
+                { this.lbl_note1.Text = HttpUtility.HtmlEncode(dr["audit1note"].ToString()).Replace("&lt;br&gt;", "<br>"); }
 
 
                 if (dr["audit2uid"].ToString() == "0")
                 { this.lbl_note2.Text = "--"; }
                 else
-                { this.lbl_note2.Text = dr["audit2note"].ToString(); }
+                { this.lbl_note2.Text = HttpUtility.HtmlEncode(dr["audit2note"].ToString()).Replace("&lt;br&gt;", "<br>"); }
 
 
                 if (dr["cgmgruid"].ToString() == "0")
                 { this.lbl_notecgmgr.Text = "--"; }
                 else
-                { this.lbl_notecgmgr.Text = dr["cgmgrnote"].ToString(); }
+                { this.lbl_notecgmgr.Text = HttpUtility.HtmlEncode(dr["cgmgrnote"].ToString()).Replace("&lt;br&gt;", "<br>"); }
 
 
                 if (dr["mgruid"].ToString() == "0")
                 { this.lbl_notemgr.Text = "--"; }
                 else
-                { this.lbl_notemgr.Text = dr["mgrnote"].ToString(); }
+                { this.lbl_notemgr.Text = HttpUtility.HtmlEncode(dr["mgrnote"].ToString()).Replace("&lt;br&gt;", "<br>"); }
 
 
                 if (dr["audit3uid"].ToString() == "0")
                 { this.lbl_note3.Text = "--"; }
                 else
-                { this.lbl_note3.Text = dr["audit3note"].ToString(); }
+                { this.lbl_note3.Text = HttpUtility.HtmlEncode(dr["audit3note"].ToString()).Replace("&lt;br&gt;", "<br>"); }
 
                
 

@@ -78,7 +78,7 @@ namespace purchase.purchase
                         }
                         else
                         {
-                            lb.Text = drow[qid].ToString().Replace("<br>","\r\n");
+                            lb.Text = HttpUtility.HtmlEncode(drow[qid].ToString().Replace("<br>","\r\n"));
                         }
                     }
                 }

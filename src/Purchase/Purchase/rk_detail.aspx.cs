@@ -31,7 +31,7 @@ select * from purchase_po_in_lists where id=" + id + @" select * from purchase_p
                     if (row["ordername"].ToString() != "")
                     {
                         this.ph_po.Visible = true;
-                        ordername = row["ordername"].ToString();                  
+                        ordername = HttpUtility.HtmlEncode(row["ordername"].ToString());                  
                     }
                    
                     foreach (Control c in pnl1.Controls)
@@ -52,7 +52,7 @@ select * from purchase_po_in_lists where id=" + id + @" select * from purchase_p
                             }
                             else
                             {
-                                lbl.Text = row[name].ToString().Replace("<br>", "\r\n");
+                                lbl.Text = HttpUtility.HtmlEncode(row[name].ToString().Replace("<br>", "\r\n"));
                             }
                         }
                     }

@@ -64,7 +64,7 @@ namespace purchase.purchase
             string _replace = "";
             foreach (string _supply in l_supply) {
                 _first = template;
-                _first = _first.Replace("$dept$", _supply);
+                _first = _first.Replace("$dept$", HttpUtility.HtmlEncode(_supply));
                 for (int m = 1; m <= 12; m++) {
                     _replace = "";
                     DataView dv = dt.DefaultView;

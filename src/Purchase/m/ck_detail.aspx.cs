@@ -56,13 +56,13 @@ namespace purchase.m
                         }
                         else
                         {
-                            lb.Text = row[cid].ToString().Replace("<br>","\r\n");
+                            lb.Text = HttpUtility.HtmlEncode(row[cid].ToString().Replace("<br>","\r\n"));
                         }
                     }
                 }
 
                 //附加审核信息
-                lbl_noteapp.Text = row["appusername"] + "<br>" + DtHelper.GetDayTime(row["createdate"]);
+                lbl_noteapp.Text = HttpUtility.HtmlEncode(row["appusername"].ToString()) + "<br>" + DtHelper.GetDayTime(row["createdate"]);
 
                 //审核
                 if (row["audit1uid"].ToString() == "0")
@@ -70,7 +70,7 @@ namespace purchase.m
                     lbl_note1.Text = "--";
                 }
                 else {
-                    lbl_note1.Text = row["audit1note"].ToString(); 
+                    lbl_note1.Text = HttpUtility.HtmlEncode(row["audit1note"].ToString()).Replace("&lt;br&gt;", "<br>"); 
                 }
                 if (row["audit2uid"].ToString() == "0")
                 {
@@ -78,7 +78,7 @@ namespace purchase.m
                 }
                 else
                 {
-                    lbl_note2.Text = row["audit2note"].ToString();
+                    lbl_note2.Text = HttpUtility.HtmlEncode(row["audit2note"].ToString()).Replace("&lt;br&gt;", "<br>");
                 }
                 if (row["cgmgruid"].ToString() == "0")
                 {
@@ -86,7 +86,7 @@ namespace purchase.m
                 }
                 else
                 {
-                    lbl_notecgmgr.Text = row["cgmgrnote"].ToString();
+                    lbl_notecgmgr.Text = HttpUtility.HtmlEncode(row["cgmgrnote"].ToString()).Replace("&lt;br&gt;", "<br>");
                 }
                 if (row["mgruid"].ToString() == "0")
                 {
@@ -94,7 +94,7 @@ namespace purchase.m
                 }
                 else
                 {
-                    lbl_notemgr.Text = row["mgrnote"].ToString();
+                    lbl_notemgr.Text = HttpUtility.HtmlEncode(row["mgrnote"].ToString()).Replace("&lt;br&gt;", "<br>");
                 }
                 if (row["audit3uid"].ToString() == "0")
                 {
@@ -102,7 +102,7 @@ namespace purchase.m
                 }
                 else
                 {
-                    lbl_note3.Text = row["audit3note"].ToString();
+                    lbl_note3.Text = HttpUtility.HtmlEncode(row["audit3note"].ToString()).Replace("&lt;br&gt;", "<br>");
                 }
 
                 //明细表
