@@ -154,6 +154,10 @@ namespace Suite.Tests
         {
             var s = As("rq_app");
             int sid = Save(s);
+            // someone else cannot submit the applicant's request
+            var sup = As("rq_sup");
+            sup.PostBack("/Purchase/Purchase/purchase_nextstep.aspx?init=1&sid=" + sid, new Dictionary<string, string> { ["ddl_audit1"] = "0", ["ddl_audit2"] = "0", ["btn_submit"] = "提交" });
+            Assert.Contains("只能提交自己的申请", sup.Html);
             s.Get("/Purchase/Purchase/purchase_nextstep.aspx?init=1&sid=" + sid, false);
             Assert.Equal("http://www.vendor-site.example/", s.Last.Headers.Location.ToString());
             s.PostBack("/Purchase/Purchase/purchase_nextstep.aspx?init=1&sid=" + sid, new Dictionary<string, string> { ["ddl_audit1"] = "0", ["ddl_audit2"] = "0", ["btn_submit"] = "提交" });
@@ -204,6 +208,13 @@ namespace Suite.Tests
         {
             int sid = Save(As("rq_app"));
             Route(sid);
+            // someone who is none of its approvers cannot refuse it
+            var app = As("rq_app");
+            app.Get("/Purchase/Purchase/auditing.aspx?id=" + sid);
+            app.Submit("/Purchase/Purchase/auditing.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_auditstatus"] = "-1", ["txt_note"] = "不要", ["btnSubmit"] = "提交" });
+            Assert.Contains("您不是该申请的审批人", app.Html);
+            Assert.Equal(0, Int(Row(sid)["auditstatus"]));
+            Assert.Equal(0L, Site.Scalar("select max(isdel) from purchase_sessiondetails where sid=$id", ("$id", sid)));
             var mails = Seen();
             Decide(As("rq_sup"), sid, "-1", "不需要");
             var r = Row(sid);
@@ -224,13 +235,22 @@ namespace Suite.Tests
             var sup = As("rq_sup");
             sup.Post("/Purchase/Purchase/audit1.aspx", new[] { F("__VIEWSTATE", "") });
             Assert.Contains("audit1_audit.aspx?id=" + sid + "'", sup.Html);
+            // only the assigned approver of each level decides it
+            var mgr = As("rq_mgr");
+            mgr.Get("/Purchase/Purchase/audit1_audit.aspx?id=" + sid);
+            mgr.Submit("/Purchase/Purchase/audit1_audit.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "越级", ["btnSubmit"] = "提交" });
+            Assert.Contains("您不是该申请的审批人", mgr.Html);
+            Assert.Equal(0, Int(Row(sid)["audit1status"]));
             var mails = Seen();
             sup.Get("/Purchase/Purchase/audit1_audit.aspx?id=" + sid);
             sup.Submit("/Purchase/Purchase/audit1_audit.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "一级同意", ["btnSubmit"] = "提交" });
             Assert.Equal(1, Int(Row(sid)["audit1status"]));
             Assert.True(MailTo(mails, "rq_mgr@example.com", "行政用品采购审批"));
+            sup.Get("/Purchase/Purchase/audit2_audit.aspx?id=" + sid);
+            sup.Submit("/Purchase/Purchase/audit2_audit.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "越级", ["btnSubmit"] = "提交" });
+            Assert.Contains("您不是该申请的审批人", sup.Html);
+            Assert.Equal(0, Int(Row(sid)["audit2status"]));
 
-            var mgr = As("rq_mgr");
             mgr.Post("/Purchase/Purchase/audit2.aspx", new[] { F("__VIEWSTATE", "") });
             Assert.Contains("audit2_audit.aspx?id=" + sid + "'", mgr.Html);
             mails = Seen();
@@ -287,6 +307,12 @@ namespace Suite.Tests
 
             app.PostBack("/Purchase/Purchase/ck_mylist.aspx", new Dictionary<string, string> { ["btnsearch"] = "查询" });
             Assert.Contains("isok.aspx?id=" + sid + "'", app.Html);
+            // only the applicant confirms or refuses the receipt
+            var op = As("rq_op");
+            op.Get("/Purchase/Purchase/isok.aspx?id=" + sid);
+            op.Submit("/Purchase/Purchase/isok.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "-1", ["txt_note"] = "不收", ["btnSubmit"] = "提交" });
+            Assert.Contains("只能确认自己的申请", op.Html);
+            Assert.Equal(1, Int(Row(sid)["isgive"]));
             app.Get("/Purchase/Purchase/isok.aspx?id=" + sid);
             app.Submit("/Purchase/Purchase/isok.aspx?id=" + sid, new Dictionary<string, string> { ["ddl_totalpoint"] = "1", ["txt_note"] = "收到", ["btnSubmit"] = "提交" });
             Assert.Contains("_c_" + sid, app.Html);

@@ -25,6 +25,8 @@ namespace purchase.purchase
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
             int id =   int.Parse(Request.QueryString["id"] );
+            if (Convert.ToString(DBHelper.Instance.ExeScalar(" select audit1uid from purchase_session_lists where id=@id", new SqlParameter[] { new SqlParameter("@id", id) })) != uid.ToString())
+            { Helper.Result(this, "您不是该申请的审批人"); return; }
             string note = txt_note.Text;
                 SqlParameter[] parms = {
                                   new SqlParameter("@id",id),

@@ -35,6 +35,8 @@ namespace Purchase.Purchase
         string cgmgruid = drx["cgmgruid"].ToString();
         string mgruid = drx["mgruid"].ToString();
         string audit3uid = drx["audit3uid"].ToString();
+        if (!new[] { audit1uid, audit2uid, cgmgruid, mgruid, audit3uid }.Contains(uid.ToString()))
+        { Helper.Result(this, "您不是该申请的审批人"); return; }
 
         string note = txt_note.Text;
 

@@ -17,6 +17,8 @@ namespace purchase.purchase
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
             int id = int.Parse(Request.QueryString["id"]);
+            if (Convert.ToString(DBHelper.Instance.ExeScalar(" select appuid from purchase_session_lists where id=@id", new SqlParameter[] { new SqlParameter("@id", id) })) != uid.ToString())
+            { Helper.Result(this, "只能确认自己的申请"); return; }
             string note = txt_note.Text;
 
             if (ddl_totalpoint.SelectedItem.Value == "-1")

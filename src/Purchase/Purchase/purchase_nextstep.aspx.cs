@@ -146,6 +146,8 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             int sidNumber;
             if (!int.TryParse(sid, out sidNumber))
             { return; }
+            if (Convert.ToString(DBHelper.Instance.ExeScalar(" select appuid from purchase_session_lists where id=@id", new SqlParameter[] { new SqlParameter("@id", sidNumber) })) != uid.ToString())
+            { Helper.Result(this, "只能提交自己的申请"); return; }
 
             string id = "0";
             string name = "";
