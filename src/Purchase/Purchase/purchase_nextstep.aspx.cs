@@ -173,7 +173,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
                 }
                 else
                 {
-                    sql += " audit1uid=" + ddl_audit1.SelectedItem.Value + ", audit1name='" + ddl_audit1.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                    sql += " audit1uid=" + ddl_audit1.SelectedItem.Value + ", audit1name='" + DisplayName(ddl_audit1.SelectedItem).Replace("'", "''") + @"', ";
                 }
             }
             else
@@ -193,7 +193,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
                 }
                 else
                 {
-                    sql += " audit2uid=" + ddl_audit2.SelectedItem.Value + ", audit2name='" + ddl_audit2.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                    sql += " audit2uid=" + ddl_audit2.SelectedItem.Value + ", audit2name='" + DisplayName(ddl_audit2.SelectedItem).Replace("'", "''") + @"', ";
                 }
             }
             else
@@ -211,7 +211,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
                 }
                 else
                 {
-                    sql += " cgmgruid=" + ddl_cgmgr.SelectedItem.Value + ", cgmgrname='" + ddl_cgmgr.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                    sql += " cgmgruid=" + ddl_cgmgr.SelectedItem.Value + ", cgmgrname='" + DisplayName(ddl_cgmgr.SelectedItem).Replace("'", "''") + @"', ";
                 }
             }
             else
@@ -232,7 +232,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
                 }
                 else
                 {
-                    sql += " mgruid=" + ddl_mgr.SelectedItem.Value + ", mgrname='" + ddl_mgr.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                    sql += " mgruid=" + ddl_mgr.SelectedItem.Value + ", mgrname='" + DisplayName(ddl_mgr.SelectedItem).Replace("'", "''") + @"', ";
                 }
             }
             else
@@ -247,7 +247,7 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             if (ddl_adminop.SelectedItem != null)
             {
                 
-                    sql += " audit3uid=" + ddl_adminop.SelectedItem.Value + ", audit3name='" + ddl_adminop.SelectedItem.Text.Split('-')[1].Replace("'", "''") + @"', ";
+                    sql += " audit3uid=" + ddl_adminop.SelectedItem.Value + ", audit3name='" + DisplayName(ddl_adminop.SelectedItem).Replace("'", "''") + @"', ";
 }
             else
             {
@@ -299,11 +299,16 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
             {
                 if (ddl.SelectedItem.Value != "0")
                 {
-                    return ddl.SelectedItem.Value + "$" + ddl.SelectedItem.Text.Split('-')[1];
+                    return ddl.SelectedItem.Value + "$" + DisplayName(ddl.SelectedItem);
 
                 }
             }
             return "";
+        }
+
+        private string DisplayName(ListItem item)
+        {
+            return Convert.ToString(DBHelper.Instance.ExeScalar(" select displayname from users_users where uid=@uid", new SqlParameter[] { new SqlParameter("@uid", int.Parse(item.Value)) }));
         }
     }
 }
