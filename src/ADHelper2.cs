@@ -477,7 +477,7 @@ public class ADHelper2
             ArrayList al = GetUserGroup(loginName,domain);
                 foreach (string s in al)
                 {
-                    if (s.ToLower().Trim() == "administrators" || s.ToLower().Trim() == "domain admin")
+                    if (s.ToLower().Trim() == "administrators" || s.ToLower().Trim() == "domain admins")
                     {
                         return "0";
                     }
@@ -624,16 +624,18 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
+        try
+        {
+            rootDe.Path = userEntry.Parent.Path;
+            rootDe.Children.Remove(userEntry);
 
-
-        rootDe.Path = userEntry.Parent.Path;
-        rootDe.Children.Remove(userEntry);
-
-        rootDe.CommitChanges();
-        rootDe.Close();
-
-
-        Imp.StopImpersonate();
+            rootDe.CommitChanges();
+            rootDe.Close();
+        }
+        finally
+        {
+            Imp.StopImpersonate();
+        }
     }
     /// <summary>
     /// 删除账户
@@ -663,16 +665,19 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
+        try
+        {
+            int ctlValue = int.Parse(userEntry.Properties["userAccountControl"].Value.ToString());
+            userEntry.Properties["userAccountControl"].Value = ctlValue |
+               Convert.ToInt32(ADS_USER_FLAG_ENUM.ADS_UF_ACCOUNTDISABLE);
 
-
-        int ctlValue = int.Parse(userEntry.Properties["userAccountControl"].Value.ToString());
-        userEntry.Properties["userAccountControl"].Value = ctlValue |
-           Convert.ToInt32(ADS_USER_FLAG_ENUM.ADS_UF_ACCOUNTDISABLE);
-
-        userEntry.CommitChanges();
-        userEntry.Close();
-
-        Imp.StopImpersonate(); 
+            userEntry.CommitChanges();
+            userEntry.Close();
+        }
+        finally
+        {
+            Imp.StopImpersonate();
+        }
     }
 
     /// <summary>
@@ -703,17 +708,20 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
+        try
+        {
+            int ctlValue = int.Parse(userEntry.Properties["userAccountControl"].Value.ToString());
+            userEntry.Properties["userAccountControl"].Value =
+              ctlValue & ~Convert.ToInt32(ADS_USER_FLAG_ENUM.ADS_UF_ACCOUNTDISABLE);
 
 
-        int ctlValue = int.Parse(userEntry.Properties["userAccountControl"].Value.ToString());
-        userEntry.Properties["userAccountControl"].Value =
-          ctlValue & ~Convert.ToInt32(ADS_USER_FLAG_ENUM.ADS_UF_ACCOUNTDISABLE);
-
-
-        userEntry.CommitChanges();
-        userEntry.Close();
-
-        Imp.StopImpersonate();
+            userEntry.CommitChanges();
+            userEntry.Close();
+        }
+        finally
+        {
+            Imp.StopImpersonate();
+        }
     }
     /// <summary>
     /// 启用账户
@@ -745,12 +753,16 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
-
-        userEntry.Invoke("SetPassword", new object[] { newPassword });
-        userEntry.CommitChanges();
-        userEntry.Close();
-
-        Imp.StopImpersonate();
+        try
+        {
+            userEntry.Invoke("SetPassword", new object[] { newPassword });
+            userEntry.CommitChanges();
+            userEntry.Close();
+        }
+        finally
+        {
+            Imp.StopImpersonate();
+        }
     }
     public static void ChangePwd2(string loginName, string newPassword,string domain)
     {
@@ -905,13 +917,17 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
+        try
+        {
+            userEntry.MoveTo(newEntry);
 
-        userEntry.MoveTo(newEntry);
-
-        newEntry.CommitChanges();
-        newEntry.Close();
-
-        Imp.StopImpersonate();
+            newEntry.CommitChanges();
+            newEntry.Close();
+        }
+        finally
+        {
+            Imp.StopImpersonate();
+        }
 
     }
 
@@ -966,16 +982,20 @@ public class ADHelper2
         IdentityImpersonation Imp = new IdentityImpersonation(info.Username, info.Password, info.Domain);
 
         Imp.BeginImpersonate();
-
-        for (int i = 0; i < propName.Length; i++)
+        try
         {
-            SetProperty(userEntry, propName[i], propValue[i]);
+            for (int i = 0; i < propName.Length; i++)
+            {
+                SetProperty(userEntry, propName[i], propValue[i]);
+            }
+
+            userEntry.CommitChanges();
+            userEntry.Close();
         }
-
-        userEntry.CommitChanges();
-        userEntry.Close();
-
-        Imp.StopImpersonate();
+        finally
+        {
+            Imp.StopImpersonate();
+        }
     }
     /// <summary>
     /// 格式化状态
