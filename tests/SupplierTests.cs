@@ -37,6 +37,7 @@ namespace Suite.Tests
             Site.Query("delete from purchase_categories where code like 'SP-%'");
             Site.Query("delete from purchase_supply_product where mcode like 'SP-%' or scode like 'SP-%'");
             Site.Query("delete from purchase_supply_group where groupname like '供应测试%'");
+            Site.Query("delete from purchase_order_lists where ordernum like 'SP-%'");
         }
 
         [Fact]
@@ -238,6 +239,11 @@ namespace Suite.Tests
             Assert.Equal("/ellera/ellera/query_supply_by_material.aspx?mcode=SP-A%26B", To("t=query_supply&code=SP-A%26B"));
             Assert.Null(To("t=supply&code=SP-NONE"));
             Assert.Contains("此供应商号不存在", s.Html);
+            Site.Query("insert into purchase_order_lists(ordernum) values('SP-PO1')");
+            var oid = Site.Scalar("select id from purchase_order_lists where ordernum='SP-PO1'");
+            Assert.Equal("/Purchase/Purchase/OrderDetail.aspx?oid=" + oid + "&t=view", To("t=rk2od&po=SP-PO1"));
+            Assert.Null(To("t=rk2od&po=SP-NONE"));
+            Assert.Contains("此订单号不存在", s.Html);
             Clean();
         }
 

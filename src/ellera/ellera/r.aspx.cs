@@ -66,7 +66,14 @@ namespace ellera.ellera
                 System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@po", Request.QueryString["po"]) };
                 string str = " select id from purchase_order_lists where ordernum=@po";
                 object _obj = DBHelper.Instance.ExeScalar(str, _ps);
-                Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + _obj.ToString() + "&t=view");  
+                if (_obj != null)
+                {
+                    Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + _obj.ToString() + "&t=view");  
+                }
+                else
+                {
+                    Response.Write("此订单号不存在");
+                }
             }
         }
     }
