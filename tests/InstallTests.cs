@@ -15,14 +15,14 @@ namespace Suite.Tests
         const string Page = "/helpdesk/Install/Default.aspx";
         static readonly string Lock = Path.Combine(Site.Root, "src/helpdesk/Install/lock.txt");
 
-        static Site Install(string svr)
+        static Site Install(string svr, string db = "purchase")
         {
             for (int i = 0; ; i++)
                 try
                 {
                     var s = new Site();
                     s.Get(Page);
-                    s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = "purchase", ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
+                    s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = db, ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
                     return s;
                 }
                 catch (Exception e) when (i < 2 && (e is HttpRequestException || e is TaskCanceledException))
@@ -53,6 +53,32 @@ namespace Suite.Tests
 
             s = Install("tcp:127.0.0.1,14330");
             Assert.Contains("请先删除install下的lock.txt文件", s.Html);
+        }
+
+        [Fact]
+        public void InstallerStopsWhenTheDatabaseCannotBeMade()
+        {
+            var cfg = Path.Combine(Site.Root, "src/web.config");
+            var original = File.ReadAllBytes(cfg);
+            var locked = File.Exists(Lock);
+            File.Delete(Lock);
+            try
+            {
+                var s = Install("tcp:127.0.0.1,14330", "purchase/new"); // no database of that name can be created
+                Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
+                Assert.Contains("An error occured", s.Html);
+                Assert.False(File.Exists(Lock));
+                Assert.Equal(original, File.ReadAllBytes(cfg));
+            }
+            finally
+            {
+                if (!File.ReadAllBytes(cfg).SequenceEqual(original))
+                {
+                    File.WriteAllBytes(cfg, original);
+                    Site.AfterConfigWrite(cfg, s => { s.Login(); return true; });
+                }
+                if (locked) File.WriteAllText(Lock, "1");
+            }
         }
 
         [Fact]

@@ -117,6 +117,7 @@ namespace Helpdesk.Install
             catch (System.Exception exc)
             {
                 Response.Write(string.Format("An error occured: {0}", exc.ToString()));
+                return;
             }
             finally
             {
