@@ -96,9 +96,16 @@ namespace helpdesk.m.ajax
            
 
 
-            conn.Open();
-            object docsid = cmd.ExecuteScalar();
-            conn.Close();
+            object docsid = null;
+            try
+            {
+                conn.Open();
+                docsid = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                conn.Close();
+            }
 
             return docsid + "";
 
