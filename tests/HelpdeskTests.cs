@@ -32,7 +32,7 @@ namespace Suite.Tests
         }
 
         /// <summary>Opens Import_Data for the given mode and posts the file as FileUpload1 (multipart).</summary>
-        static Site Import(string types, byte[] file, string fileName, bool deleteFirst)
+        static Site Import(string types, byte[] file, string fileName, bool deleteFirst, List<string> kept = null)
         {
             var s = new Site().Login();
             var path = "/helpdesk/helpdesk/Import_Data.aspx?types=" + types;
@@ -48,7 +48,7 @@ namespace Suite.Tests
             s.Html = s.Last.Content.ReadAsStringAsync().GetAwaiter().GetResult();
             // the page keeps each upload under helpdesk/temp; drop the ones this test made
             foreach (var f in Directory.GetFiles(Path.Combine(Site.Root, "src", "helpdesk", "temp")))
-                if (!f.EndsWith(".keep") && File.GetLastWriteTime(f) >= start) File.Delete(f);
+                if (!f.EndsWith(".keep") && File.GetLastWriteTime(f) >= start) { kept?.Add(Path.GetFileName(f)); File.Delete(f); }
             Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
             return s;
         }
@@ -78,6 +78,27 @@ namespace Suite.Tests
             Assert.Equal("华东五金", rows[0]["supplyname"]);
             Assert.Equal("13%", rows[0]["taxrate"]);
             Assert.Equal("备注二", rows[1]["note"]);
+        }
+
+        [Fact]
+        public void ImportMissingAColumnKeepsSuppliers()
+        {
+            Site.Query("delete from purchase_supply where supplycode='HD-KEEP'");
+            Site.Query("insert into purchase_supply(supplyname,supplycode) values('留存供应商','HD-KEEP')");
+            var s = Import("supplylist", Xlsx(new[] { "供应商名称", "商户编号VNR" }, new[] { "缺列供应商", "HD-NEW" }), "s.xlsx", true);
+            Assert.Contains("文件缺少列", s.Html);
+            Assert.Single(Site.Query("select id from purchase_supply where supplycode='HD-KEEP'"));
+            Site.Query("delete from purchase_supply where supplycode in ('HD-KEEP','HD-NEW')");
+        }
+
+        [Fact]
+        public void UploadedSheetKeptAsSpreadsheet()
+        {
+            var kept = new List<string>();
+            var s = Import("price", Xlsx(new[] { "供应商编号Vnr", "物品编号", "价格", "货币", "价格说明", "默认供应商" }), "prices.aspx", false, kept);
+            Assert.Contains("导入成功", s.Html);
+            Assert.NotEmpty(kept);
+            Assert.All(kept, f => Assert.EndsWith(".xlsx", f));
         }
 
         [Fact]

@@ -76,11 +76,22 @@ namespace helpdesk.helpdesk
            
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
          
                 if (cb_del.Checked)
                 {
+                    // 先读文件并核对模板的列，再删除原有数据
+                    DataTable heads = ExcelHelper.ExcelToTable(fileurl);
+                    foreach (DataColumn col in ExcelHelper.ExcelToTable(templte).Columns)
+                    {
+                        if (!heads.Columns.Contains(col.ColumnName))
+                        {
+                            Helper.Result(this, "文件缺少列：" + col.ColumnName);
+                            return;
+                        }
+                    }
+
                     if (types == "productlist")
                     { DBHelper.Instance.ExeNonquery(" delete from purchase_categories where iscat=0;  "); }
 
@@ -132,7 +143,7 @@ namespace helpdesk.helpdesk
            
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
 
             }
@@ -318,7 +329,7 @@ namespace helpdesk.helpdesk
           
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
 
             }
