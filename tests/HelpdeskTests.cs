@@ -113,10 +113,10 @@ namespace Suite.Tests
             var heads = new[] { "一级分类", "二级分类", "物品名称", "物品编号", "单位", "规格型号", "参考价格", "货币", "交货期LeadTime(天)", "最小库存MOQ", "运输方式", "供应商V.Nr", "供应商名", "供应商料号", "价格备注", "制造商", "制造商编号", "是否环保", "备注", "当前库存" };
             string[] Row(string cat2, string name, string code, string price) =>
                 new[] { "导入一级", cat2, name, code, "个", "M6", price, "CNY", "7", "5", "快递", "IMP-S1", "华东五金", "P-01", "", "某厂", "MPN-1", "否", "", "3" };
-            var s = Import("productlist", Xlsx(heads, Row("导入二级", "螺丝", "IMP-M1", "2.5"), Row("导入二级", "螺母", "IMP-M2", "na"), Row("没有的分类", "垫片", "IMP-M3", "1")), "m.xlsx", false);
+            var s = Import("productlist", Xlsx(heads, Row("导入二级", "螺丝", "IMP-M1", "2.5"), Row("导入二级", "螺母", "IMP-M2", "na"), Row("没有的分类", "垫片", "IMP-M3", "1"), Row("导入二级", "弯头", "IMP-M4 1/2'", "1")), "m.xlsx", false);
             Assert.Contains("操作成功", s.Html);
             var rows = Site.Query("select catname,code,parentid,price,moq,currentInStore,envprotect,supplyname from purchase_categories where code like 'IMP-M%' order by code");
-            Assert.Equal(new[] { "IMP-M1", "IMP-M2" }, rows.Select(r => r["code"]?.ToString())); // unknown category skipped
+            Assert.Equal(new[] { "IMP-M1", "IMP-M2", "IMP-M4 1/2'" }, rows.Select(r => r["code"]?.ToString())); // unknown category skipped
             Assert.Equal("螺丝", rows[0]["catname"]);                 // existing row updated
             Assert.Equal(2.5, Convert.ToDouble(rows[0]["price"]));
             Assert.Equal(c2, Convert.ToInt64(rows[1]["parentid"]));   // new row under the level-2 category
@@ -137,13 +137,14 @@ namespace Suite.Tests
             var s = Import("price", Xlsx(heads,
                 new[] { "IMP-PS", "IMP-P1", "9.9", "CNY", "含税", "是" },
                 new[] { "IMP-PS", "IMP-P2", "3", "USD", "整箱", "否" },
-                new[] { "NO-SUCH", "IMP-P3", "1", "CNY", "", "否" }), "p.xlsx", false);
+                new[] { "NO-SUCH", "IMP-P3", "1", "CNY", "", "否" },
+                new[] { "IMP-PS'", "IMP-P4", "1", "CNY", "", "否" }), "p.xlsx", false);
             Assert.Contains("导入成功", s.Html);
             var m = Site.Query("select price,supplycode,supplyname,pricenote from purchase_categories where code='IMP-P1'").Single();
             Assert.Equal(9.9, Convert.ToDouble(m["price"]));
             Assert.Equal("价格供应商", m["supplyname"]);
             var links = Site.Query("select mcode,sname,price,currency,note,opname from purchase_supply_product where mcode like 'IMP-P%'");
-            var l = Assert.Single(links); // the unknown supplier's row is skipped
+            var l = Assert.Single(links); // the unknown suppliers' rows are skipped
             Assert.Equal("IMP-P2", l["mcode"]);
             Assert.Equal("价格供应商", l["sname"]);
             Assert.Equal("管理员", l["opname"]);

@@ -242,7 +242,7 @@ namespace helpdesk.helpdesk
               
                  
 
-                DataRow[] drs1 = prolist.Select(" cat1name='" + cat1name + "' and cat2name='" + cat2name + "' and code='" + code + "'"); //确定记录是否已经存在
+                DataRow[] drs1 = prolist.Select(" cat1name='" + cat1name.Replace("'", "''") + "' and cat2name='" + cat2name.Replace("'", "''") + "' and code='" + code.Replace("'", "''") + "'"); //确定记录是否已经存在
                 if (drs1.Length != 0)
                 {
                     catid1 = drs1[0]["cat1id"].ToString();
@@ -273,7 +273,7 @@ namespace helpdesk.helpdesk
                 }
                 else
                 {
-                    drs1 = cat.Select(" cat1name='" + cat1name + "' and cat2name='" + cat2name + "' "); //确定记录是否已经存在
+                    drs1 = cat.Select(" cat1name='" + cat1name.Replace("'", "''") + "' and cat2name='" + cat2name.Replace("'", "''") + "' "); //确定记录是否已经存在
                     if (drs1.Length != 0)
                     {
                         catid1 = drs1[0]["cat1id"].ToString();
@@ -368,7 +368,7 @@ namespace helpdesk.helpdesk
                 isdefault = (dr["默认供应商"].ToString() == "是" ? true : false);
 
 
-                DataRow[] drs1 = listSupply.Select(" supplycode='"+ supplycode +"'"); //确定记录是否已经存在
+                DataRow[] drs1 = listSupply.Select(" supplycode='"+ supplycode.Replace("'", "''") +"'"); //确定记录是否已经存在
                 if (drs1.Length != 0)
                 {
                     supplyname = drs1[0]["supplyname"].ToString();
