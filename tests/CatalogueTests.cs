@@ -277,6 +277,9 @@ namespace Suite.Tests
             Assert.Contains("禁止上传.exe类型的文件", s.Html);
             Assert.DoesNotContain("AddAttach", s.Html);
             s.Get(page);
+            Upload(s, page, "f", "README", new byte[] { 35 }, new Dictionary<string, string>(s.Hidden()) { ["Button1"] = "上传" });
+            Assert.DoesNotContain("AddAttach", s.Html); // no extension is no allowed type
+            s.Get(page);
             Upload(s, page, "f", "contract.pdf", new byte[] { 37, 80 }, new Dictionary<string, string>(s.Hidden()) { ["Button1"] = "上传" });
             var m = Regex.Match(s.Html, @"parent\.AddAttach\('t123','(/uploads/\d{4}-\d{2}/[0-9a-f-]{36}\.pdf)'\)");
             Assert.True(m.Success);
