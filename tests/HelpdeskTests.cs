@@ -32,7 +32,7 @@ namespace Suite.Tests
         }
 
         /// <summary>Opens Import_Data for the given mode and posts the file as FileUpload1 (multipart).</summary>
-        static Site Import(string types, byte[] file, string fileName, bool deleteFirst)
+        static Site Import(string types, byte[] file, string fileName, bool deleteFirst, List<string> kept = null)
         {
             var s = new Site().Login();
             var path = "/helpdesk/helpdesk/Import_Data.aspx?types=" + types;
@@ -48,7 +48,7 @@ namespace Suite.Tests
             s.Html = s.Last.Content.ReadAsStringAsync().GetAwaiter().GetResult();
             // the page keeps each upload under helpdesk/temp; drop the ones this test made
             foreach (var f in Directory.GetFiles(Path.Combine(Site.Root, "src", "helpdesk", "temp")))
-                if (!f.EndsWith(".keep") && File.GetLastWriteTime(f) >= start) File.Delete(f);
+                if (!f.EndsWith(".keep") && File.GetLastWriteTime(f) >= start) { kept?.Add(Path.GetFileName(f)); File.Delete(f); }
             Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
             return s;
         }
@@ -81,6 +81,27 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void ImportMissingAColumnKeepsSuppliers()
+        {
+            Site.Query("delete from purchase_supply where supplycode='HD-KEEP'");
+            Site.Query("insert into purchase_supply(supplyname,supplycode) values('留存供应商','HD-KEEP')");
+            var s = Import("supplylist", Xlsx(new[] { "供应商名称", "商户编号VNR" }, new[] { "缺列供应商", "HD-NEW" }), "s.xlsx", true);
+            Assert.Contains("文件缺少列", s.Html);
+            Assert.Single(Site.Query("select id from purchase_supply where supplycode='HD-KEEP'"));
+            Site.Query("delete from purchase_supply where supplycode in ('HD-KEEP','HD-NEW')");
+        }
+
+        [Fact]
+        public void UploadedSheetKeptAsSpreadsheet()
+        {
+            var kept = new List<string>();
+            var s = Import("price", Xlsx(new[] { "供应商编号Vnr", "物品编号", "价格", "货币", "价格说明", "默认供应商" }), "prices.aspx", false, kept);
+            Assert.Contains("导入成功", s.Html);
+            Assert.NotEmpty(kept);
+            Assert.All(kept, f => Assert.EndsWith(".xlsx", f));
+        }
+
+        [Fact]
         public void ImportMaterialsIntoKnownCategories()
         {
             Site.Query("delete from purchase_categories where code like 'IMP-M%' or catname in ('导入一级','导入二级')");
@@ -92,10 +113,10 @@ namespace Suite.Tests
             var heads = new[] { "一级分类", "二级分类", "物品名称", "物品编号", "单位", "规格型号", "参考价格", "货币", "交货期LeadTime(天)", "最小库存MOQ", "运输方式", "供应商V.Nr", "供应商名", "供应商料号", "价格备注", "制造商", "制造商编号", "是否环保", "备注", "当前库存" };
             string[] Row(string cat2, string name, string code, string price) =>
                 new[] { "导入一级", cat2, name, code, "个", "M6", price, "CNY", "7", "5", "快递", "IMP-S1", "华东五金", "P-01", "", "某厂", "MPN-1", "否", "", "3" };
-            var s = Import("productlist", Xlsx(heads, Row("导入二级", "螺丝", "IMP-M1", "2.5"), Row("导入二级", "螺母", "IMP-M2", "na"), Row("没有的分类", "垫片", "IMP-M3", "1")), "m.xlsx", false);
+            var s = Import("productlist", Xlsx(heads, Row("导入二级", "螺丝", "IMP-M1", "2.5"), Row("导入二级", "螺母", "IMP-M2", "na"), Row("没有的分类", "垫片", "IMP-M3", "1"), Row("导入二级", "弯头", "IMP-M4 1/2'", "1")), "m.xlsx", false);
             Assert.Contains("操作成功", s.Html);
             var rows = Site.Query("select catname,code,parentid,price,moq,currentInStore,envprotect,supplyname from purchase_categories where code like 'IMP-M%' order by code");
-            Assert.Equal(new[] { "IMP-M1", "IMP-M2" }, rows.Select(r => r["code"]?.ToString())); // unknown category skipped
+            Assert.Equal(new[] { "IMP-M1", "IMP-M2", "IMP-M4 1/2'" }, rows.Select(r => r["code"]?.ToString())); // unknown category skipped
             Assert.Equal("螺丝", rows[0]["catname"]);                 // existing row updated
             Assert.Equal(2.5, Convert.ToDouble(rows[0]["price"]));
             Assert.Equal(c2, Convert.ToInt64(rows[1]["parentid"]));   // new row under the level-2 category
@@ -116,13 +137,14 @@ namespace Suite.Tests
             var s = Import("price", Xlsx(heads,
                 new[] { "IMP-PS", "IMP-P1", "9.9", "CNY", "含税", "是" },
                 new[] { "IMP-PS", "IMP-P2", "3", "USD", "整箱", "否" },
-                new[] { "NO-SUCH", "IMP-P3", "1", "CNY", "", "否" }), "p.xlsx", false);
+                new[] { "NO-SUCH", "IMP-P3", "1", "CNY", "", "否" },
+                new[] { "IMP-PS'", "IMP-P4", "1", "CNY", "", "否" }), "p.xlsx", false);
             Assert.Contains("导入成功", s.Html);
             var m = Site.Query("select price,supplycode,supplyname,pricenote from purchase_categories where code='IMP-P1'").Single();
             Assert.Equal(9.9, Convert.ToDouble(m["price"]));
             Assert.Equal("价格供应商", m["supplyname"]);
             var links = Site.Query("select mcode,sname,price,currency,note,opname from purchase_supply_product where mcode like 'IMP-P%'");
-            var l = Assert.Single(links); // the unknown supplier's row is skipped
+            var l = Assert.Single(links); // the unknown suppliers' rows are skipped
             Assert.Equal("IMP-P2", l["mcode"]);
             Assert.Equal("价格供应商", l["sname"]);
             Assert.Equal("管理员", l["opname"]);

@@ -76,11 +76,22 @@ namespace helpdesk.helpdesk
            
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
          
                 if (cb_del.Checked)
                 {
+                    // 先读文件并核对模板的列，再删除原有数据
+                    DataTable heads = ExcelHelper.ExcelToTable(fileurl);
+                    foreach (DataColumn col in ExcelHelper.ExcelToTable(templte).Columns)
+                    {
+                        if (!heads.Columns.Contains(col.ColumnName))
+                        {
+                            Helper.Result(this, "文件缺少列：" + col.ColumnName);
+                            return;
+                        }
+                    }
+
                     if (types == "productlist")
                     { DBHelper.Instance.ExeNonquery(" delete from purchase_categories where iscat=0;  "); }
 
@@ -132,7 +143,7 @@ namespace helpdesk.helpdesk
            
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
 
             }
@@ -231,7 +242,7 @@ namespace helpdesk.helpdesk
               
                  
 
-                DataRow[] drs1 = prolist.Select(" cat1name='" + cat1name + "' and cat2name='" + cat2name + "' and code='" + code + "'"); //确定记录是否已经存在
+                DataRow[] drs1 = prolist.Select(" cat1name='" + cat1name.Replace("'", "''") + "' and cat2name='" + cat2name.Replace("'", "''") + "' and code='" + code.Replace("'", "''") + "'"); //确定记录是否已经存在
                 if (drs1.Length != 0)
                 {
                     catid1 = drs1[0]["cat1id"].ToString();
@@ -262,7 +273,7 @@ namespace helpdesk.helpdesk
                 }
                 else
                 {
-                    drs1 = cat.Select(" cat1name='" + cat1name + "' and cat2name='" + cat2name + "' "); //确定记录是否已经存在
+                    drs1 = cat.Select(" cat1name='" + cat1name.Replace("'", "''") + "' and cat2name='" + cat2name.Replace("'", "''") + "' "); //确定记录是否已经存在
                     if (drs1.Length != 0)
                     {
                         catid1 = drs1[0]["cat1id"].ToString();
@@ -318,7 +329,7 @@ namespace helpdesk.helpdesk
           
             if (FileUpload1.HasFile == true)
             {
-                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                fileurl = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                 FileUpload1.SaveAs(Server.MapPath(fileurl));
 
             }
@@ -357,7 +368,7 @@ namespace helpdesk.helpdesk
                 isdefault = (dr["默认供应商"].ToString() == "是" ? true : false);
 
 
-                DataRow[] drs1 = listSupply.Select(" supplycode='"+ supplycode +"'"); //确定记录是否已经存在
+                DataRow[] drs1 = listSupply.Select(" supplycode='"+ supplycode.Replace("'", "''") +"'"); //确定记录是否已经存在
                 if (drs1.Length != 0)
                 {
                     supplyname = drs1[0]["supplyname"].ToString();
