@@ -210,6 +210,21 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void PictureUploadsInOneSecondKeepTheirOwnFiles()
+        {
+            var s = new Site().Login();
+            var ids = Enumerable.Range(1, 3).Select(i => System.Text.Json.JsonDocument.Parse(Upload(s, P + "_uploadfile.ashx", "file", "p.png", new byte[] { (byte)i }))
+                .RootElement.GetProperty("id").GetString()).ToList();                          // three quick uploads: at least two fall in one second
+            Assert.Equal(3, ids.Distinct().Count());
+            for (int i = 0; i < 3; i++)
+            {
+                var f = Path.Combine(Site.Root, "src", "temp", ids[i]);
+                Assert.Equal(new byte[] { (byte)(i + 1) }, File.ReadAllBytes(f));
+                File.Delete(f);
+            }
+        }
+
+        [Fact]
         public void MaterialDeleteIsLogged()
         {
             var id = Material("锯子目录测试", "CT-CA2");

@@ -23,7 +23,7 @@ namespace purchase.purchase
         private void SaveFile(string vPath = "~/temp/")
         {
 
-            string newName = DateTime.Now.ToString("yyyyMMddHHmmss") + ".jpg";
+            string newName = System.Guid.NewGuid().ToString() + ".jpg";
 
             string serverDir = HttpContext.Current.Server.MapPath(vPath);
             if (!Directory.Exists(serverDir)) Directory.CreateDirectory(serverDir);
