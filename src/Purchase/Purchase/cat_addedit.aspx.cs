@@ -311,7 +311,7 @@ namespace purchase.purchase
 
             if (s1 != "")
             {
-                string fileold = Server.MapPath("~/temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString()+".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -444,7 +444,7 @@ namespace purchase.purchase
             if (s1 != null && s1 != "")
             {
 
-                string fileold = Server.MapPath("~/temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString() + ".jpg ";
                 string newpath = Server.MapPath(filepath);
