@@ -3,7 +3,7 @@
     <script type="text/javascript">
         function Rrfresh(cid) {
             var a = document.getElementById('hfatta_' + cid).value.split('|'), s = '';
-            for (var i = 0; i < a.length; i++) if (a[i] != '') s += '<a href="' + a[i] + '" target="_blank">' + a[i] + '</a> ';
+            for (var i = 0; i < a.length; i++) if (a[i] != '') { var t = a[i].replace(/&/g, '&amp;').replace(/</g, '&lt;').replace(/>/g, '&gt;').replace(/"/g, '&quot;'); s += '<a href="' + t + '" target="_blank">' + t + '</a> '; }
             document.getElementById('list_' + cid).innerHTML = s;
         }
         function AddAttach(cid, path) {

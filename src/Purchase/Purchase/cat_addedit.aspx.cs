@@ -581,8 +581,8 @@ namespace purchase.purchase
                 }
 
 
-                lt_attach.Text = dr["attach"].ToString();
-                lt_editattach.Text = dr["attachedit"].ToString();
+                lt_attach.Text = HttpUtility.HtmlEncode(dr["attach"].ToString());
+                lt_editattach.Text = HttpUtility.HtmlEncode(dr["attachedit"].ToString());
 
                 Page.RegisterStartupScript("init", "<script>Rrfresh('t123');</script>");
 
