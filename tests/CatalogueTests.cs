@@ -192,11 +192,12 @@ namespace Suite.Tests
             var temp = System.Text.Json.JsonDocument.Parse(Upload(s, P + "_uploadfile.ashx", "file", "p.png", new byte[] { 1, 2, 3 })).RootElement.GetProperty("id").GetString();
             Assert.True(File.Exists(Path.Combine(Site.Root, "src", "temp", temp)));
             var page = P + "cat_addedit.aspx?id=" + id;
-            s.PostBack(page, new Dictionary<string, string> { ["catname"] = "大锤子目录测试", ["code"] = "CT-CA1", ["pinyin"] = "", ["avtor_url"] = temp,
+            s.PostBack(page, new Dictionary<string, string> { ["catname"] = "大锤子目录测试", ["code"] = "CT-CA1", ["spec"] = "1/2' 管", ["pinyin"] = "", ["avtor_url"] = temp,
                 ["hfatta_t123"] = "/uploads/a.pdf|", ["hfatta_t123_with_remove"] = "", ["edit"] = "保存" });
             Assert.Contains("location.href='Cat_ProductLists.aspx?id=" + id + "'", s.Html);
-            var row = Site.Query("select catname,pinyin,updateuser,avtor,attach from purchase_categories where id=$i", ("$i", id)).Single();
+            var row = Site.Query("select catname,spec,pinyin,updateuser,avtor,attach from purchase_categories where id=$i", ("$i", id)).Single();
             Assert.Equal("大锤子目录测试", row["catname"]);
+            Assert.Equal("1/2' 管", row["spec"]);                                             // an apostrophe is kept
             Assert.Equal("DCZMLCS", row["pinyin"]);
             Assert.Equal("采购员", row["updateuser"]);
             Assert.Equal("/uploads/a.pdf|", row["attach"]);

@@ -403,7 +403,7 @@ namespace purchase.purchase
                         }
                         else
                         {
-                            sql = sql + "   " + curId + "= '" + txt.Text.Replace("\r\n", "<br>").Replace("'","") + "' ,";
+                            sql = sql + "   " + curId + "= '" + txt.Text.Replace("\r\n", "<br>").Replace("'","''") + "' ,";
                         }
                         
                     }
