@@ -140,7 +140,7 @@ namespace purchase.purchase
 
             if (this.ViewState["url"] != null)
             {
-                string css = "<script language=javascript> parent.location='" + this.ViewState["url"].ToString() + "';</script>";
+                string css = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
 
                 this.Page.RegisterClientScriptBlock("close", css);
             }
@@ -155,7 +155,7 @@ namespace purchase.purchase
             DBHelper.Instance.ExeNonquery(sql);
             if (this.ViewState["url"] != null)
             {
-                string css = "<script language=javascript> parent.location='" + this.ViewState["url"].ToString() + "';</script>";
+                string css = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
 
                 this.Page.RegisterClientScriptBlock("close", css);
             }
