@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Security;
@@ -201,6 +203,7 @@ namespace purchase.purchase
             lb_update.Visible = false;
 
             string sql = "";
+            List<SqlParameter> parms = new List<SqlParameter>();
 
             foreach (ListViewItem lvti in ListView1.Items)
             {
@@ -229,7 +232,8 @@ namespace purchase.purchase
 
                     sql += " update purchase_categories set  supplycode='" + txt_supplycode.Text.Replace("'", "''") + "', catname='" + txt_catname.Text.Replace("'", "''") + "', spec='" + txt_spec.Text.Replace("'", "''") + "', "
                         + "code='" + txt_code.Text.Replace("'", "''") + "', piece='" + ddl_piece.Text.Replace("'", "''") + "', price='" + txt_price.Text.Replace("'", "''") + "',  "
-                        + " leadtime='" + txt_leadtime.Text.Replace("'", "''") + "',moq='" + txt_moq.Text.Replace("'", "''") + "',supplyprocode='"+txt_supplyprocode.Text.Replace("'", "''")+"'  where id=" + safeid + " ;  ";
+                        + " leadtime='" + txt_leadtime.Text.Replace("'", "''") + "',moq='" + txt_moq.Text.Replace("'", "''") + "',supplyprocode='"+txt_supplyprocode.Text.Replace("'", "''")+"', defaultuser=@defaultuser" + parms.Count + "  where id=" + safeid + " ;  ";
+                    parms.Add(new SqlParameter("@defaultuser" + parms.Count, txt_defaultuser.Text));
 
                 }
             }
@@ -237,7 +241,7 @@ namespace purchase.purchase
 
             if (sql != "")
             {
-                DBHelper.Instance.ExeNonquery(sql);
+                DBHelper.Instance.ExeNonquery(sql, parms.ToArray());
 
                 ViewState["isedit"] = "0";
                 lb_edit.Visible = true;
