@@ -192,11 +192,12 @@ namespace Suite.Tests
             var temp = System.Text.Json.JsonDocument.Parse(Upload(s, P + "_uploadfile.ashx", "file", "p.png", new byte[] { 1, 2, 3 })).RootElement.GetProperty("id").GetString();
             Assert.True(File.Exists(Path.Combine(Site.Root, "src", "temp", temp)));
             var page = P + "cat_addedit.aspx?id=" + id;
-            s.PostBack(page, new Dictionary<string, string> { ["catname"] = "大锤子目录测试", ["code"] = "CT-CA1", ["pinyin"] = "", ["avtor_url"] = temp,
+            s.PostBack(page, new Dictionary<string, string> { ["catname"] = "大锤子目录测试", ["code"] = "CT-CA1", ["spec"] = "1/2' 管", ["pinyin"] = "", ["avtor_url"] = temp,
                 ["hfatta_t123"] = "/uploads/a.pdf|", ["hfatta_t123_with_remove"] = "", ["edit"] = "保存" });
             Assert.Contains("location.href='Cat_ProductLists.aspx?id=" + id + "'", s.Html);
-            var row = Site.Query("select catname,pinyin,updateuser,avtor,attach from purchase_categories where id=$i", ("$i", id)).Single();
+            var row = Site.Query("select catname,spec,pinyin,updateuser,avtor,attach from purchase_categories where id=$i", ("$i", id)).Single();
             Assert.Equal("大锤子目录测试", row["catname"]);
+            Assert.Equal("1/2' 管", row["spec"]);                                             // an apostrophe is kept
             Assert.Equal("DCZMLCS", row["pinyin"]);
             Assert.Equal("采购员", row["updateuser"]);
             Assert.Equal("/uploads/a.pdf|", row["attach"]);
@@ -207,6 +208,21 @@ namespace Suite.Tests
             Assert.True(File.Exists(moved));
             File.Delete(moved);
             Site.Query("delete from purchase_categories where id=$i", ("$i", id));
+        }
+
+        [Fact]
+        public void PictureUploadsInOneSecondKeepTheirOwnFiles()
+        {
+            var s = new Site().Login();
+            var ids = Enumerable.Range(1, 3).Select(i => System.Text.Json.JsonDocument.Parse(Upload(s, P + "_uploadfile.ashx", "file", "p.png", new byte[] { (byte)i }))
+                .RootElement.GetProperty("id").GetString()).ToList();                          // three quick uploads: at least two fall in one second
+            Assert.Equal(3, ids.Distinct().Count());
+            for (int i = 0; i < 3; i++)
+            {
+                var f = Path.Combine(Site.Root, "src", "temp", ids[i]);
+                Assert.Equal(new byte[] { (byte)(i + 1) }, File.ReadAllBytes(f));
+                File.Delete(f);
+            }
         }
 
         [Fact]

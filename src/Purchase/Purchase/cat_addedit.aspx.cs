@@ -311,7 +311,7 @@ namespace purchase.purchase
 
             if (s1 != "")
             {
-                string fileold = Server.MapPath("~/temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString()+".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -403,7 +403,7 @@ namespace purchase.purchase
                         }
                         else
                         {
-                            sql = sql + "   " + curId + "= '" + txt.Text.Replace("\r\n", "<br>").Replace("'","") + "' ,";
+                            sql = sql + "   " + curId + "= '" + txt.Text.Replace("\r\n", "<br>").Replace("'","''") + "' ,";
                         }
                         
                     }
@@ -444,7 +444,7 @@ namespace purchase.purchase
             if (s1 != null && s1 != "")
             {
 
-                string fileold = Server.MapPath("~/temp/" + s1);
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString() + ".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -581,8 +581,8 @@ namespace purchase.purchase
                 }
 
 
-                lt_attach.Text = dr["attach"].ToString();
-                lt_editattach.Text = dr["attachedit"].ToString();
+                lt_attach.Text = HttpUtility.HtmlEncode(dr["attach"].ToString());
+                lt_editattach.Text = HttpUtility.HtmlEncode(dr["attachedit"].ToString());
 
                 Page.RegisterStartupScript("init", "<script>Rrfresh('t123');</script>");
 
