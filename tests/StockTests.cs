@@ -80,9 +80,11 @@ namespace Suite.Tests
             s.Get(P + "__.aspx?id=" + r.Sid);
             Assert.Contains(name, s.Html);
             var state = s.Html;
+            Site.Query("update purchase_session_lists set fhnote=null where id=@id", ("@id", r.Sid));   // a request without a note yet
             s.Submit(P + "__.aspx?id=" + r.Sid, F("txt_note", "快递", "btnSubmit", "确认发货"));
             Assert.Equal(8, PurchaseFixture.Stock(pid));
             Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
+            Assert.Contains("快递", (string)Col("fhnote", r.Sid));
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select isfh from purchase_sessiondetails where id=@id", ("@id", r.Lines[0]))));
             s.PostBack(P + "ck_fh_lists2.aspx", F("rbl_types", "1", "txt_key", name, "search", "查询"));
             Assert.Contains("ck_detail.aspx?sid=" + r.Sid + "\"", s.Html);
@@ -99,17 +101,21 @@ namespace Suite.Tests
             var r = PurchaseFixture.Request(s, pid, true, 1, 2);
             s.Get(P + "fh2.aspx?id=" + r.Lines[0]);
             var state = s.Html;
+            Site.Query("update purchase_session_lists set fhnote=null where id=@id", ("@id", r.Sid));   // no note kept yet
             s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("txt_note", "第一批", "btnSubmit", "确认发货"));
             Assert.Equal(9, PurchaseFixture.Stock(pid));
             Assert.Equal(0L, Convert.ToInt64(Col("isgive", r.Sid)));
+            Assert.Contains("第一批", (string)Col("fhnote", r.Sid));
             s.Html = state;                                  // the same form submitted again
             s.Submit(P + "fh2.aspx?id=" + r.Lines[0], F("txt_note", "第一批", "btnSubmit", "确认发货"));
             Assert.Equal(9, PurchaseFixture.Stock(pid));
             var both = r.Lines[0] + "," + r.Lines[1];         // the shipped line ticked again with the next one
             s.Get(P + "fh2.aspx?id=" + both);
+            Site.Query("update purchase_session_lists set fhnote=null where id=@id", ("@id", r.Sid));
             s.Submit(P + "fh2.aspx?id=" + both, F("txt_note", "第二批", "btnSubmit", "确认发货"));
             Assert.Equal(7, PurchaseFixture.Stock(pid));
             Assert.Equal(1L, Convert.ToInt64(Col("isgive", r.Sid)));
+            Assert.Contains("第二批", (string)Col("fhnote", r.Sid));
             s.Get(P + "fh2.aspx?id=1;x");                    // ids the page cannot use: no ship button
             Assert.DoesNotContain("btnSubmit", s.Html);
         }

@@ -38,9 +38,8 @@ namespace Purchase.BLL
             };
 
 
-                // In SQL, fhnote + ' ' + @fhnote gives null when fhnote is null, so the note stays
-                // null until the column has a value.
-                sql = " update purchase_session_lists \r\n                          set isgive=1 , \r\n                          fhnote=fhnote+' '+@fhnote  where id=@id; ";
+                // isnull keeps the note when fhnote is still null (null + text gives null in SQL).
+                sql = " update purchase_session_lists \r\n                          set isgive=1 , \r\n                          fhnote=isnull(fhnote,'')+' '+@fhnote  where id=@id; ";
 
         
         DBHelper.Instance.ExeNonquery(sql,ps);
@@ -62,7 +61,7 @@ namespace Purchase.BLL
             };
 
                     sql = " update purchase_session_lists "+
-                              "  set fhnote=fhnote+' '+@fhnote  where id=@id; ";
+                              "  set fhnote=isnull(fhnote,'')+' '+@fhnote  where id=@id; ";
 
                     DBHelper.Instance.ExeNonquery(sql,ps);
                 

@@ -55,7 +55,7 @@ namespace  purchase.purchase
                                                    new SqlParameter("@fhnote", note)
                                               };
 
-            string sql = " update purchase_session_lists    set isgive=1 ,  fhnote=fhnote+' '+@fhnote where id=" + id + " and isgive=0; ";
+            string sql = " update purchase_session_lists    set isgive=1 ,  fhnote=isnull(fhnote,'')+' '+@fhnote where id=" + id + " and isgive=0; ";
 
             if (DBHelper.Instance.ExeNonquery(sql, parms) > 0)
             {
