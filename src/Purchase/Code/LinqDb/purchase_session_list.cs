@@ -293,11 +293,7 @@ namespace purchase.Code.LinqDb
             }
         }
 
-        /// <summary>
-        /// The insert leaves this column to the database, so a value assigned before the first save
-        /// is not written.
-        /// </summary>
-        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_isgive", DbType = "Int", IsDbGenerated = true)]
+        [global::System.Data.Linq.Mapping.ColumnAttribute(Storage = "_isgive", DbType = "Int")]
         public System.Nullable<int> isgive
         {
             get
