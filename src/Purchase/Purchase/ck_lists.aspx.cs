@@ -23,10 +23,11 @@ namespace purchase.purchase
         public void Bind()
         {
             this.sql = "select  process, id,appusername,appdept,reason,auditstatus,createdate , product, useritname, useritdept  from purchase_session_lists where  1=1 ";
-            if (this.txt_key.Text != "")
+            int id;
+            if (this.txt_key.Text != "" && int.TryParse(this.txt_key.Text.ToLower().Replace("ck-", ""), out id))
             {
                 ck_lists lists = this;
-                lists.sql = lists.sql + " and id=" + int.Parse(this.txt_key.Text.ToLower().Replace("ck-", "")) + " ";
+                lists.sql = lists.sql + " and id=" + id + " ";
             }
             this.sql = this.sql + " order by id desc ";
             this.lv_lists.DataSource = DBHelper.Instance.ExeDataSet(this.sql);
@@ -82,14 +83,14 @@ namespace purchase.purchase
             switch (e.CommandName)
             {
                 case "Previous":
-                    e.NewStartRowIndex = e.Item.Pager.StartRowIndex - e.Item.Pager.PageSize;
+                    e.NewStartRowIndex = Math.Max(0, e.Item.Pager.StartRowIndex - e.Item.Pager.PageSize);
                     e.NewMaximumRows = e.Item.Pager.MaximumRows;
                     break;
 
                 case "Next":
                     {
                         int num = e.Item.Pager.StartRowIndex + e.Item.Pager.PageSize;
-                        if (num <= e.TotalRowCount)
+                        if (num < e.TotalRowCount)
                         {
                             e.NewStartRowIndex = num;
                             e.NewMaximumRows = e.Item.Pager.MaximumRows;
