@@ -199,6 +199,19 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void ListsIgnoreDatesTheyCannotRead()
+        {
+            var name = "日期品" + PurchaseFixture.Tag();
+            var r = PurchaseFixture.Request(s, PurchaseFixture.Product(name, 4), false, "借用", 1);
+            foreach (var page in new[] { "ck_mylist.aspx", "ck_myreturn.aspx", "audit_return_cklists.aspx" })
+            {
+                s.PostBack(P + page, F("txt_start", "abc", "txt_end", "2026-13-45", "txt_key", name, "btnsearch", "查询"));
+                Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
+                Assert.Contains(name, s.Html);
+            }
+        }
+
+        [Fact]
         public void StocktakeSetsTheCounts()
         {
             var name = "盘" + PurchaseFixture.Tag();

@@ -68,13 +68,14 @@ namespace purchase.purchase
                     break;
             }
 
-            if (txt_start.Text != "")
+            DateTime start, end;
+            if (txt_start.Text != "" && DateTime.TryParse(txt_start.Text, out start))
             {
                 sql = sql + " and createdate>='" + txt_start.Text.Replace("'", "''") + "'";
             }
-            if (txt_end.Text != "")
+            if (txt_end.Text != "" && DateTime.TryParse(txt_end.Text, out end))
             {
-                sql += " and createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1) + "'";
+                sql += " and createdate<'" + end.AddDays(1) + "'";
             }
 
 
