@@ -46,7 +46,7 @@ namespace purchase.purchase
             {
                 if (txt_key.Text.Length > 20)
                 {
-                    txt_key.Text = txt_key.Text.Substring(0, 18);
+                    txt_key.Text = txt_key.Text.Substring(0, 20);
                 }
                 sql += " and product+' '+specs like '%" + txt_key.Text.Replace("'", "''") + "%' ";
             }

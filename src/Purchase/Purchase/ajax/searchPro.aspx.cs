@@ -22,7 +22,7 @@ namespace purchase.purchase.ajax
             string key = Server.UrlDecode(Request["key"]) ?? "";
             if (key.Length > 20)
             {
-                key = key.Substring(0, 19);
+                key = key.Substring(0, 20);
             }
 
             string sql = "";
