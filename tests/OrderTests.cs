@@ -349,8 +349,8 @@ namespace Suite.Tests
             var row = rows.Single(r => r.Contains(name));
             Assert.Contains(name + "供应商", row);
 
-            s.PostBack(P + "po_rpt_list.aspx", new Dictionary<string, string> { ["txt_key"] = "研发部", ["txt_from"] = DateTime.Now.ToString("yyyy-MM-dd"), ["btn_search"] = "查询" });
-            Assert.Contains(po, s.Html);
+            s.PostBack(P + "po_rpt_list.aspx", new Dictionary<string, string> { ["txt_key"] = "研发部", ["txt_from"] = DateTime.Now.ToString("yyyy-MM-dd"), ["txt_to"] = "今天", ["btn_search"] = "查询" });
+            Assert.Contains(po, s.Html);                                     // an end it cannot read is left out of the filter
         }
 
         [Fact]

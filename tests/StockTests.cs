@@ -200,6 +200,8 @@ namespace Suite.Tests
                 Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
                 Assert.Contains(name, s.Html);
             }
+            s.PostBack(P + "ck_fh.aspx", F("txt_end", "2026-13-45", "txt_key", name, "btnsearch", "查询"));
+            Assert.Equal(HttpStatusCode.OK, s.Last.StatusCode);
         }
 
         [Fact]

@@ -28,9 +28,10 @@ namespace purchase.purchase
             {
                 sql += " and purchase_session_lists.createdate>='" + txt_start.Text.Replace("'", "''") + "'";
             }
-            if (txt_end.Text != "")
+            DateTime end;
+            if (txt_end.Text != "" && DateTime.TryParse(txt_end.Text, out end))
             {
-                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1).ToString("yyyy-MM-dd") + "'";
+                sql += " and purchase_session_lists.createdate<'" + end.AddDays(1).ToString("yyyy-MM-dd") + "'";
             }
             if (txt_key.Text != "")
             {
@@ -92,9 +93,10 @@ where 1=1
             {
                 sql += " and purchase_session_lists.createdate>='" + txt_start.Text.Replace("'", "''") + "'";
             }
-            if (txt_end.Text != "")
+            DateTime end;
+            if (txt_end.Text != "" && DateTime.TryParse(txt_end.Text, out end))
             {
-                sql += " and purchase_session_lists.createdate<'" + DateTime.Parse(txt_end.Text).AddDays(1).ToString("yyyy-MM-dd") + "'";
+                sql += " and purchase_session_lists.createdate<'" + end.AddDays(1).ToString("yyyy-MM-dd") + "'";
             }
             if (txt_key.Text != "")
             {

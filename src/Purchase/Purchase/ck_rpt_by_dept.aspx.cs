@@ -40,7 +40,9 @@ namespace purchase.purchase
 
         protected void btn_export_Click(object sender, EventArgs e)
         {
-           
+            DateTime to;
+            if (!DateTime.TryParse(txt_to.Text, out to))
+            { Helper.Result(this, "日期格式不正确"); return; }
 
             string sql = @"
   select 
@@ -54,7 +56,7 @@ namespace purchase.purchase
  sum(number*price) as rowtotal  
 
   from v_report_sessiondetails  where 
-          createdate>='" + txt_from.Text.Replace("'", "''") + "' and createdate<'" + DateTime.Parse(txt_to.Text).AddDays(1).ToString("yyyy-MM-dd") + "'  group by useritdept, useritname, cat3name, spec";
+          createdate>='" + txt_from.Text.Replace("'", "''") + "' and createdate<'" + to.AddDays(1).ToString("yyyy-MM-dd") + "'  group by useritdept, useritname, cat3name, spec";
             DataSet d = DBHelper.Instance.ExeDataSet(sql);
             string fileurl = Guid.NewGuid() + ".xlsx";
 

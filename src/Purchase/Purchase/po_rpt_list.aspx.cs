@@ -45,9 +45,10 @@ where 1=1
             {
                 sql = sql + " and purchase_order_lists.orderdate>='" + this.txt_from.Text.Replace("'", "''") + "' ";
             }
-            if (this.txt_to.Text != "")
+            DateTime to;
+            if (this.txt_to.Text != "" && DateTime.TryParse(this.txt_to.Text, out to))
             {
-                sql = sql + " and purchase_order_lists.orderdate<'" + DateTime.Parse(this.txt_to.Text).AddDays(1).ToString() + "' ";
+                sql = sql + " and purchase_order_lists.orderdate<'" + to.AddDays(1).ToString() + "' ";
             }
             if (this.txt_key.Text != "")
             {
