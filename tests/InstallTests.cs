@@ -23,10 +23,12 @@ namespace Suite.Tests
                     var s = new Site();
                     s.Get(Page);
                     s.Submit(Page, new Dictionary<string, string> { ["svr"] = svr, ["db"] = db, ["uid"] = "sa", ["pwd"] = "sa", ["Button1"] = "安装" });
+                    if (i < 2 && ((int)s.Last.StatusCode >= 500 || s.Last.StatusCode == HttpStatusCode.OK && !s.Html.Contains("</html>")))
+                        throw new TaskCanceledException("the answer was cut off");
                     return s;
                 }
                 catch (Exception e) when (i < 2 && (e is HttpRequestException || e is TaskCanceledException))
-                {   // the page rewrites web.config, and the restart may cut its answer off: install again
+                {   // the page rewrites web.config, and the restart may cut its answer off (no answer, a cut-off page or a server error): install again
                     Site.WaitReady();
                     File.Delete(Lock);
                 }
