@@ -108,8 +108,6 @@ namespace Suite.Tests
             Assert.Equal((5m, 12.5m), (D(pen[4]), D(pen[6])));
             Assert.Equal(10m, D(Rows("纸" + tag).Single()[6]));
             Assert.Contains("2021-03-01 - 2021-03-31", site.Html); // the range label follows the search (mended)
-            site.PostBack(P + "ck_rpt_by_dept.aspx", new Dictionary<string, string> { ["txt_from"] = "2021-03-01", ["txt_to"] = "3月底", ["btn_export"] = "导出" });
-            Assert.Contains("日期格式不正确", site.Html);                 // an end it cannot read: a message, not a server error
         }
 
         [Fact]

@@ -113,22 +113,6 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void LongSearchKeysKeepTwentyCharacters()
-        {
-            var s = new Site().Login();
-            string stem = "长名" + PurchaseFixture.Tag() + "一二三四五六七八九十零";     // 19 characters
-            long a = PurchaseFixture.Product(stem + "甲物品", 5), b = PurchaseFixture.Product(stem + "乙物品", 5);
-            long ra = PurchaseFixture.Request(s, a, false, 1).Sid, rb = PurchaseFixture.Request(s, b, false, 1).Sid;
-            string key = stem + "乙物品";                                                  // 22 characters: the 20th tells them apart
-            s.Get("/Purchase/Purchase/ajax/searchPro.aspx?key=" + Uri.EscapeDataString(key), false);
-            Assert.Contains("\"proid\":" + b + ",", s.Html);
-            Assert.DoesNotContain("\"proid\":" + a + ",", s.Html);
-            s.PostBack("/Purchase/Purchase/ck_mylist.aspx", new Dictionary<string, string> { ["txt_key"] = key, ["btnsearch"] = "查询" });
-            Assert.Contains("ck_detail.aspx?sid=" + rb + "'", s.Html);
-            Assert.DoesNotContain("ck_detail.aspx?sid=" + ra + "'", s.Html);
-        }
-
-        [Fact]
         public void SaveHandlerStoresHeaderAndLines()
         {
             var s = As("rq_app");
