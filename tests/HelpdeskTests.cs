@@ -42,7 +42,7 @@ namespace Suite.Tests
             foreach (var h in s.Hidden()) form.Add(new StringContent(h.Value), h.Key);
             form.Add(new StringContent("导入"), "Button1");
             if (deleteFirst) form.Add(new StringContent("on"), "cb_del");
-            form.Add(new ByteArrayContent(file), "FileUpload1", fileName);
+            if (file.Length > 0) form.Add(new ByteArrayContent(file), "FileUpload1", fileName);
             var start = DateTime.Now.AddSeconds(-2);
             s.Last = s.Http.PostAsync(path, form).GetAwaiter().GetResult();
             s.Html = s.Last.Content.ReadAsStringAsync().GetAwaiter().GetResult();
@@ -87,6 +87,9 @@ namespace Suite.Tests
             Site.Query("insert into purchase_supply(supplyname,supplycode) values('留存供应商','HD-KEEP')");
             var s = Import("supplylist", Xlsx(new[] { "供应商名称", "商户编号VNR" }, new[] { "缺列供应商", "HD-NEW" }), "s.xlsx", true);
             Assert.Contains("文件缺少列", s.Html);
+            Assert.Single(Site.Query("select id from purchase_supply where supplycode='HD-KEEP'"));
+            s = Import("supplylist", new byte[0], null, true);                    // no file chosen
+            Assert.Contains("请选择要导入的文件", s.Html);
             Assert.Single(Site.Query("select id from purchase_supply where supplycode='HD-KEEP'"));
             Site.Query("delete from purchase_supply where supplycode in ('HD-KEEP','HD-NEW')");
         }

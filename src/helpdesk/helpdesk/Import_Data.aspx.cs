@@ -99,6 +99,11 @@ namespace helpdesk.helpdesk
                     { DBHelper.Instance.ExeNonquery(" truncate table  " + hf_tablename.Value); }
                 }
             }
+            else
+            {
+                Helper.Result(this, "请选择要导入的文件");
+                return;
+            }
 
             DataTable dt;
 
