@@ -596,7 +596,6 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                 }
             }
             txt = txt + " ; update purchase_order_lists set codes='" + procodes.Replace("'", "’") + "', proname='" + codes.Replace("'", "’") + "' where id=" + oid;
-            txt = txt + " ; update purchase_sessiondetails set isgenorder=1 where id in (" + this.ids + ") ";
             DBHelper.Instance.ExeNonquery(txt);
             Helper.Result(this, "生成成功", "OrderDetail.aspx?t=view&oid=" + oid);
 
