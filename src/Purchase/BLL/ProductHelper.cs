@@ -222,14 +222,14 @@ values(
                     AddSessionDetail(int.Parse(dr["category1id"].ToString()),dr["category1name"].ToString(),int.Parse(dr["category2id"].ToString()),dr["category2name"].ToString(),int.Parse(dr["category3id"].ToString()),dr["category3name"].ToString(),float.Parse(dr["number"].ToString()),dr["spec"].ToString(),dr["piece"].ToString(),dr["code"].ToString(),float.Parse(dr["price"].ToString()), dr["intro"].ToString(), sid,int.Parse(dr["appuid"].ToString()),dr["appuname"].ToString(),int.Parse(dr["uid"].ToString()));
                       
                 }
-                string txt1 = "";
+                string stockSql = "";
                foreach (DataRow dr in dt.Rows)
                     {
-                        txt1 += " update purchase_categories set currentInStore=currentInStore-" + dr["number"] + " where id=" + dr["category3id"] + "; ";
+                        stockSql += " update purchase_categories set currentInStore=currentInStore-" + dr["number"] + " where id=" + dr["category3id"] + "; ";
                     }
-                    if (txt1 != "")
+                    if (stockSql != "")
                     {
-                        DBHelper.Instance.ExeNonquery(txt1);
+                        DBHelper.Instance.ExeNonquery(stockSql);
                     }
             }
         }
