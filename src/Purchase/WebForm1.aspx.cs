@@ -16,8 +16,8 @@ namespace purchase
         {
             // The condition 1>2 is never true, so the query returns no rows; the page writes only
             // how many tables came back.
-            string ss = "   select MIN(id)  from test_data where 1>2 ";
-        DataSet   ds = DBHelper.Instance.ExeDataSet(ss);
+            string sql = "   select MIN(id)  from test_data where 1>2 ";
+        DataSet   ds = DBHelper.Instance.ExeDataSet(sql);
         Response.Write(ds.Tables.Count);
 
         }
