@@ -110,13 +110,13 @@ namespace purchase.m
                 sql += " select SUM(number) as count from purchase_sessiondetails where sid=" + sid;
                 sql += "   select SUM(number*price) as price from purchase_sessiondetails where sid=" + sid;
 
-                DataSet ds2 = DBHelper.Instance.ExeDataSet(sql);
+                DataSet dsDetail = DBHelper.Instance.ExeDataSet(sql);
 
-                rpt_list.DataSource = ds2;
+                rpt_list.DataSource = dsDetail;
                 rpt_list.DataBind();
 
-                totalnum.Text = "" + ds2.Tables[1].Rows[0][0];
-                totalmoney.Text = "" + ds2.Tables[2].Rows[0][0];
+                totalnum.Text = "" + dsDetail.Tables[1].Rows[0][0];
+                totalmoney.Text = "" + dsDetail.Tables[2].Rows[0][0];
             }
         }
 

@@ -16,8 +16,7 @@ public class ck_new : System.Web.UI.Page
         appuid = uid = UserHelper.GetUserId;
         if (!Page.IsPostBack)
         {
-            DataSet ds_dept;
-            ds_dept = DBHelper.Instance.ExeDataSet(" select catname from users_dept order by catname asc");
+            DataSet ds_dept = DBHelper.Instance.ExeDataSet(" select catname from users_dept order by catname asc");
             appdept.DataSource = ds_dept;
             appdept.DataTextField = "catname";
             appdept.DataValueField = "catname";
@@ -30,10 +29,10 @@ public class ck_new : System.Web.UI.Page
             DataTable dt = UsersHelper.GetUserInfoById(appuid);
             if (dt.Rows.Count > 0)
             {
-                DataRow dr1 = dt.Rows[0];
-                useritname.Text = appusername.Text = dr1["displayname"].ToString();
-                useritdept.Text = appdept.Text = dr1["department"].ToString();
-                appemail.Text = dr1["email"].ToString();
+                DataRow user = dt.Rows[0];
+                useritname.Text = appusername.Text = user["displayname"].ToString();
+                useritdept.Text = appdept.Text = user["department"].ToString();
+                appemail.Text = user["email"].ToString();
             }
         }
     }

@@ -11,7 +11,7 @@ public class Pro : System.Web.UI.Page
     public string key = "";
     protected void Page_Load(object sender, EventArgs e)
     {
-        key = (Server.UrlDecode((Request["key"] ?? "")));
+        key = Server.UrlDecode(Request["key"] ?? "");
         if (key.Length > 10) { key = key.Substring(0, 9); }
         string strSql = "";
         if (key == "") {
