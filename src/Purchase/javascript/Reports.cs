@@ -67,8 +67,8 @@ namespace purchase.javascript
             lists = new List<object>();
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                var myrefobj = new { name = dr["name"], value = dr["count"] };
-                lists.Add(myrefobj);
+                var point = new { name = dr["name"], value = dr["count"] };
+                lists.Add(point);
             }
              
 
@@ -94,8 +94,8 @@ namespace purchase.javascript
             lists = new List<object>();
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                var myrefobj = new { name = dr["name"], value = dr["count"] };
-                lists.Add(myrefobj);
+                var point = new { name = dr["name"], value = dr["count"] };
+                lists.Add(point);
             }
 
             jsS = new System.Web.Script.Serialization.JavaScriptSerializer();
@@ -123,8 +123,8 @@ namespace purchase.javascript
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                var my = new { name = dr["name"], value = dr["value"], group = dr["groups"] };
-                lists.Add(my);
+                var point = new { name = dr["name"], value = dr["value"], group = dr["groups"] };
+                lists.Add(point);
             }
 
             jsS = new System.Web.Script.Serialization.JavaScriptSerializer();
@@ -149,8 +149,8 @@ namespace purchase.javascript
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                var my = new { name = dr["name"], value = dr["value"], group = dr["groups"] };
-                lists.Add(my);
+                var point = new { name = dr["name"], value = dr["value"], group = dr["groups"] };
+                lists.Add(point);
             }
 
             jsS = new System.Web.Script.Serialization.JavaScriptSerializer();
@@ -187,8 +187,8 @@ select  months as name , CONVERT(datetime,dates ,120)  as namedate, value,groups
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                var my = new { name = dr["name"], value = dr["value"], group = dr["group"] };
-                lists.Add(my);
+                var point = new { name = dr["name"], value = dr["value"], group = dr["group"] };
+                lists.Add(point);
             }
 
 
