@@ -10,33 +10,33 @@ namespace ellera.ellera
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            string mcode = Request.QueryString["scode"];
-            string scode = Request.QueryString["mcode"];
-            if (scode != null)
+            string scode = Request.QueryString["scode"];
+            string mcode = Request.QueryString["mcode"];
+            if (mcode != null)
             {
 
                 ph1.Visible = true;
                 ph2.Visible = false;
 
 
-                string str = "  select *  from v_price where code='" + scode.Replace("'", "''") + "' order by price asc ";
+                string sql = "  select *  from v_price where code='" + mcode.Replace("'", "''") + "' order by price asc ";
 
-                gv1.DataSource = DBHelper.Instance.ExeDataSet(str);
+                gv1.DataSource = DBHelper.Instance.ExeDataSet(sql);
 
                 gv1.DataBind();
             
             
             
             }
-            if (mcode != null)
+            if (scode != null)
             {
 
                 ph1.Visible = false;
                 ph2.Visible = true;
 
-                string str = "  select *  from v_price where supplycode='" + mcode.Replace("'", "''") + "' order by price asc ";
+                string sql = "  select *  from v_price where supplycode='" + scode.Replace("'", "''") + "' order by price asc ";
 
-                gv2.DataSource = DBHelper.Instance.ExeDataSet(str);
+                gv2.DataSource = DBHelper.Instance.ExeDataSet(sql);
 
                 gv2.DataBind();
 
