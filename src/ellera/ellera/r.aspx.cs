@@ -16,9 +16,9 @@ namespace ellera.ellera
                 System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@sid", Request.QueryString["sid"]), new System.Data.SqlClient.SqlParameter("@ids", Request.QueryString["ids"]) };
                 string sql = " declare @oid int  select @oid=oid from purchase_order_details where sid=@sid and siddetailid=@ids ; ";
                 sql += " select * from purchase_order_lists where  id=@oid ";
-                object obj = DBHelper.Instance.ExeScalar(sql, _ps);
+                object oid = DBHelper.Instance.ExeScalar(sql, _ps);
 
-                Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + obj + "&t=view");
+                Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + oid + "&t=view");
             }
             if (_type == "material")
             {
@@ -30,9 +30,9 @@ namespace ellera.ellera
                 {
                     System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@code", _code) };
                     string sql = "select id from purchase_categories where code=@code";
-                    object obj = DBHelper.Instance.ExeScalar(sql, _ps);
+                    object id = DBHelper.Instance.ExeScalar(sql, _ps);
 
-                    Response.Redirect("../../Purchase/Purchase/Product_AddEdit.aspx?id=" + obj);  
+                    Response.Redirect("../../Purchase/Purchase/Product_AddEdit.aspx?id=" + id);  
                 
                 }
             }
@@ -41,11 +41,11 @@ namespace ellera.ellera
 
                 System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@code", _code) };
                 string sql = "select id from purchase_supply where supplycode=@code";
-                object obj = DBHelper.Instance.ExeScalar(sql, _ps);
-                if (obj != null)
+                object id = DBHelper.Instance.ExeScalar(sql, _ps);
+                if (id != null)
                 {
 
-                    Response.Redirect("../../Purchase/Purchase/Supply_Addedit.aspx?id=" + obj);
+                    Response.Redirect("../../Purchase/Purchase/Supply_Addedit.aspx?id=" + id);
                 }
                 else
                 {
@@ -64,11 +64,11 @@ namespace ellera.ellera
             if (_type == "rk2od")
             {
                 System.Data.SqlClient.SqlParameter[] _ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@po", Request.QueryString["po"]) };
-                string str = " select id from purchase_order_lists where ordernum=@po";
-                object _obj = DBHelper.Instance.ExeScalar(str, _ps);
-                if (_obj != null)
+                string sql = " select id from purchase_order_lists where ordernum=@po";
+                object oid = DBHelper.Instance.ExeScalar(sql, _ps);
+                if (oid != null)
                 {
-                    Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + _obj.ToString() + "&t=view");  
+                    Response.Redirect("../../Purchase/Purchase/OrderDetail.aspx?oid=" + oid.ToString() + "&t=view");  
                 }
                 else
                 {
