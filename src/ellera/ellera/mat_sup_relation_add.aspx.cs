@@ -25,11 +25,11 @@ namespace ellera.ellera
         {
             if (price.Text == "") { price.Text = "0"; }
 
-            string str = " select COUNT(*) from purchase_categories where  code='" + mcode.Text.Replace("'", "''") + "'; select supplyname from purchase_supply where supplycode='" + scode.Text.Replace("'", "''") + "'";
-            DataSet ds = DBHelper.Instance.ExeDataSet(str);
-            object obj = ds.Tables[0].Rows[0][0];
+            string sql = " select COUNT(*) from purchase_categories where  code='" + mcode.Text.Replace("'", "''") + "'; select supplyname from purchase_supply where supplycode='" + scode.Text.Replace("'", "''") + "'";
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+            object count = ds.Tables[0].Rows[0][0];
             string supplyname = "";
-            if (obj.ToString() == "0")
+            if (count.ToString() == "0")
             {
                 Helper.Result(this, "原料不存在");
                 return;
@@ -41,7 +41,7 @@ namespace ellera.ellera
             }
             supplyname = ds.Tables[1].Rows[0][0].ToString();
             sname.Text = supplyname;
-            object  _b = ORMHelper.Add(pnl_rotate, "purchase_supply_product", "id");
+            ORMHelper.Add(pnl_rotate, "purchase_supply_product", "id");
             Helper.ResultAjax(this, "操作成功", "mat_sup_relation_add.aspx");
         }
     }
