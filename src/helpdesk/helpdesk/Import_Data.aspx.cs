@@ -127,9 +127,9 @@ namespace helpdesk.helpdesk
 
         public void BuckCopy(String strTableName, DataTable dtData)
         {
-            string conn12 = Helper.GetCon("connectionString");
+            string connectionString = Helper.GetCon("connectionString");
 
-            using (SqlBulkCopy sqlBulkCopy = new SqlBulkCopy(conn12, SqlBulkCopyOptions.Default))
+            using (SqlBulkCopy sqlBulkCopy = new SqlBulkCopy(connectionString, SqlBulkCopyOptions.Default))
             {
                 sqlBulkCopy.DestinationTableName = strTableName;
                 for (var i = 0; i < list.Count; i++)
