@@ -22,7 +22,7 @@ namespace Helpdesk.Install
         {
             
         }
-        protected void Button1_Click(object sender, EventArgs ee)
+        protected void Button1_Click(object sender, EventArgs e)
         {
             string appName = Request.ApplicationPath;
             if (!appName.EndsWith("/"))
