@@ -141,8 +141,8 @@ namespace purchase.purchase
                     if (Request.QueryString["oid"] != null)
                     {
                         //查询lists
-                        int txt_oid = int.Parse(Request.QueryString["oid"]);
-                        sql = " select * from purchase_order_lists where id=" + txt_oid.ToString() + " ; ";
+                        int oid = int.Parse(Request.QueryString["oid"]);
+                        sql = " select * from purchase_order_lists where id=" + oid.ToString() + " ; ";
 
                     }
                     else
@@ -486,7 +486,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                 return;
             }
             string procodes = "";
-            string codes = "";
+            string pronames = "";
             string txt = "insert into  purchase_order_lists (ordernum,";
             string c_id = "";
             foreach (System.Web.UI.Control c in pnl_1.Controls)
@@ -538,7 +538,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                 }
                 if (c is System.Web.UI.WebControls.DropDownList)
                 {
-                    txt = txt + "'" + ((System.Web.UI.WebControls.DropDownList)c).SelectedItem.Value.ToString().Replace("'", "''") + "' ,";
+                    txt = txt + "'" + ((System.Web.UI.WebControls.DropDownList)c).SelectedItem.Value.Replace("'", "''") + "' ,";
                 }
             }
             foreach (System.Web.UI.Control c in pnl_4.Controls)
@@ -551,7 +551,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                 }
                 if (c is System.Web.UI.WebControls.DropDownList)
                 {
-                    txt = txt + "'" + ((System.Web.UI.WebControls.DropDownList)c).SelectedItem.Value.ToString().Replace("'", "''") + "' ,";
+                    txt = txt + "'" + ((System.Web.UI.WebControls.DropDownList)c).SelectedItem.Value.Replace("'", "''") + "' ,";
                 }
             }
             txt = txt + " '" + txt_date.Text.Replace("'", "''") + "') ;   select scope_identity(); ";
@@ -574,7 +574,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     string category1name = ((System.Web.UI.WebControls.Label)item.FindControl("category1name")).Text;
                     string category2name = ((System.Web.UI.WebControls.Label)item.FindControl("category2name")).Text;
                     string category3name = ((System.Web.UI.WebControls.Label)item.FindControl("category3name")).Text;
-                    codes = codes + category3name + ";";
+                    pronames = pronames + category3name + ";";
 
                     string code = ((System.Web.UI.WebControls.Label)item.FindControl("code")).Text;
                     procodes = procodes + code + ";";
@@ -595,7 +595,7 @@ price*number as totalprice,  appdate,supplyprocode,useitdept
                     }
                 }
             }
-            txt = txt + " ; update purchase_order_lists set codes='" + procodes.Replace("'", "’") + "', proname='" + codes.Replace("'", "’") + "' where id=" + oid;
+            txt = txt + " ; update purchase_order_lists set codes='" + procodes.Replace("'", "’") + "', proname='" + pronames.Replace("'", "’") + "' where id=" + oid;
             DBHelper.Instance.ExeNonquery(txt);
             Helper.Result(this, "生成成功", "OrderDetail.aspx?t=view&oid=" + oid);
 
