@@ -93,22 +93,22 @@ where process<>2 and process<>4  and auditstatus=1  ";
                     DataRowView drv = (DataRowView)item.DataItem;
                    
                   
-                    Button btnState = item.FindControl("btn_view") as Button;
-                    Button btngoth = item.FindControl("btn_gen") as Button;
-                    String isgot = drv.Row["isgenorder"].ToString();
+                    Button btnView = item.FindControl("btn_view") as Button;
+                    Button btnGen = item.FindControl("btn_gen") as Button;
+                    String isgenorder = drv.Row["isgenorder"].ToString();
                   
-                    if (isgot=="0")
+                    if (isgenorder=="0")
                     {
-                        btngoth.Visible=true;
-                        btnState.Visible = false;
-                        btngoth.OnClientClick = "window.open('OrderDetail.aspx?ids=" + drv.Row["id"].ToString()+"');return false;";
+                        btnGen.Visible=true;
+                        btnView.Visible = false;
+                        btnGen.OnClientClick = "window.open('OrderDetail.aspx?ids=" + drv.Row["id"].ToString()+"');return false;";
                         
                     }
                     else
                     {
-                        btngoth.Visible = false;
-                        btnState.Visible=true;
-                        btnState.OnClientClick = "window.open('../../ellera/ellera/r.aspx?t=orderdetail&sid=" + drv.Row["sid"].ToString() + "&ids=" + drv.Row["id"].ToString() + "');return false;";
+                        btnGen.Visible = false;
+                        btnView.Visible=true;
+                        btnView.OnClientClick = "window.open('../../ellera/ellera/r.aspx?t=orderdetail&sid=" + drv.Row["sid"].ToString() + "&ids=" + drv.Row["id"].ToString() + "');return false;";
                     }
 
 
