@@ -90,9 +90,9 @@ namespace purchase.purchase
             }
             object pid = ORMHelper.Add(this.pnl_rotate, "purchase_categories", "id");
 
-            string css = "<script language=javascript> parent.location='Cat_ProductLists.aspx';</script>";
+            string script = "<script language=javascript> parent.location='Cat_ProductLists.aspx';</script>";
 
-            this.Page.RegisterClientScriptBlock("close", css);
+            this.Page.RegisterClientScriptBlock("close", script);
         }
         protected void edit_Click(object sender, EventArgs e)
         {
@@ -140,9 +140,9 @@ namespace purchase.purchase
 
             if (this.ViewState["url"] != null)
             {
-                string css = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
+                string script = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
 
-                this.Page.RegisterClientScriptBlock("close", css);
+                this.Page.RegisterClientScriptBlock("close", script);
             }
 
         }
@@ -155,9 +155,9 @@ namespace purchase.purchase
             DBHelper.Instance.ExeNonquery(sql);
             if (this.ViewState["url"] != null)
             {
-                string css = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
+                string script = "<script language=javascript> parent.location='" + HttpUtility.JavaScriptStringEncode(this.ViewState["url"].ToString()) + "';</script>";
 
-                this.Page.RegisterClientScriptBlock("close", css);
+                this.Page.RegisterClientScriptBlock("close", script);
             }
 
         }
