@@ -75,8 +75,7 @@ namespace purchase.purchase
         {
             string ids = Request["hf_ids"];
             ids = String.Join(",", (ids ?? "").Split(',').Select(x => x.Trim()).Where(x => { int n; return int.TryParse(x, out n); }));
-            string sql = "";
-            sql = " delete from purchase_categories where Id in (" + ids + ") ";
+            string sql = " delete from purchase_categories where Id in (" + ids + ") ";
             if (ids != "")
             {
                 DBHelper.Instance.ExeNonquery(sql);

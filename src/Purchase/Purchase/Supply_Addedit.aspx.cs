@@ -52,8 +52,7 @@ namespace purchase.purchase
 
             if (!Page.IsPostBack)
             {
-                DataSet ds = new DataSet();
-                ds = DBHelper.Instance.ExeDataSet(" select  groupname   FROM  [purchase_supply_group] order by groupname;"
+                DataSet ds = DBHelper.Instance.ExeDataSet(" select  groupname   FROM  [purchase_supply_group] order by groupname;"
                     +" select  username,displayname  from users_users inner join users_usersinroles on users_users.uid=users_usersinroles.uid where rolename='admin operator' ");
                 
                 ddl_groupname.AppendDataBoundItems = true;
