@@ -61,9 +61,9 @@ namespace  purchase.purchase
             {
 
             sql = "";
-            DataSet d = DBHelper.Instance.ExeDataSet("select product_id, number from  purchase_sessiondetails where isfh=0 and sid=" + id);
+            DataSet ds = DBHelper.Instance.ExeDataSet("select product_id, number from  purchase_sessiondetails where isfh=0 and sid=" + id);
 
-            foreach (DataRow dr in d.Tables[0].Rows)
+            foreach (DataRow dr in ds.Tables[0].Rows)
             {
 
                 sql = sql + " update purchase_categories set currentInStore=currentInStore-(" + dr["number"] + ")  where id=" + dr["product_id"] + " ; ";
