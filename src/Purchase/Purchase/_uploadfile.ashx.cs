@@ -32,8 +32,8 @@ namespace purchase.purchase
 
             files[0].SaveAs(serverFile);
 
-            string r = "{\"jsonrpc\" : \"2.0\", \"result\" : null, \"id\" : \"" + newName + "\"}";
-            HttpContext.Current.Response.Write(r);
+            string json = "{\"jsonrpc\" : \"2.0\", \"result\" : null, \"id\" : \"" + newName + "\"}";
+            HttpContext.Current.Response.Write(json);
             return;
         }
 

@@ -34,7 +34,7 @@ namespace purchase.purchase
             string fileExt = System.IO.Path.GetExtension(fileCollection[0].FileName);
             // The list is lower-cased and the extension below too, so ".JPG" matches a listed
             // ".jpg".
-            string allow_ext = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/allow_ext.xml"), "allow_ext").ToString().ToLower();
+            string allow_ext = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/allow_ext.xml"), "allow_ext").ToLower();
 
             if (!IsListedExtension(allow_ext, fileExt.ToLower()))
             {
@@ -49,9 +49,9 @@ namespace purchase.purchase
             fileCollection[0].SaveAs(filePath);
 
             // The original name is returned as "result" and the stored relative path as "id".
-            string allname = "{\"jsonrpc\" : \"2.0\", \"result\" :\"" + HttpContext.Current.Server.HtmlEncode(fileName) + "\", \"id\" : \"" + HttpContext.Current.Server.HtmlEncode(upDir + filename_server) + "\"}";
+            string json = "{\"jsonrpc\" : \"2.0\", \"result\" :\"" + HttpContext.Current.Server.HtmlEncode(fileName) + "\", \"id\" : \"" + HttpContext.Current.Server.HtmlEncode(upDir + filename_server) + "\"}";
 
-            HttpContext.Current.Response.Write(allname);
+            HttpContext.Current.Response.Write(json);
         }
 
         private static bool IsListedExtension(string allowList, string ext)
