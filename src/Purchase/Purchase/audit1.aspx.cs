@@ -45,9 +45,9 @@ namespace purchase.purchase
             if (e.Item.ItemType == ListViewItemType.DataItem)
             {
                 ListViewDataItem dataItem = (ListViewDataItem)e.Item;
-               DataRowView dv = (System.Data.DataRowView)dataItem.DataItem;
+               DataRowView drv = (DataRowView)dataItem.DataItem;
                 Label lbl_audit1result = e.Item.FindControl("lbl_audit1result") as Label;
-                string audit1status = dv.Row["audit1status"].ToString();
+                string audit1status = drv.Row["audit1status"].ToString();
                 if (audit1status == "1")
                 {
                     lbl_audit1result.Text = "审批同意";

@@ -49,10 +49,10 @@ namespace purchase.purchase
                 }
                 else
                 {
-                    DataRow appuserror = DBHelper.Instance.ExeDataSet(" select    email from purchase_session_lists left join users_users on purchase_session_lists.appuid=users_users.uid where purchase_session_lists.id=" + id).Tables[0].Rows[0];
+                    DataRow appuser = DBHelper.Instance.ExeDataSet(" select    email from purchase_session_lists left join users_users on purchase_session_lists.appuid=users_users.uid where purchase_session_lists.id=" + id).Tables[0].Rows[0];
 
                     //发邮件
-                     email = appuserror["email"].ToString();
+                     email = appuser["email"].ToString();
                     Helper.Sendmail(email, "审批拒绝通知", "您的申请用车已经被拒绝，详见用车系统");
 
                 }
