@@ -138,14 +138,14 @@ where 1=1
         {
             if (e.Item.ItemType == ListViewItemType.DataItem)
             {
-                var r = e.Item.DataItem as System.Data.DataRowView;
+                var drv = e.Item.DataItem as DataRowView;
 
-                var pl_fh = (e.Item.FindControl("pl_fh") as PlaceHolder);
+                var pl_fh = e.Item.FindControl("pl_fh") as PlaceHolder;
                 var pl_edit = e.Item.FindControl("pl_edit") as PlaceHolder;
 
-                var isgive = r["isgive"].ToString();
+                var isgive = drv["isgive"].ToString();
 
-                switch (r["isgive"].ToString())
+                switch (isgive)
                 {
                     case "0":
                         pl_fh.Visible= true;
