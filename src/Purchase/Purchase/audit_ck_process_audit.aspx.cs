@@ -30,7 +30,6 @@ namespace purchase.purchase
 
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
-            var note = txt_note.Text;
             SqlParameter[] parameters =
                                          {
                                              new SqlParameter ("@contents",  "已经发货，备注：" + txt_note.Text),
@@ -42,7 +41,7 @@ namespace purchase.purchase
 
             int count = DBHelper.Instance.ExeNonquery(sql, parameters);
             
-            var sql0 = "";
+            var shipSql = "";
             
 
             
@@ -51,13 +50,13 @@ namespace purchase.purchase
             if (count > 0)
             {
                 var ds = DBHelper.Instance.ExeDataSet($"select product_id, number from  purchase_sessiondetails where sid={id} and isfh=0");
-                foreach (System.Data.DataRow r in ds.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    sql0 +=$" update purchase_categories set currentInStore=currentInStore-({r["number"]})  where id={r["product_id"]} ; ";
+                    shipSql +=$" update purchase_categories set currentInStore=currentInStore-({dr["number"]})  where id={dr["product_id"]} ; ";
                 }
-                sql0 += $" update purchase_sessiondetails set isfh=1 where sid={id} ; ";
+                shipSql += $" update purchase_sessiondetails set isfh=1 where sid={id} ; ";
 
-                DBHelper.Instance.ExeNonquery(sql0);
+                DBHelper.Instance.ExeNonquery(shipSql);
 
             }
             
@@ -72,7 +71,6 @@ namespace purchase.purchase
         {
 
             /* update状态 */
-            var note = txt_note.Text;
             SqlParameter[] parameters =
                                          {
                                              new SqlParameter ("@contents",  "审批拒绝，备注：" + txt_note.Text),
