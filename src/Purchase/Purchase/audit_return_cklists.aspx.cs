@@ -196,7 +196,6 @@ namespace purchase.purchase
             if (e.CommandName.ToLower() == "del")
             {
                 string id = e.CommandArgument.ToString(); //读取序列ID
-                DataRowView dvi = e.Item.DataItem as DataRowView; //读取数据结构
 
                 string isgive = (e.Item.FindControl("lbl_isgive") as Label).Text;
                 if (!UserHelper.IsInAnyRoles(PurchaseConst.OpAdmin))
@@ -269,19 +268,19 @@ namespace purchase.purchase
                             case "1":
                                 btn_del.Visible = false;
                                
-                                if (isreturn.ToString() == "0")
+                                if (isreturn == "0")
                                 {
                                     ph_return.Visible = true;
                                 }
-                                if (isreturn.ToString() == "1")
+                                if (isreturn == "1")
                                 {
                                     ph_return.Visible = false;
                                 }
-                                if (isreturn.ToString() == "-1")
+                                if (isreturn == "-1")
                                 {
                                     ph_return.Visible = false;
                                 }
-                                if (isreturn.ToString() == "9")
+                                if (isreturn == "9")
                                 {
                                     ph_return.Visible = false;
                                 }
