@@ -26,8 +26,7 @@ namespace purchase.purchase
             int id;
             if (this.txt_key.Text != "" && int.TryParse(this.txt_key.Text.ToLower().Replace("ck-", ""), out id))
             {
-                ck_lists lists = this;
-                lists.sql = lists.sql + " and id=" + id + " ";
+                this.sql = this.sql + " and id=" + id + " ";
             }
             this.sql = this.sql + " order by id desc ";
             this.lv_lists.DataSource = DBHelper.Instance.ExeDataSet(this.sql);
@@ -38,19 +37,18 @@ namespace purchase.purchase
         {
             if (e.CommandName.ToLower() == "del")
             {
-                string str = int.Parse(e.CommandArgument.ToString()).ToString();
-                DBHelper.Instance.ExeNonquery(" delete  from  purchase_session_lists  where id=" + str);
-                DataSet set = DBHelper.Instance.ExeDataSet(" select category3id, number from purchase_sessiondetails where sid=" + str);
-                string str2 = "";
-                foreach (DataRow row in set.Tables[0].Rows)
+                string sessionId = int.Parse(e.CommandArgument.ToString()).ToString();
+                DBHelper.Instance.ExeNonquery(" delete  from  purchase_session_lists  where id=" + sessionId);
+                DataSet ds = DBHelper.Instance.ExeDataSet(" select category3id, number from purchase_sessiondetails where sid=" + sessionId);
+                string restockSql = "";
+                foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    string[] textArray1 = new string[] { str2, " update purchase_categories set currentInStore=currentInStore+", row["number"].ToString(), " where id=", row["category3id"].ToString(), "; " };
-                    str2 = string.Concat(textArray1);
+                    restockSql = restockSql + " update purchase_categories set currentInStore=currentInStore+" + row["number"].ToString() + " where id=" + row["category3id"].ToString() + "; ";
                 }
-                if (str2 != "")
+                if (restockSql != "")
                 {
-                    DBHelper.Instance.ExeNonquery(str2);
-                    DBHelper.Instance.ExeNonquery(" delete from purchase_sessiondetails where sid=" + str);
+                    DBHelper.Instance.ExeNonquery(restockSql);
+                    DBHelper.Instance.ExeNonquery(" delete from purchase_sessiondetails where sid=" + sessionId);
                 }
                 this.Bind();
             }
@@ -89,10 +87,10 @@ namespace purchase.purchase
 
                 case "Next":
                     {
-                        int num = e.Item.Pager.StartRowIndex + e.Item.Pager.PageSize;
-                        if (num < e.TotalRowCount)
+                        int nextStartRowIndex = e.Item.Pager.StartRowIndex + e.Item.Pager.PageSize;
+                        if (nextStartRowIndex < e.TotalRowCount)
                         {
-                            e.NewStartRowIndex = num;
+                            e.NewStartRowIndex = nextStartRowIndex;
                             e.NewMaximumRows = e.Item.Pager.MaximumRows;
                         }
                         break;
