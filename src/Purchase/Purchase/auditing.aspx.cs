@@ -25,9 +25,9 @@ namespace Purchase.Purchase
         int id = int.Parse(Request.QueryString["id"]);
 
         string sql = " select * from purchase_session_lists where id=" + id;
-        System.Data.DataSet d = DBHelper.Instance.ExeDataSet(sql);
+        System.Data.DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
-        System.Data.DataRow drx = d.Tables[0].Rows[0];
+        System.Data.DataRow drx = ds.Tables[0].Rows[0];
 
         string audit1uid = drx["audit1uid"].ToString();
         string audit2uid = drx["audit2uid"].ToString();
@@ -40,8 +40,8 @@ namespace Purchase.Purchase
 
         string note = txt_note.Text;
 
-        string st = ddl_auditstatus.SelectedItem.Value;
-        if (st == "1")
+        string status = ddl_auditstatus.SelectedItem.Value;
+        if (status == "1")
         {
             note = "【同意】 " + note.Replace("'", "") + "<br>" + username + "<br>" + System.DateTime.Now.ToString("yyyy-MM-dd<br>HH:mm");
         }
@@ -53,7 +53,7 @@ namespace Purchase.Purchase
         if (audit1uid == uid.ToString())
         {
             sql = " update purchase_session_lists  set  audit1uid=" + uid + ", audit1name=@username, audit1status=@status,  audit1date=getdate(), audit1note=@note where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
            
                if (isOK(drx["audit2uid"]))
                 {
@@ -86,7 +86,7 @@ namespace Purchase.Purchase
         if (audit2uid == uid.ToString())
         {
             sql = " update purchase_session_lists  set  audit2uid=" + uid + ", audit2name=@username, audit2status=@status,  audit2date=getdate(), audit2note=@note where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
           
                 if (isOK(drx["cgmgruid"]))
                 {
@@ -113,7 +113,7 @@ namespace Purchase.Purchase
         if (cgmgruid == uid.ToString())
         {
             sql = " update purchase_session_lists  set  cgmgruid=" + uid + ",  cgmgrname=@username, cgmgrstatus=@status,  cgmgrdate=getdate(),  cgmgrnote=@note where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
 
             if (isOK(drx["mgruid"]))
             {
@@ -129,7 +129,7 @@ namespace Purchase.Purchase
         if (mgruid == uid.ToString())
         {
             sql = " update purchase_session_lists  set  mgruid=" + uid + ",  mgrname=@username, mgrstatus=@status,  mgrdate=getdate(),  mgrnote=@note where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
 
             if (isOK(drx["audit3uid"]))
             {
@@ -141,17 +141,17 @@ namespace Purchase.Purchase
         if (audit3uid == uid.ToString())
         {
             sql = " update purchase_session_lists  set  audit3uid=" + uid + ",  audit3name=@username, audit3status=@status,  audit3date=getdate(),  audit3note=@note, waituid=0  where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
 
             
             sql = " update  purchase_session_lists set auditstatus=@status where id=" + id;
-            DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+            DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
 
         }
         sql = "insert into sh_logs (shid,uid,myauditstatus,myauditnote) values (" + id + "," + uid + ",@status,@note)";
-        DBHelper.Instance.ExeNonquery(sql, AuditParms(st, note));
+        DBHelper.Instance.ExeNonquery(sql, AuditParms(status, note));
 
-        if (st == "-1") //拒绝
+        if (status == "-1") //拒绝
         {
             sql = " update purchase_session_lists set auditstatus=-1 ,  waituid=0,waitname='' where id=" + id + " ; ";
 
@@ -164,7 +164,7 @@ namespace Purchase.Purchase
         if (Helper.IsSendmail)
         {
 
-            if (st == "-1") //拒绝，发送邮件给申请人
+            if (status == "-1") //拒绝，发送邮件给申请人
             {
                 sql = @"declare @appuid int
                 select @appuid= appuid from purchase_session_lists where id=" + id + @"
@@ -206,12 +206,12 @@ namespace Purchase.Purchase
         this.RegisterClientScriptBlock("exess", jsstr); 
 }
 
-    private SqlParameter[] AuditParms(string st, string note)
+    private SqlParameter[] AuditParms(string status, string note)
     {
         return new SqlParameter[]
         {
             new SqlParameter("@username", username ?? ""),
-            new SqlParameter("@status", st),
+            new SqlParameter("@status", status),
             new SqlParameter("@note", note)
         };
     }
@@ -228,12 +228,12 @@ namespace Purchase.Purchase
 
         public bool isOK(object key)
         {
-            string str = key.ToString().Trim();
-            if (str == "0")
+            string value = key.ToString().Trim();
+            if (value == "0")
             {
                 return false;
             }
-            if (str == "")
+            if (value == "")
             {
                 return false;
             }
