@@ -48,8 +48,8 @@ namespace purchase.purchase
         public string  GetSql()
         {
             int uid = UserHelper.GetUserId;
-            string str1 = txt_dt1.Text.Replace("'", "''");
-            string str2 = DateTime.Parse(txt_dt2.Text).AddDays(1).ToString("yyyy-MM-dd");
+            string startDate = txt_dt1.Text.Replace("'", "''");
+            string dayAfterEnd = DateTime.Parse(txt_dt2.Text).AddDays(1).ToString("yyyy-MM-dd");
 
             string sql = @"
   select 
@@ -63,7 +63,7 @@ sum(purchase_sessiondetails.number*purchase_sessiondetails.price) as 总金额
 from purchase_sessiondetails  inner join 
  purchase_session_lists  on purchase_session_lists.id=purchase_sessiondetails.sid
 
-  where  purchase_session_lists.createdate>='"+str1+"' and purchase_session_lists.createdate<'"+str2+"' and isgive=2 ";
+  where  purchase_session_lists.createdate>='"+startDate+"' and purchase_session_lists.createdate<'"+dayAfterEnd+"' and isgive=2 ";
 
             if (ddl_dept.SelectedItem.Value != "")//部门
             {

@@ -48,11 +48,11 @@ namespace purchase.purchase
         }
         public void Bind()
         {
-            string str1 = int.Parse(ddl_year.SelectedItem.Value) + "-" + int.Parse(ddl_month.SelectedItem.Value) + "-" + "22";
+            string monthDate = int.Parse(ddl_year.SelectedItem.Value) + "-" + int.Parse(ddl_month.SelectedItem.Value) + "-" + "22";
             string sql = " select product_name,pi_date,piece, number,price,subtotal,pi_buyuser,supplyname,purchase_po_in_details.note from purchase_po_in_details" +
 " left join purchase_po_in_lists on purchase_po_in_details.po_in_id=purchase_po_in_lists.id " +
 " where " +
-" DATEDIFF(month,pi_date,'" + str1 + "')=0 and 1=1 ";
+" DATEDIFF(month,pi_date,'" + monthDate + "')=0 and 1=1 ";
           
             System.Data.DataSet ds = DBHelper.Instance.ExeDataSet(sql);
             rpt_list.DataSource = ds;
