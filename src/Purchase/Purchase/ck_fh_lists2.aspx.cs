@@ -66,9 +66,9 @@ namespace purchase.purchase
             }
 
             sql += "  order by id desc  ";
-            DataSet d = DBHelper.Instance.ExeDataSet(sql);
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
-            lv_lists.DataSource = d;
+            lv_lists.DataSource = ds;
             lv_lists.DataBind();
 
 

@@ -57,11 +57,11 @@ namespace purchase.purchase
 
   from v_report_sessiondetails  where 
           createdate>='" + txt_from.Text.Replace("'", "''") + "' and createdate<'" + to.AddDays(1).ToString("yyyy-MM-dd") + "'  group by useritdept, useritname, cat3name, spec";
-            DataSet d = DBHelper.Instance.ExeDataSet(sql);
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
             string fileurl = Guid.NewGuid() + ".xlsx";
 
 
-            ExcelHelper.TableToExcel(d.Tables[0], "../temp/" + fileurl);
+            ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + fileurl);
 
             Response.Redirect("../temp/" + fileurl);
 

@@ -149,12 +149,12 @@ purchase_sessiondetails.intro 备注
             sql += "   order by purchase_session_lists.id asc  ";
 
 
-            DataSet d = DBHelper.Instance.ExeDataSet(sql);
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
             string fileurl = Guid.NewGuid() + ".xlsx";
 
 
-            ExcelHelper.TableToExcel(d.Tables[0], "../temp/" + fileurl);
+            ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + fileurl);
 
             Response.Redirect("../temp/" + fileurl);
 
