@@ -25,8 +25,7 @@ namespace purchase.purchase
 
             if (!Page.IsPostBack)
             {
-                bool f = SqlFilter.isIDsValid(id);
-                if (!f) { btnSubmit.Visible = false; return; }
+                if (!SqlFilter.isIDsValid(id)) { btnSubmit.Visible = false; return; }
 
                 string sql =
                     @" select  catname, spec, currentInStore,appnum, (currentInStore-appnum) as result   from
