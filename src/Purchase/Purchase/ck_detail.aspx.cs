@@ -268,9 +268,9 @@ namespace Purchase.Purchase
         {
             GridViewRow gridRow = gv_applist.Rows[e.RowIndex];
 
-            string speccode = gridRow.Cells[0].Text.ToString();
-            string product = gridRow.Cells[1].Text.ToString();
-            string unit = gridRow.Cells[2].Text.ToString();
+            string speccode = gridRow.Cells[0].Text;
+            string product = gridRow.Cells[1].Text;
+            string unit = gridRow.Cells[2].Text;
 
             string num = ((TextBox)gridRow.Cells[4].Controls[0]).Text;
             string price = ((TextBox)gridRow.Cells[5].Controls[0]).Text;

@@ -229,19 +229,19 @@ namespace purchase.purchase
                         case "1":
                             btn.Visible = false;
 
-                            if (isreturn.ToString() == ReturnStatus.未归还.ToInt() + "")
+                            if (isreturn == ReturnStatus.未归还.ToInt() + "")
                             {
                                 ph.Visible = true;
                             }
-                            if (isreturn.ToString() == "1")
+                            if (isreturn == "1")
                             {
                                 ph.Visible = false;
                             }
-                            if(isreturn.ToString()==ReturnStatus.确认未归还.ToInt()+"")
+                            if(isreturn==ReturnStatus.确认未归还.ToInt()+"")
                             {
                                 ph.Visible = false;
                             }
-                            if (isreturn.ToString() == ReturnStatus.归还中.ToInt() + "")
+                            if (isreturn == ReturnStatus.归还中.ToInt() + "")
                             {
                                 ph.Visible = false;
                             }

@@ -113,7 +113,7 @@ namespace purchase.purchase
         {
             Button b = (Button)sender;
             this.ViewState["orders"] = b.CommandArgument;
-            if (b.CommandArgument.ToString() == "0")
+            if (b.CommandArgument == "0")
             {
                 this.btn_unprocessed.CssClass = "btn btn-success btn-flat";
                 this.btn_processed.CssClass = "btn btn-default btn-flat";
@@ -122,7 +122,7 @@ namespace purchase.purchase
 
 
             }
-            if (b.CommandArgument.ToString() == "1")
+            if (b.CommandArgument == "1")
             {
                 this.btn_unprocessed.CssClass = "btn btn-default btn-flat";
                 this.btn_processed.CssClass = "btn btn-success btn-flat";
