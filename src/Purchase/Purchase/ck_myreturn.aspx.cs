@@ -26,8 +26,7 @@ namespace purchase.purchase
         public void Bind()
         {
             string sql = $@" select return_date,  isreturn, process, id,appusername,appdept, audit3status,createdate , product, useritname, useritdept,isgive ,reason,specs  from purchase_session_lists where ck_type='{CKType.借用}' ";
-            var ddl_auditstatus_v = ddl_auditstatus.SelectedItem.Value;
-            switch (ddl_auditstatus_v)
+            switch (ddl_auditstatus.SelectedItem.Value)
             {
                 case "":
                     break;
@@ -46,8 +45,7 @@ namespace purchase.purchase
                     break;
             }
 
-            var ddl_returnstatus_v = ddl_returnstatus.SelectedItem.Value;
-            switch (ddl_returnstatus_v)
+            switch (ddl_returnstatus.SelectedItem.Value)
             {
                 case "":
                     break;
@@ -264,19 +262,19 @@ namespace purchase.purchase
                 }
             }
         }
-        public string FormatData(object _d)
+        public string FormatData(object value)
         {
             
-            if(_d.ToString()=="")
+            if(value.ToString()=="")
             {
                 return "";
             }
-            var d= DateTime.Parse(_d.ToString());
+            var date= DateTime.Parse(value.ToString());
 
-            if(d.Year==1900)
+            if(date.Year==1900)
                 return "";
 
-            return d.ToString("yyyy-MM-dd");
+            return date.ToString("yyyy-MM-dd");
         }
 
         protected void cb_showonly_CheckedChanged(object sender, EventArgs e)
