@@ -41,7 +41,7 @@ namespace Purchase.Purchase
 
                 string sql = " select * from purchase_session_lists where id=" + sid + "; ";
                 DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-                var id = "";
+                var columnName = "";
                 var dr = ds.Tables[0].Rows[0];
 
                 var process = dr["process"].ToString();
@@ -82,19 +82,19 @@ namespace Purchase.Purchase
 
                 foreach (Control c in pnl1.Controls)
                 {
-                    id = c.ClientID;
+                    columnName = c.ClientID;
 
                     if (c is System.Web.UI.WebControls.Label)
                     {
                         Label l = (Label)c;
-                        if (id.StartsWith("dt_"))
+                        if (columnName.StartsWith("dt_"))
                         {
-                            id = id.Substring(3);
-                            l.Text = DtHelper.GetDayTime(dr[id].ToString());
+                            columnName = columnName.Substring(3);
+                            l.Text = DtHelper.GetDayTime(dr[columnName].ToString());
                         }
                         else
                         {
-                            l.Text = HttpUtility.HtmlEncode(dr[id].ToString().Replace("<br>", "\r\n"));
+                            l.Text = HttpUtility.HtmlEncode(dr[columnName].ToString().Replace("<br>", "\r\n"));
                         }
                     }
 
@@ -229,7 +229,7 @@ namespace Purchase.Purchase
             {
                 Button btnsender = (Button)e.CommandSource;//获取当前的按钮
                 GridViewRow gvrow = btnsender.NamingContainer as GridViewRow;//获取当前的行
-                string speccode1 = gvrow.Cells[0].Text;
+                string speccode = gvrow.Cells[0].Text;
                 did = e.CommandArgument.ToString();
                 int detailid;
                 if (!int.TryParse(did, out detailid))
@@ -238,7 +238,7 @@ namespace Purchase.Purchase
                 }
 
                 string esql = "";
-                string content = username + "删除了" + speccode1 + " ";
+                string content = username + "删除了" + speccode + " ";
 
                 esql = " delete from purchase_sessiondetails where id=" + detailid;
                 esql += " insert into  purchase_log(appid,opusername,contents,types,fromid, toid) values(" + sid + ",'" + username.Replace("'", "''") + "','" + content.Replace("'", "''") + "','<font color=red>管理删除</font>'," + uid + ",0) ; ";
