@@ -59,26 +59,26 @@ namespace purchase.purchase
                         }
                     }
                 }
-                string qid = "";
+                string columnName = "";
                 DataRow drow = ds.Tables[0].Rows[0]; 
                 foreach (Control c in pnl1.Controls)
                 {
-                    qid = c.ClientID;
+                    columnName = c.ClientID;
                     if (c is Label)
                     {
                         Label lb = (Label)c;
                         
-                        if (qid.StartsWith("dt_")) 
-                        { qid = qid.Substring(3);
+                        if (columnName.StartsWith("dt_")) 
+                        { columnName = columnName.Substring(3);
                         try
                         {
-                            lb.Text = DateTime.Parse(drow[qid].ToString()).ToString("yyyy-MM-dd");
+                            lb.Text = DateTime.Parse(drow[columnName].ToString()).ToString("yyyy-MM-dd");
                         }
                         catch { }
                         }
                         else
                         {
-                            lb.Text = HttpUtility.HtmlEncode(drow[qid].ToString().Replace("<br>","\r\n"));
+                            lb.Text = HttpUtility.HtmlEncode(drow[columnName].ToString().Replace("<br>","\r\n"));
                         }
                     }
                 }
@@ -104,10 +104,10 @@ namespace purchase.purchase
 
                     string itemname = gvr.Cells[0].Text;//取得名称
                     //删除物品
-                    sql = int.Parse(e.CommandArgument.ToString()).ToString();
+                    string detailId = int.Parse(e.CommandArgument.ToString()).ToString();
 
                     string olog = username+"删除了"+itemname+" ";
-                    sql = " delete from purchase_sessiondetails where id=" + sql;
+                    sql = " delete from purchase_sessiondetails where id=" + detailId;
                     sql += " insert into  purchase_log(appid,opusername,contents,types,fromid, toid) values(" + sid + ",'"+username.Replace("'", "''")+"','" + olog.Replace("'", "''") + "','<font color=red>管理员删除</font>'," + uid + ",0) ; ";
 
                     DBHelper.Instance.ExeNonquery(sql);
@@ -147,9 +147,9 @@ namespace purchase.purchase
             string sql = "";
             sql =" update purchase_sessiondetails set number='" + qty.Replace("'", "''") + "', price='" + price.Replace("'", "''") + "', intro='" + mdfcont.Replace("'", "''") + "'" +
             " where id=" + id  + " ; ";
-            string s1 = username + "修改了名为" + prodname + "的物品, 数量由" + oldqy + "变更为" + qty + ", 价格由"
+            string olog = username + "修改了名为" + prodname + "的物品, 数量由" + oldqy + "变更为" + qty + ", 价格由"
                 + oldpri + "变更为"+ price+"";
-            sql += " insert into  purchase_log(appid,opusername,contents,types,fromid, toid) values(" + sid + ",'" + username.Replace("'", "''") + "','" + s1.Replace("'", "''") + "','数据变更'," + uid + ",0) ; ";
+            sql += " insert into  purchase_log(appid,opusername,contents,types,fromid, toid) values(" + sid + ",'" + username.Replace("'", "''") + "','" + olog.Replace("'", "''") + "','数据变更'," + uid + ",0) ; ";
             
             DBHelper.Instance.ExeNonquery(sql);
             gv_applist.EditIndex = -1;
