@@ -113,8 +113,7 @@ namespace purchase.purchase
                     Session["cattables"] = dt;
                 }
 
-                DataTable dt2 = dt.Copy();
-                CreateLevelDropDown(ddl_parentid, dt2);
+                CreateLevelDropDown(ddl_parentid, dt.Copy());
 
                 if (id != "0")
                 {
@@ -307,11 +306,11 @@ namespace purchase.purchase
 
 
 
-            string s1 = Request["avtor_url"];//single url
+            string avtorUrl = Request["avtor_url"];//single url
 
-            if (s1 != "")
+            if (avtorUrl != "")
             {
-                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(avtorUrl));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString()+".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -439,12 +438,12 @@ namespace purchase.purchase
 
             DBHelper.Instance.ExeNonquery(sql);
 
-            string s1 = Request["avtor_url"];//single url
+            string avtorUrl = Request["avtor_url"];//single url
 
-            if (s1 != null && s1 != "")
+            if (avtorUrl != null && avtorUrl != "")
             {
 
-                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(s1));
+                string fileold = Server.MapPath("~/temp/" + Path.GetFileName(avtorUrl));
                 string getmonthstr = DateTime.Now.ToString("yyyy-MM");
                 string filepath = "../uploads/" + getmonthstr + "/" + System.Guid.NewGuid().ToString() + ".jpg ";
                 string newpath = Server.MapPath(filepath);
@@ -503,7 +502,7 @@ namespace purchase.purchase
         public void Restore(string id)
         {
 
-            string returnFristWord = "";
+            string curId = "";
             sql = " select * from purchase_categories where id=" + id;
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
             if (ds.Tables[0].Rows.Count > 0)
@@ -512,36 +511,36 @@ namespace purchase.purchase
                 foreach (Control c in pnl_rotate.Controls)
                 {
 
-                    returnFristWord = c.ClientID;
+                    curId = c.ClientID;
 
                     if (c is TextBox)
                     {
                         
 
-                        if (returnFristWord.StartsWith("dt_"))
+                        if (curId.StartsWith("dt_"))
                         {
-                            returnFristWord = returnFristWord.Substring(3);
+                            curId = curId.Substring(3);
                             try
                             {
-                                ((TextBox)c).Text = DateTime.Parse(dr[returnFristWord].ToString()).ToString("yyyy-MM-dd");
+                                ((TextBox)c).Text = DateTime.Parse(dr[curId].ToString()).ToString("yyyy-MM-dd");
                             }catch{}
                         }
                         else
                         {
-                            ((TextBox)c).Text = dr[returnFristWord].ToString().Replace("<br>", "\r\n");
+                            ((TextBox)c).Text = dr[curId].ToString().Replace("<br>", "\r\n");
                         }
                     }
 
                     if (c is DropDownList)
                     {
-                        if (returnFristWord.StartsWith("ddl_"))
+                        if (curId.StartsWith("ddl_"))
                         {
-                            returnFristWord = returnFristWord.Substring(4);
+                            curId = curId.Substring(4);
                         }
 
                         try
                         {
-                            ((DropDownList)c).Items.FindByValue(dr[returnFristWord].ToString()).Selected = true;
+                            ((DropDownList)c).Items.FindByValue(dr[curId].ToString()).Selected = true;
                         }
                         catch
                         {
@@ -551,13 +550,13 @@ namespace purchase.purchase
 
                     if (c is RadioButtonList)
                     {
-                        if (returnFristWord.StartsWith("rbl_"))
+                        if (curId.StartsWith("rbl_"))
                         {
-                            returnFristWord = returnFristWord.Substring(4);
+                            curId = curId.Substring(4);
                         }
                         try
                         {
-                            ((RadioButtonList)c).Items.FindByValue(dr[returnFristWord].ToString()).Selected = true;
+                            ((RadioButtonList)c).Items.FindByValue(dr[curId].ToString()).Selected = true;
                         }
                         catch
                         {
@@ -568,9 +567,7 @@ namespace purchase.purchase
               
 
 
-                string sUName = string.Concat(DBHelper.Instance.ExeScalar("select supplyname from purchase_supply where supplycode='" + dr["supplycode"].ToString().Replace("'", "''") + "'"));
-
-                supplyname.Text = sUName;
+                supplyname.Text = string.Concat(DBHelper.Instance.ExeScalar("select supplyname from purchase_supply where supplycode='" + dr["supplycode"].ToString().Replace("'", "''") + "'"));
 
               
 
