@@ -29,15 +29,15 @@ using System.IO;
           return;
       }
 
-      string filepath = AppHelper.SaveFile(f); ;
+      string filepath = AppHelper.SaveFile(f);
 
       // The cid query value is passed back so the parent page knows which item the attachment
       // belongs to.
       string cid = Request.QueryString["cid"];
       // Both values are JavaScript-encoded because they are placed inside single-quoted script
       // strings.
-      string c = "parent.AddAttach('" + HttpUtility.JavaScriptStringEncode(cid) + "','" + HttpUtility.JavaScriptStringEncode(filepath) + "'); parent.layer.closeAll();";
-      this.Page.RegisterStartupScript("uploads", "<script>" + c + "</script>");
+      string script = "parent.AddAttach('" + HttpUtility.JavaScriptStringEncode(cid) + "','" + HttpUtility.JavaScriptStringEncode(filepath) + "'); parent.layer.closeAll();";
+      this.Page.RegisterStartupScript("uploads", "<script>" + script + "</script>");
   }
 
   private static bool IsListedExtension(string allowList, string ext)
