@@ -14,12 +14,12 @@ namespace profile.profile
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string purl = "";
-            if (Request.QueryString["t"] == null) { purl = GetFullUrl("Purchase/Purchase/OrderDetail.aspx?g=p&t=view&oid=" + Uri.EscapeDataString(Request.QueryString["oid"] ?? "")); }
+            string pageUrl = "";
+            if (Request.QueryString["t"] == null) { pageUrl = GetFullUrl("Purchase/Purchase/OrderDetail.aspx?g=p&t=view&oid=" + Uri.EscapeDataString(Request.QueryString["oid"] ?? "")); }
             string guid = Guid.NewGuid().ToString();
             string file = "../temp/" + guid + ".pdf";
-            string exe = Helper.GetWebconfig("pdf_exe"); ;
-            Process process = Process.Start(exe, purl + " \"" + Server.MapPath(file) + "\"");
+            string exe = Helper.GetWebconfig("pdf_exe");
+            Process process = Process.Start(exe, pageUrl + " \"" + Server.MapPath(file) + "\"");
 
             process.WaitForExit();
             FileStream fileStream = new FileStream(Server.MapPath(file), FileMode.Open);
