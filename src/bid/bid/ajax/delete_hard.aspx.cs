@@ -10,9 +10,9 @@ namespace bid.bid.ajax
         protected void Page_Load(object sender, EventArgs e)
         {
             if (UserHelper.GetUserId <= 0) { return; }
-            string strDel = Request["guid"];
-            if (strDel.Length > 70) strDel = strDel.Substring(0, 69);
-            System.Data.SqlClient.SqlParameter[] ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@guid", strDel) };
+            string guid = Request["guid"];
+            if (guid.Length > 70) guid = guid.Substring(0, 69);
+            System.Data.SqlClient.SqlParameter[] ps = new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@guid", guid) };
             DBHelper.Instance.ExeNonquery(" delete from car_docs  where guid=@guid", ps);
            
         }
