@@ -41,42 +41,41 @@ public class AdInfo
     public static DirectoryEntry GetDe(string domain)
     {
         AdInfo info = GetAdConfig(domain);
-        DirectoryEntry de = new DirectoryEntry("LDAP://" + info.AdPath, info.Domain+"\\"+info.Username, info.Password, AuthenticationTypes.Secure);
-        return de;
+        return new DirectoryEntry("LDAP://" + info.AdPath, info.Domain+"\\"+info.Username, info.Password, AuthenticationTypes.Secure);
     }
 
 
     public static AdInfo GetAdConfig(string domain)
     {
 
-        string tjDomain = "";
+        string domainName = "";
 
         if (domain.Contains("\\"))
         {
-            tjDomain = domain.Split('\\')[0];
+            domainName = domain.Split('\\')[0];
         }
         else
         {
-            tjDomain = domain;
+            domainName = domain;
         }
 
-        tjDomain = tjDomain.ToLower().Trim();
+        domainName = domainName.ToLower().Trim();
 
-        string[] strs = File.ReadAllLines(HttpContext.Current.Server.MapPath("~/app_data/ad.xml"));
+        string[] lines = File.ReadAllLines(HttpContext.Current.Server.MapPath("~/app_data/ad.xml"));
 
         AdInfo info = new AdInfo();
-        for (int i = 0; i < strs.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            string str = strs[i];
-            if (str != "")
+            string line = lines[i];
+            if (line != "")
             {
-                string[] strList = str.Split(';');
-                if (strList[1].Trim().ToLower() == tjDomain)
+                string[] fields = line.Split(';');
+                if (fields[1].Trim().ToLower() == domainName)
                 {
-                    info.AdPath = strList[0].Trim();
-                    info.Domain = strList[1].Trim();
-                    info.Username = strList[2].Trim();
-                    info.Password = strList[3].Trim();
+                    info.AdPath = fields[0].Trim();
+                    info.Domain = fields[1].Trim();
+                    info.Username = fields[2].Trim();
+                    info.Password = fields[3].Trim();
                     return info;
                 }
             }
