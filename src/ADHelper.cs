@@ -45,10 +45,10 @@ public class ADHelper
 
         try
         {
-            DirectorySearcher ds = new DirectorySearcher(getRootDe(domain));
-            ds.Filter = "(&(objectClass=user)(objectCategory=person)(sAMAccountName=" + EscapeFilterValue(loginName) + "))";
-            ds.SearchScope = SearchScope.Subtree;
-            SearchResult r = ds.FindOne();
+            DirectorySearcher searcher = new DirectorySearcher(GetRootDe(domain));
+            searcher.Filter = "(&(objectClass=user)(objectCategory=person)(sAMAccountName=" + EscapeFilterValue(loginName) + "))";
+            searcher.SearchScope = SearchScope.Subtree;
+            SearchResult r = searcher.FindOne();
             if (r == null)
             {
                 return false;
@@ -75,13 +75,13 @@ public class ADHelper
         AdInfo info = AdInfo.GetAdConfig(domain);
         DirectoryEntry de = new DirectoryEntry(adPath == "" ? "LDAP://" + info.AdPath : adPath, info.Username, info.Password, AuthenticationTypes.Secure);
 
-        DirectorySearcher ds = new DirectorySearcher(de);
-        ds.PageSize = 500;
-        ds.Filter = "(&(objectClass=user)(objectCategory=person))";
-        ds.SearchScope = SearchScope.Subtree;
+        DirectorySearcher searcher = new DirectorySearcher(de);
+        searcher.PageSize = 500;
+        searcher.Filter = "(&(objectClass=user)(objectCategory=person))";
+        searcher.SearchScope = SearchScope.Subtree;
 
         List<ADUserInfo> list = new List<ADUserInfo>();
-        foreach (SearchResult r in ds.FindAll())
+        foreach (SearchResult r in searcher.FindAll())
         {
             ADUserInfo user = new ADUserInfo();
             user.ADPath = r.Path;
@@ -109,10 +109,10 @@ public class ADHelper
     /// <summary>
     /// 获取对应域的根节点（以ad.xml中的帐号绑定）
     /// </summary>
-    private static DirectoryEntry getRootDe(string domain)
+    private static DirectoryEntry GetRootDe(string domain)
     {
-        AdInfo c = AdInfo.GetAdConfig(domain);
-        return new DirectoryEntry("LDAP://" + c.AdPath, c.Username, c.Password, AuthenticationTypes.Secure);
+        AdInfo info = AdInfo.GetAdConfig(domain);
+        return new DirectoryEntry("LDAP://" + info.AdPath, info.Username, info.Password, AuthenticationTypes.Secure);
     }
 
     private static string GetValue(SearchResult r, string name)
