@@ -15,15 +15,14 @@ using System.Web.Security;
           {
               get
               {
-                  string member = "IsAdmin";
-                  var list = Admin;
-                  bool? _bool = HttpContext.Current.Session[member] as bool?;
-                  if (!_bool.HasValue)
+                  string key = "IsAdmin";
+                  bool? isInRole = HttpContext.Current.Session[key] as bool?;
+                  if (!isInRole.HasValue)
                   {
-                      _bool = UserHelper.IsInAnyRoles(list);
-                      HttpContext.Current.Session[member] = _bool;
+                      isInRole = UserHelper.IsInAnyRoles(Admin);
+                      HttpContext.Current.Session[key] = isInRole;
                   }
-                  return _bool.Value;
+                  return isInRole.Value;
               }
           }
 
@@ -31,15 +30,14 @@ using System.Web.Security;
           {
               get
               {
-                  string member = "IsOpAdmin";
-                  var list = OpAdmin;
-                  bool? _bool = HttpContext.Current.Session[member] as bool?;
-                  if (!_bool.HasValue)
+                  string key = "IsOpAdmin";
+                  bool? isInRole = HttpContext.Current.Session[key] as bool?;
+                  if (!isInRole.HasValue)
                   {
-                      _bool = UserHelper.IsInAnyRoles(list);
-                      HttpContext.Current.Session[member] = _bool;
+                      isInRole = UserHelper.IsInAnyRoles(OpAdmin);
+                      HttpContext.Current.Session[key] = isInRole;
                   }
-                  return _bool.Value;
+                  return isInRole.Value;
               }
           }
 
@@ -48,30 +46,28 @@ using System.Web.Security;
           {
               get
               {
-                  string member = "PowerView";
-                  var list = PowerView;
-                  bool? _bool = HttpContext.Current.Session[member] as bool?;
-                  if (!_bool.HasValue)
+                  string key = "PowerView";
+                  bool? isInRole = HttpContext.Current.Session[key] as bool?;
+                  if (!isInRole.HasValue)
                   {
-                      _bool = UserHelper.IsInAnyRoles(list);
-                      HttpContext.Current.Session[member] = _bool;
+                      isInRole = UserHelper.IsInAnyRoles(PowerView);
+                      HttpContext.Current.Session[key] = isInRole;
                   }
-                  return _bool.Value;
+                  return isInRole.Value;
               }
           }
 
           public static bool IsAudit
           { 
               get {
-                  string member = "IsAudit";
-                  var list = AutidRole;
-                     bool? _bool = HttpContext.Current.Session[member] as bool?;
-                      if (!_bool.HasValue)
+                  string key = "IsAudit";
+                     bool? isInRole = HttpContext.Current.Session[key] as bool?;
+                      if (!isInRole.HasValue)
                       {
-                          _bool = UserHelper.IsInAnyRoles(list);
-                          HttpContext.Current.Session[member] = _bool;
+                          isInRole = UserHelper.IsInAnyRoles(AutidRole);
+                          HttpContext.Current.Session[key] = isInRole;
                       }
-                      return _bool.Value;
+                      return isInRole.Value;
               }
  }
   }
