@@ -50,9 +50,9 @@ public class ORMHelper
         foreach (Control cn in pnl.Controls)
         {
             ctrlID = cn.ClientID;
-            if ((cn as System.Web.UI.WebControls.TextBox) != null)
+            if ((cn as TextBox) != null)
             {
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     if (ctrlID.StartsWith("dt_"))
                     {
@@ -64,9 +64,9 @@ public class ORMHelper
                     }
                 }
             }
-            if ((cn as System.Web.UI.WebControls.DropDownList) != null)
+            if ((cn as DropDownList) != null)
             {
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     if (ctrlID.StartsWith("ddl_"))
                     {
@@ -78,9 +78,9 @@ public class ORMHelper
                     }
                 }
             }
-            if ((cn as System.Web.UI.WebControls.RadioButtonList) != null)
+            if ((cn as RadioButtonList) != null)
             {
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     if (ctrlID.StartsWith("rbl_"))
                     {
@@ -104,7 +104,7 @@ public class ORMHelper
             if ((cn as TextBox) != null)
             {
                 TextBox tb = cn as TextBox;
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     if (ctrlID.StartsWith("dt_"))
                     {
@@ -130,7 +130,7 @@ public class ORMHelper
             }
             if ((cn as DropDownList) != null)
             {
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     // SelectedItem is dereferenced, so every included list must have an item to
                     // select.
@@ -139,7 +139,7 @@ public class ORMHelper
             }
             if ((cn as RadioButtonList) != null)
             {
-                if (!(excludeID.Contains(";" + ctrlID + ";")))
+                if (!excludeID.Contains(";" + ctrlID + ";"))
                 {
                     insSql = insSql + AddParam(sps, (cn as RadioButtonList).SelectedItem.Value) + " ,";
                 }
@@ -150,7 +150,7 @@ public class ORMHelper
         // the text.
         insSql = insSql + " " + AddParam(sps, uname) + "," + uid.ToString() + " ) ;   select scope_identity();";
 
-        Object rs = DBHelper.Instance.ExeScalar(insSql, sps.ToArray());
+        Object newId = DBHelper.Instance.ExeScalar(insSql, sps.ToArray());
 
         // Only text boxes are cleared after saving; list selections keep their values.
         foreach (Control cn in pnl.Controls)
@@ -162,7 +162,7 @@ public class ORMHelper
             }
         }
 
-        return rs;
+        return newId;
     }
 
 
@@ -203,7 +203,7 @@ public class ORMHelper
                 ctrlID = db_field = cn.ClientID;
                 if ((cn as TextBox) != null)
                 {
-                    if (!(excludeID.Contains(";" + ctrlID + ";")))
+                    if (!excludeID.Contains(";" + ctrlID + ";"))
                     {
                         TextBox tb = cn as TextBox;
                         if (db_field.StartsWith("dt_"))
@@ -241,18 +241,18 @@ public class ORMHelper
                 }
                 if ((cn as DropDownList) != null)
                 {
-                    if (!(excludeID.Contains(";" + ctrlID + ";")))
+                    if (!excludeID.Contains(";" + ctrlID + ";"))
                     {
                         if (db_field.StartsWith("ddl_"))
                         {
                             db_field = db_field.Substring(4);
                         }
-                        DropDownList tb = cn as DropDownList;
+                        DropDownList ddl = cn as DropDownList;
                         try
                         {
                             // FindByValue returns null when no item has the stored value. The
                             // resulting exception is swallowed and the current selection stays.
-                            tb.Items.FindByValue(dr[db_field].ToString()).Selected = true;
+                            ddl.Items.FindByValue(dr[db_field].ToString()).Selected = true;
                         }
                         catch
                         {
@@ -262,16 +262,16 @@ public class ORMHelper
                 }
                 if ((cn as RadioButtonList) != null)
                 {
-                    if (!(excludeID.Contains(";" + ctrlID + ";")))
+                    if (!excludeID.Contains(";" + ctrlID + ";"))
                     {
                         if (db_field.StartsWith("rbl_"))
                         {
                             db_field = db_field.Substring(4);
                         }
-                        RadioButtonList tb = cn as RadioButtonList;
+                        RadioButtonList rbl = cn as RadioButtonList;
                         try
                         {
-                            tb.Items.FindByValue(dr[db_field].ToString()).Selected = true;
+                            rbl.Items.FindByValue(dr[db_field].ToString()).Selected = true;
                         }
                         catch
                         {
