@@ -241,9 +241,7 @@ using System.Data;
               _dt.Columns.Add(_col);
           } 
 
-          DataColumn[] PrimaryKeyColumns = new DataColumn[1];
-          PrimaryKeyColumns[0] = _dt.Columns["tid"];
-          _dt.PrimaryKey = PrimaryKeyColumns;
+          _dt.PrimaryKey = new DataColumn[] { _dt.Columns["tid"] };
 
           return _dt;
       }
