@@ -61,7 +61,6 @@ public class ProductHelper2
 	" select *, admauditstatus as isaudit from purchase_sessiondetails where sid=" + id + "\r\n" +
 	" ) A left join \r\n" +
 " (\r\n" +
-"" + 
  "  select isaudit2,cat3id from purchase_order_details where sid=" + id + "\r\n" +
  "  ) B on A.category3id=B.cat3id\r\n" +
 	 "  ");
@@ -252,11 +251,11 @@ select  scope_identity();
         };
         // Returns -1 only when the scalar is null. Any other value must parse as an int, or
         // int.Parse throws.
-        object obj = DBHelper.Instance.ExeScalar(sql, paras);
-        if (obj == null)
+        object newId = DBHelper.Instance.ExeScalar(sql, paras);
+        if (newId == null)
             return -1;
         else
-            return int.Parse(obj.ToString());
+            return int.Parse(newId.ToString());
     }
 
 
@@ -496,10 +495,10 @@ values(
     /// 取消申请
     /// </summary>
     /// <param name="sid"></param>
-    /// <param name="_as"></param>
-    public static void CancelSession(int sid, ApplyingStatus _as)
+    /// <param name="status"></param>
+    public static void CancelSession(int sid, ApplyingStatus status)
     {
-        // Only process is set to 2; the _as argument is not used. GetAuditStatus and GetFhStatus
+        // Only process is set to 2; the status argument is not used. GetAuditStatus and GetFhStatus
         // show process 2 as cancelled.
         string sql = " update purchase_session_lists set process=2 where id="+sid;
         DBHelper.Instance.ExeNonquery(sql);
