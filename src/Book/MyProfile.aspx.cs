@@ -43,9 +43,9 @@ namespace Book
                         mobile.Text = dr["mobile"].ToString();
 
                      
-                        cb_issec.Checked = dr["issec"].ToString() == "1"? true:false ;
-                        cb_ismgr.Checked = dr["ismgr"].ToString() == "1" ? true : false;
-                        cb_isstaff.Checked = dr["isstaff"].ToString() == "1" ? true : false;
+                        cb_issec.Checked = dr["issec"].ToString() == "1";
+                        cb_ismgr.Checked = dr["ismgr"].ToString() == "1";
+                        cb_isstaff.Checked = dr["isstaff"].ToString() == "1";
                         try
                         {
                             ddl_sex.Items.FindByValue(dr["sex"].ToString()).Selected = true;
