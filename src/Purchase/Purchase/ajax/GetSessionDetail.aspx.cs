@@ -16,8 +16,8 @@ namespace purchase.purchase.ajax
             int.TryParse(id, out nid);
             string sql = " select * from V_SessionDetail where id ="+nid;
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-          string txt=  XX.ToJson(ds.Tables[0]);
-          Response.Write(txt);
+          string json=  JsonHelper.ToJson(ds.Tables[0]);
+          Response.Write(json);
 
 
         }

@@ -25,20 +25,19 @@ namespace purchase.purchase.ajax
                 key = key.Substring(0, 20);
             }
 
-            string sql = "";
-            sql += "   select top 50 Cat1Id, Cat1Name, Cat2ID,Cat2Name, ProId,ProName, Code as procode,Piece,Spec ,moq from v_proTable  where 1=1";
-            if ((key ?? "") != "")
+            string sql = "   select top 50 Cat1Id, Cat1Name, Cat2ID,Cat2Name, ProId,ProName, Code as procode,Piece,Spec ,moq from v_proTable  where 1=1";
+            if (key != "")
             {
                 sql += " and ProName+Code+spec like '%" + key.Replace("'", "''") + "%'";
             }
             sql = sql.ToLower();
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
-            Response.Write(XX.ToJson(ds.Tables[0]));
+            Response.Write(JsonHelper.ToJson(ds.Tables[0]));
         }
     }
 
-    public static class XX
+    public static class JsonHelper
     {
         public static string ToJson(DataTable dt)
         {
