@@ -18,31 +18,30 @@ namespace purchase.purchase.ajax
             {
                 string username = UserHelper.GetUserName;
 
-                string obj1 = (Request.Form["obj1"]??"").Replace("ctl00$ContentPlaceHolder1$","");
-                string obj2 =   (Request.Form["obj2"] );
+                string listJson = (Request.Form["obj1"]??"").Replace("ctl00$ContentPlaceHolder1$","");
+                string detailsJson =   (Request.Form["obj2"] );
 
                 string sql = "";
 
                 JavaScriptSerializer ser = new JavaScriptSerializer();
-             purchase_pd_list lists = ser.Deserialize(obj1, typeof(purchase_pd_list )) as purchase_pd_list ;
+             purchase_pd_list pdList = ser.Deserialize(listJson, typeof(purchase_pd_list )) as purchase_pd_list ;
 
-                ConnectionString condb = new ConnectionString();
-                condb.purchase_pd_lists.InsertOnSubmit(lists);
-                condb.SubmitChanges();
-                int id = lists.id;
-                string pdusername = (lists.pdusername ?? "").Replace("'", "''");
-                obj2 = obj2.Replace("$$$", id.ToString());
+                ConnectionString db = new ConnectionString();
+                db.purchase_pd_lists.InsertOnSubmit(pdList);
+                db.SubmitChanges();
+                int id = pdList.id;
+                string pdusername = (pdList.pdusername ?? "").Replace("'", "''");
+                detailsJson = detailsJson.Replace("$$$", id.ToString());
                 ser = new JavaScriptSerializer();
-                List<purchase_pd_detail> details = new List<purchase_pd_detail>();
-                details = ser.Deserialize(obj2, typeof(List<purchase_pd_detail>)) as List<purchase_pd_detail>;
+                List<purchase_pd_detail> details = ser.Deserialize(detailsJson, typeof(List<purchase_pd_detail>)) as List<purchase_pd_detail>;
 
                 sql = "";
-                foreach (purchase_pd_detail dd in details)
+                foreach (purchase_pd_detail detail in details)
                 {
-                    sql += " update purchase_categories set   lastpddate=getdate(), lastpduser='" + pdusername + "' , currentinstore=" + dd.realnum + " where id=" + dd.product_id + ";";
-                    condb.purchase_pd_details.InsertOnSubmit(dd);
+                    sql += " update purchase_categories set   lastpddate=getdate(), lastpduser='" + pdusername + "' , currentinstore=" + detail.realnum + " where id=" + detail.product_id + ";";
+                    db.purchase_pd_details.InsertOnSubmit(detail);
                 }
-                condb.SubmitChanges();
+                db.SubmitChanges();
                 DBHelper.Instance.ExeNonquery(sql);
 
      

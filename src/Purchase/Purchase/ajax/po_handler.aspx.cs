@@ -29,39 +29,38 @@ namespace purchase.purchase.ajax
 
                 string sql = "";
                 JavaScriptSerializer ser = new JavaScriptSerializer();
-                purchase_order_list d2 = ser.Deserialize(orderjson, typeof(purchase_order_list)) as purchase_order_list;
+                purchase_order_list order = ser.Deserialize(orderjson, typeof(purchase_order_list)) as purchase_order_list;
 
-                ConnectionString d3 = new ConnectionString(Helper.GetCon());
+                ConnectionString db = new ConnectionString(Helper.GetCon());
             
-                d3.purchase_order_lists.InsertOnSubmit(d2);
+                db.purchase_order_lists.InsertOnSubmit(order);
                
-                d3.SubmitChanges();
-                int pid = d2.id;
+                db.SubmitChanges();
+                int orderId = order.id;
 
-                jsonStringDetail = jsonStringDetail.Replace("$$$", pid.ToString());
+                jsonStringDetail = jsonStringDetail.Replace("$$$", orderId.ToString());
                 
                ser = new JavaScriptSerializer(); 
-               List<purchase_order_detail> list = new List<purchase_order_detail>();
-                list = ser.Deserialize(jsonStringDetail, typeof(List<purchase_order_detail>)) as List<purchase_order_detail>;
+               List<purchase_order_detail> details = ser.Deserialize(jsonStringDetail, typeof(List<purchase_order_detail>)) as List<purchase_order_detail>;
 
                  sql = "";
                 //插入订单详情表 
-                foreach (purchase_order_detail detail in list)
+                foreach (purchase_order_detail detail in details)
                 {
-                    d3.purchase_order_details.InsertOnSubmit(detail);
+                    db.purchase_order_details.InsertOnSubmit(detail);
 
                 }
-                d3.SubmitChanges();
-                sql = " update purchase_order_lists set opuser=@opuser, adddate=getdate() where id=" + pid;
+                db.SubmitChanges();
+                sql = " update purchase_order_lists set opuser=@opuser, adddate=getdate() where id=" + orderId;
                 SqlParameter[] parms = new SqlParameter[] { new SqlParameter("@opuser", UserHelper.GetUserName ?? "") };
                 if (sql != "")
                     DBHelper.Instance.ExeNonquery(sql, parms);
 
                 Response.Write("1");
             }
-            catch (Exception f)
+            catch (Exception ex)
             {
-                Response.Write(f.Message);
+                Response.Write(ex.Message);
             }
 
         }
