@@ -23,26 +23,26 @@ namespace purchase.purchase
                     string sql = @"
 select * from purchase_pd_lists where id="+id+" select * from purchase_pd_details where pdid="+id;
                     System.Data.DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-                    string qid = "";
-                    DataRow drow =ds.Tables[0].Rows[0];
+                    string name = "";
+                    DataRow row =ds.Tables[0].Rows[0];
                     foreach (Control c in pnl1.Controls)
                     {
-                        qid = c.ClientID;
+                        name = c.ClientID;
                         if (c is Label)
                         {
                             Label lb = (Label)c;
-                            if (qid.StartsWith("dt_"))
+                            if (name.StartsWith("dt_"))
                             {
-                                qid = qid.Substring(3);
+                                name = name.Substring(3);
                                 try
                                 {
-                                    lb.Text = DateTime.Parse(drow[qid].ToString()).ToString("yyyy-MM-dd");
+                                    lb.Text = DateTime.Parse(row[name].ToString()).ToString("yyyy-MM-dd");
                                 }
                                 catch { }
                             }
                             else
                             {
-                                lb.Text = drow[qid].ToString().Replace("<br>", "\r\n");
+                                lb.Text = row[name].ToString().Replace("<br>", "\r\n");
                             }
                         }
                     }

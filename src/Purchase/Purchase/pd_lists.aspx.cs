@@ -17,8 +17,8 @@ namespace purchase.purchase
         {
             if (e.CommandName.ToLower() == "del")
             {
-                string sql = int.Parse(e.CommandArgument.ToString()).ToString();
-                DBHelper.Instance.ExeNonquery(" delete  from  purchase_pd_lists  where id=" + sql + "; delete from purchase_pd_details where pdid=" + sql); ;
+                string id = int.Parse(e.CommandArgument.ToString()).ToString();
+                DBHelper.Instance.ExeNonquery(" delete  from  purchase_pd_lists  where id=" + id + "; delete from purchase_pd_details where pdid=" + id);
                 ListView1.DataBind();
             }        
         }

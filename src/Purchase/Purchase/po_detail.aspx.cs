@@ -17,8 +17,8 @@ namespace purchase.purchase
         public string _cid = "";//循环变量
         protected void Page_Load(object sender, EventArgs e)
         {       
-            int n;
-            oid = int.TryParse(Request.QueryString["id"], out n) ? n.ToString() : "0";
+            int parsedId;
+            oid = int.TryParse(Request.QueryString["id"], out parsedId) ? parsedId.ToString() : "0";
             if (!Page.IsPostBack)
             {
                  hf_purchaseemail.Value="";
@@ -55,8 +55,8 @@ namespace purchase.purchase
         public void BindProduct()
         {
             sql = "  select *  from purchase_order_details  where oid=" + oid ;
-            DataSet ds2= DBHelper.Instance.ExeDataSet(sql);
-            rpt_details.DataSource = ds2;
+            DataSet ds= DBHelper.Instance.ExeDataSet(sql);
+            rpt_details.DataSource = ds;
             rpt_details.DataBind();
         }
     }

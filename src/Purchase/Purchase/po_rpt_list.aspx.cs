@@ -64,8 +64,8 @@ where 1=1
             object count = dt.Compute(" sum(number)", "");
             lbl_num.Text = count == null ? "" : count.ToString();
 
-            object price = dt.Compute(" sum(rowprice)", "");
-            lbl_amount.Text = price == null ? "" : price.ToString();
+            object amount = dt.Compute(" sum(rowprice)", "");
+            lbl_amount.Text = amount == null ? "" : amount.ToString();
 
 
             this.gv_list.DataSource = ds;
@@ -81,10 +81,10 @@ where 1=1
         protected void btn_export_Click(object sender, EventArgs e)
         {
 
-            string tmp_path = "PO-" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "search.xlsx";
+            string filename = "PO-" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "search.xlsx";
             System.Data.DataSet ds = DBHelper.Instance.ExeDataSet(Convert.ToString(this.ViewState["sql"]));
-            ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + tmp_path);
-            Response.Redirect("../temp/" + tmp_path);
+            ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + filename);
+            Response.Redirect("../temp/" + filename);
 
         }
     }
