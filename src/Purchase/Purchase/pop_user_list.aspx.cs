@@ -17,7 +17,7 @@ namespace purchase.purchase
 
         private DataView dv = new DataView();
         private String sql = "";
-        private String users = "";
+        private String usersSql = "";
         protected void Page_Load(object sender, EventArgs e)
         {
             // Bind only on the first request, so a postback does not query the database again.
@@ -31,14 +31,14 @@ namespace purchase.purchase
             sql = " select catname as name from users_dept order by catname asc  ";
             // Department is returned twice, as keys and as dept. Rows are sorted by department,
             // then display name, so each department's staff come out together.
-            users = " select staffcode, uid, department as keys ,displayname ,username, email,tel,department as dept  from users_users order by department asc ,displayname asc ";
+            usersSql = " select staffcode, uid, department as keys ,displayname ,username, email,tel,department as dept  from users_users order by department asc ,displayname asc ";
             
                 rpt_cat.DataSource = DBHelper.Instance.ExeDataSet(sql);
                 rpt_cat.DataBind();
 
             
 
-            rpt_lists.DataSource = DBHelper.Instance.ExeDataSet(users);
+            rpt_lists.DataSource = DBHelper.Instance.ExeDataSet(usersSql);
             rpt_lists.DataBind();
           
         }

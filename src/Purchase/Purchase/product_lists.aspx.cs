@@ -23,7 +23,7 @@ namespace purchase.purchase
             {
                 // Top-level categories (parentid 0) show a bare name; child categories get their
                 // count appended, e.g. "Paper(12)".
-                DataSet ds_co = DBHelper.Instance.ExeDataSet(@"  select id,
+                DataSet ds = DBHelper.Instance.ExeDataSet(@"  select id,
 
  case  parentid
  when 0 then catname
@@ -35,7 +35,7 @@ else
  Parentid  
   
   from v_cattree  order  by  catname asc   ");
-                DataTable dt = ds_co.Tables[0];
+                DataTable dt = ds.Tables[0];
                 // The tree is built only on first load; view state restores it on postbacks.
                 CreateTreeViewRecursive(TreeView1, dt, 0, "");
 

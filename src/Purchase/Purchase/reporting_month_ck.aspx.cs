@@ -34,9 +34,9 @@ namespace purchase.purchase
 
         public void Bind()
         {
-            string str = this.ddl_year.SelectedItem.Value + "-" + this.ddl_month.SelectedItem.Value + "-22";
-            string cmdText = " select  *  from purchase_sessiondetails  inner join purchase_session_lists  on purchase_session_lists.id=purchase_sessiondetails.sid where  DATEDIFF(month,purchase_session_lists.createdate,'" + str.Replace("'", "''") + "')=0 and 1=1 ";
-            this.rpt_list.DataSource = DBHelper.Instance.ExeDataSet(cmdText);
+            string date = this.ddl_year.SelectedItem.Value + "-" + this.ddl_month.SelectedItem.Value + "-22";
+            string sql = " select  *  from purchase_sessiondetails  inner join purchase_session_lists  on purchase_session_lists.id=purchase_sessiondetails.sid where  DATEDIFF(month,purchase_session_lists.createdate,'" + date.Replace("'", "''") + "')=0 and 1=1 ";
+            this.rpt_list.DataSource = DBHelper.Instance.ExeDataSet(sql);
             this.rpt_list.DataBind();
         }
 
