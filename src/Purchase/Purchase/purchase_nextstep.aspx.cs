@@ -21,7 +21,7 @@ namespace purchase.purchase
             sid = Request.QueryString["sid"];
             try
             {
-                int tmpp = int.Parse(sid);
+                int.Parse(sid);
             }
             catch
             {
@@ -32,56 +32,56 @@ namespace purchase.purchase
             if (!Page.IsPostBack)
             {
 
-                string f = "";
-                f += @"           
+                string sql = "";
+                sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "supervisor" + @"'  ) group by displayname ,department  ,users_users.uid           
             ";
-                f += @"           
+                sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "manager" + @"'  ) group by displayname ,department  ,users_users.uid           
             ";
-                f += @"           
+                sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "admin manager" + @"'  ) group by displayname ,department  ,users_users.uid           
             ";
-                f += @"           
+                sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "general manager" + @"'  ) group by displayname ,department  ,users_users.uid           
             ";
-                f += @"           
+                sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "admin operator" + @"'  ) group by displayname ,department  ,users_users.uid           
             ";
-                DataSet ds2 = DBHelper.Instance.ExeDataSet(f);
+                DataSet approvers = DBHelper.Instance.ExeDataSet(sql);
 
-                ddl_audit1.DataSource = ds2.Tables[0];
+                ddl_audit1.DataSource = approvers.Tables[0];
                 ddl_audit1.DataTextField = "displayname";
                 ddl_audit1.DataValueField = "uid";
                 ddl_audit1.DataBind();
 
-                ddl_audit2.DataSource = ds2.Tables[1];
+                ddl_audit2.DataSource = approvers.Tables[1];
                 ddl_audit2.DataTextField = "displayname";
                 ddl_audit2.DataValueField = "uid";
                 ddl_audit2.DataBind();
 
-                ddl_cgmgr.DataSource = ds2.Tables[2];
+                ddl_cgmgr.DataSource = approvers.Tables[2];
                 ddl_cgmgr.DataTextField = "displayname";
                 ddl_cgmgr.DataValueField = "uid";
                 ddl_cgmgr.DataBind();
 
-                ddl_mgr.DataSource = ds2.Tables[3];
+                ddl_mgr.DataSource = approvers.Tables[3];
                 ddl_mgr.DataTextField = "displayname";
                 ddl_mgr.DataValueField = "uid";
                 ddl_mgr.DataBind();
 
 
-                ddl_adminop.DataSource = ds2.Tables[4];
+                ddl_adminop.DataSource = approvers.Tables[4];
                 ddl_adminop.DataTextField = "displayname";
                 ddl_adminop.DataValueField = "uid";
                 ddl_adminop.DataBind();
@@ -89,48 +89,47 @@ where (rolename='" + "admin operator" + @"'  ) group by displayname ,department 
 
                 if (Request.QueryString["init"] == "1")
                 { 
-                    f = "";
-                       object dept = "";
-                        dept=DBHelper.Instance.ExeScalar(" select department FROM users_users where uid=" + uid.ToString());
+                    sql = "";
+                       object dept =DBHelper.Instance.ExeScalar(" select department FROM users_users where uid=" + uid.ToString());
                         if (dept == null || dept == DBNull.Value)
                         { dept = ""; }
 
-                        f += @"           
+                        sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid 
 where (rolename='" + "supervisor" + @"'  )  and department='" + dept.ToString().Replace("'", "''") + @"' group by displayname ,department  ,users_users.uid      ";
-                        f += @"           
+                        sql += @"           
 select department+'-'+displayname as displayname ,users_users.uid from users_users inner join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Replace("'", "''") + @"' group by displayname ,department  ,users_users.uid      ";
      
-                     DataSet  ds = DBHelper.Instance.ExeDataSet(f);
+                     DataSet  ds = DBHelper.Instance.ExeDataSet(sql);
 
-                    string id1 = "0";
-                    string id2 = "0";
+                    string supervisorUid = "0";
+                    string managerUid = "0";
 
                     try
                     {
-                        id1 = ds.Tables[0].Rows[0]["uid"].ToString();
+                        supervisorUid = ds.Tables[0].Rows[0]["uid"].ToString();
                     }
                     catch { }
 
                     try
                     {
-                        id2 = ds.Tables[1].Rows[0]["uid"].ToString();
+                        managerUid = ds.Tables[1].Rows[0]["uid"].ToString();
                     }
                     catch { }
 
                    
                     try
                     {
-                        ddl_audit1.Items.FindByValue(id1).Selected = true;
+                        ddl_audit1.Items.FindByValue(supervisorUid).Selected = true;
                     }
                     catch { }
 
                     try
                     {
-                        ddl_audit2.Items.FindByValue(id2).Selected = true;
+                        ddl_audit2.Items.FindByValue(managerUid).Selected = true;
                     }
                     catch { }
 
@@ -151,11 +150,11 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
 
             string id = "0";
             string name = "";
-            string n = GetNextUserInfo();
-            if (n.Contains('$'))
+            string nextUser = GetNextUserInfo();
+            if (nextUser.Contains('$'))
             {
-                id = n.Split('$')[0];
-                name = n.Split('$')[1];
+                id = nextUser.Split('$')[0];
+                name = nextUser.Split('$')[1];
             }
             else
             { Helper.Result(this, "系统找不到下一步需要审批的人员"); return; }
@@ -266,12 +265,12 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
                 sql = @"declare @waituid int
                 select @waituid= waituid from purchase_session_lists where id=" + sid + @" ;  
                 select email from users_users where uid=@waituid";
-                string m = DBHelper.Instance.ExeScalar(sql) ?. ToString() ?? "";
-                if (m.Contains("@"))
+                string email = DBHelper.Instance.ExeScalar(sql) ?. ToString() ?? "";
+                if (email.Contains("@"))
                 {
                     string subject = "采购Purchase审批通知:您有一个ID为" + sid + @"的采购单等待审批";
                     string content =MailHelper.GetPurchaseContent(int.Parse(sid));
-                    Helper.Sendmail(m, subject, content);
+                    Helper.Sendmail(email, subject, content);
                 }
             }
 
@@ -281,16 +280,16 @@ where (rolename='" + "manager" + @"'  )   and department='" + dept.ToString().Re
 
         public string GetNextUserInfo()
         {
-            string str = GetDdl(ddl_audit1);
-            if (str == "")
-                str = GetDdl(ddl_audit2);
-            if (str == "")
-                str = GetDdl(ddl_cgmgr);
-            if (str == "")
-                str = GetDdl(ddl_mgr);
-            if (str == "")
-                str = GetDdl(ddl_adminop);
-            return str;       
+            string next = GetDdl(ddl_audit1);
+            if (next == "")
+                next = GetDdl(ddl_audit2);
+            if (next == "")
+                next = GetDdl(ddl_cgmgr);
+            if (next == "")
+                next = GetDdl(ddl_mgr);
+            if (next == "")
+                next = GetDdl(ddl_adminop);
+            return next;       
         }
 
         public string GetDdl(DropDownList ddl)
