@@ -20,16 +20,16 @@ namespace purchase.purchase
             string po = txt_po.Text;
             po = po.Replace("=", "").Replace("<", "").Replace("'", "''"); 
             string sql = "select  COUNT(*)  from purchase_order_lists where ordernum='" + po +@"'";
-            int num = int.Parse(DBHelper.Instance.ExeScalar(sql).ToString());
-            if (!(num > 0))
+            int count = int.Parse(DBHelper.Instance.ExeScalar(sql).ToString());
+            if (count <= 0)
             {
                 Helper.Result(this, "订单号不存在");
                 return;
             }
 
             sql = "update purchase_order_lists set isrk=1 where ordernum='" + po + @"' and isnull(isrk,0)<>1 ";
-            num = DBHelper.Instance.ExeNonquery(sql);
-            if (num == 0)
+            count = DBHelper.Instance.ExeNonquery(sql);
+            if (count == 0)
             {
                 Helper.Result(this, "该订单号已经入库");
                 return;
@@ -41,23 +41,23 @@ namespace purchase.purchase
             string filter = "ordernum='" + po + @"' ";
             DataSet ds = DBHelper.Instance.ExeDataSet(@"select top 1 * from purchase_order_lists where " + filter + @" ");
 
-            DataRow r = ds.Tables[0].Rows[0];
-            string oid = r["id"].ToString();
+            DataRow order = ds.Tables[0].Rows[0];
+            string oid = order["id"].ToString();
 
-            string supplyname = r["supplyname"].ToString();
-            string supplycontactname = r["supplycontact"].ToString();
-            string supplytel = r["supplytel"].ToString();
-            string supplymobile = r["supplymobile"].ToString();
+            string supplyname = order["supplyname"].ToString();
+            string supplycontactname = order["supplycontact"].ToString();
+            string supplytel = order["supplytel"].ToString();
+            string supplymobile = order["supplymobile"].ToString();
 
-            string pi_company = r["companyname"].ToString();
-            string tax_type = r["invoicetype"].ToString();
-            string tax_rate = r["taxrate"].ToString();
-            string incompany = r["incompany"].ToString();
-            string payment = r["payment"].ToString();
-            string supplycode = r["supplycode"].ToString();
-            string supplygroup = r["supplygroup"].ToString();
-            string codes = r["codes"].ToString();
-            string orderdate = r["orderdate"].ToString();
+            string pi_company = order["companyname"].ToString();
+            string tax_type = order["invoicetype"].ToString();
+            string tax_rate = order["taxrate"].ToString();
+            string incompany = order["incompany"].ToString();
+            string payment = order["payment"].ToString();
+            string supplycode = order["supplycode"].ToString();
+            string supplygroup = order["supplygroup"].ToString();
+            string codes = order["codes"].ToString();
+            string orderdate = order["orderdate"].ToString();
 
             sql = @"insert into purchase_po_in_lists (ordername,pi_date,pi_company,supplyname,supplycontactname,supplytel,supplymobile, tax_type, tax_rate, createdate,opuser) 
                       values ('"+po+@"', '"+Esc(orderdate)+@"','"+Esc(incompany)+@"','"+Esc(supplyname)+@"','"+Esc(supplycontactname)+@"','"+Esc(supplytel)+@"','"+Esc(supplymobile)+@"', '"+Esc(tax_type)+@"', '"+Esc(tax_rate)+@"',getdate(),'"+Esc(username)+@"'); select SCOPE_IDENTITY()";

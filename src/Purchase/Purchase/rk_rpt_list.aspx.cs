@@ -33,8 +33,8 @@ namespace purchase.purchase
             object num = dt.Compute(" sum(number)", "");
             lbl_num.Text = num == null ? "" : num.ToString();
 
-            object amou = dt.Compute(" sum(rowprice)", "");
-            lbl_amount.Text = amou == null ? "" : amou.ToString();
+            object amount = dt.Compute(" sum(rowprice)", "");
+            lbl_amount.Text = amount == null ? "" : amount.ToString();
 
             gv_list.DataSource = ds;
             gv_list.DataBind();
