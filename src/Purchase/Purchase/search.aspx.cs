@@ -103,8 +103,6 @@ namespace Purchase.Purchase
             {
                 string id = e.CommandArgument.ToString();
 
-                DataRowView drv = e.Item.DataItem as DataRowView;
-
                 string isgive = (e.Item.FindControl("lbl_isgive") as Label).Text;
 
                 if (isgive == "1" || isgive == "2")
@@ -125,21 +123,21 @@ namespace Purchase.Purchase
                 DataRowView drv = e.Item.DataItem as DataRowView;
 
                 Button btndel = e.Item.FindControl("btn_del") as Button;
-                PlaceHolder pp = e.Item.FindControl("ph_print") as PlaceHolder;
+                PlaceHolder phPrint = e.Item.FindControl("ph_print") as PlaceHolder;
 
-                bool shouldReturn = false;
+                bool isCancelled = false;
                 if (drv["process"].ToString() == "2" || drv["process"].ToString() == "4")
                 {
-                    shouldReturn = true;
+                    isCancelled = true;
                 }
 
-                if (shouldReturn || drv["isgive"].ToString() == "1" || drv["isgive"].ToString() == "2")
+                if (isCancelled || drv["isgive"].ToString() == "1" || drv["isgive"].ToString() == "2")
                 {
                     btndel.Visible = false;
                 }
-                if (shouldReturn)
+                if (isCancelled)
                 {
-                    pp.Visible = false;
+                    phPrint.Visible = false;
                 }
             }
 
