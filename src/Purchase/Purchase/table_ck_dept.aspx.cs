@@ -39,8 +39,8 @@ namespace purchase.purchase
                     if (ctl is LinkButton)
                     {
                         LinkButton lb = (LinkButton)ctl;
-                        lb.Text = (year + int.Parse(lb.CommandArgument.ToString())) + "年";
-                        lb.CommandArgument = (year + int.Parse(lb.CommandArgument.ToString())).ToString();
+                        lb.Text = (year + int.Parse(lb.CommandArgument)) + "年";
+                        lb.CommandArgument = (year + int.Parse(lb.CommandArgument)).ToString();
                     }
                 }
 
@@ -59,21 +59,21 @@ namespace purchase.purchase
             DataTable dt = DBHelper.Instance.ExeDataSet(sql).Tables[0];
 
 
-            List<string> ItemList = new List<string>();
+            List<string> depts = new List<string>();
 
             foreach (DataRow row in dt.Rows)
             {
-                ItemList.Add(row["dept"].ToString());
+                depts.Add(row["dept"].ToString());
             }
 
-            ItemList = ItemList.Distinct().ToList();
+            depts = depts.Distinct().ToList();
 
-            string str = template;
+            string line = template;
             string value = "";
-            foreach (string item in ItemList)
+            foreach (string item in depts)
             {
-                str = template;
-                str = str.Replace("$dept$", item);
+                line = template;
+                line = line.Replace("$dept$", item);
 
                 for (int i = 1; i <= 12; i++)
                 {
@@ -89,10 +89,10 @@ namespace purchase.purchase
                         value = "--";
                     }
 
-                    str = str.Replace("$" + i + "$", value);
+                    line = line.Replace("$" + i + "$", value);
                 }
               
-                sb.Append(str);
+                sb.Append(line);
 
 
 
@@ -106,7 +106,7 @@ namespace purchase.purchase
         {
             LinkButton lb = (LinkButton)sender;
 
-            string year = lb.CommandArgument.ToString();
+            string year = lb.CommandArgument;
             this.ViewState["year"] = year;
 
             setCurrentMonth(int.Parse(year));
@@ -121,7 +121,7 @@ namespace purchase.purchase
                 if (ctl is LinkButton)
                 {
                     LinkButton lb = (LinkButton)ctl;
-                    if (lb.CommandArgument.ToString() == year.ToString())
+                    if (lb.CommandArgument == year.ToString())
                     {
                         lb.CssClass = "btn btn-flat btn-sm bg-green";
                     }

@@ -24,13 +24,13 @@ namespace purchase.purchase
                         LinkButton lb = (LinkButton)item;
                         // Each button's CommandArgument starts as an offset from the current year,
                         // e.g. offset -2 in 2024 shows "2022年".
-                        lb.Text = (currentyear + int.Parse(lb.CommandArgument.ToString())) + "年";
+                        lb.Text = (currentyear + int.Parse(lb.CommandArgument)) + "年";
                   
                         // The visible year text and CommandArgument both derive from the original
                         // offset, so the offset is read before CommandArgument is overwritten;
                         // after this it holds the absolute year that setCurrentMonth and lby_click
                         // compare and parse.
-                        lb.CommandArgument = (currentyear + int.Parse(lb.CommandArgument.ToString()))+"";
+                        lb.CommandArgument = (currentyear + int.Parse(lb.CommandArgument))+"";
                     }
                 }
                 setCurrentMonth(currentyear);
@@ -40,8 +40,7 @@ namespace purchase.purchase
         public void Bind(int year)
         {
             StringBuilder sb = new StringBuilder();
-            string _template = template;
-            string mysql = " select \r\n" +
+            string sql = " select \r\n" +
 "supplyname as dept,\r\n\r\n" +
 
 "cast(SUM(number*price) as  decimal(10,0)) amount,\r\n" +
@@ -52,46 +51,46 @@ namespace purchase.purchase
 " purchase_po_in_lists.createdate<'" + (year+1) + "-1-1' "+
 "  group by supplyname, " +
 " month(purchase_po_in_lists.createdate) ";
-            DataTable dt = DBHelper.Instance.ExeDataSet(mysql).Tables[0];
-            List<string> l_supply = new List<string>();
+            DataTable dt = DBHelper.Instance.ExeDataSet(sql).Tables[0];
+            List<string> supplies = new List<string>();
             foreach (DataRow dr in dt.Rows) {
-                l_supply.Add(dr["dept"].ToString());
+                supplies.Add(dr["dept"].ToString());
             }
             // A supplier appears once per month with data, so duplicates are removed to give one
             // table row per supplier.
-            l_supply = (from x in l_supply select x).Distinct().ToList<string>();
-            string _first = template;
-            string _replace = "";
-            foreach (string _supply in l_supply) {
-                _first = template;
-                _first = _first.Replace("$dept$", HttpUtility.HtmlEncode(_supply));
+            supplies = supplies.Distinct().ToList();
+            string line = template;
+            string value = "";
+            foreach (string supply in supplies) {
+                line = template;
+                line = line.Replace("$dept$", HttpUtility.HtmlEncode(supply));
                 for (int m = 1; m <= 12; m++) {
-                    _replace = "";
+                    value = "";
                     DataView dv = dt.DefaultView;
                     // Single quotes in the supplier name are doubled so the DataView filter
                     // expression stays valid for names containing an apostrophe.
-                    dv.RowFilter = "dept='" + _supply.Replace("'", "''") + "' and " +
+                    dv.RowFilter = "dept='" + supply.Replace("'", "''") + "' and " +
                         "month=" + m + "";
                     if (dv.Count > 0) {
-                        _replace = dv[0]["amount"].ToString();
+                        value = dv[0]["amount"].ToString();
                     }
                     else {
                         // Months with no goods received show "--" rather than zero, so every $n$
                         // placeholder is always replaced.
-                        _replace = "--";
+                        value = "--";
                     }
-                    _first = _first.Replace("$" + m + "$", _replace);
+                    line = line.Replace("$" + m + "$", value);
                 }
-                sb.Append(_first);
+                sb.Append(line);
             }
             this.items.Text = sb.ToString();
         }
         public void lby_click(object sender, System.EventArgs e) {
             LinkButton btn = (LinkButton)sender;
-            string y = btn.CommandArgument.ToString();
-            this.ViewState["year"] = y;
-            setCurrentMonth(int.Parse(y));
-            this.Bind(int.Parse(y));
+            string year = btn.CommandArgument;
+            this.ViewState["year"] = year;
+            setCurrentMonth(int.Parse(year));
+            this.Bind(int.Parse(year));
         }
         public void setCurrentMonth(int year) {
             foreach (Control item in ph_month.Controls) {
@@ -101,7 +100,7 @@ namespace purchase.purchase
                    
                     // Only the button whose year equals the selected year gets the highlighted
                     // style.
-                    if (lb.CommandArgument.ToString() == year .ToString()) {
+                    if (lb.CommandArgument == year .ToString()) {
                         lb.CssClass = "btn btn-flat btn-sm bg-green";
                     }
                     else {
