@@ -83,11 +83,8 @@ namespace purchase.purchase
         public string GetSql()
         {
             int uid = UserHelper.GetUserId;
-            string t1 = txt_dt1.Text.ToString().Replace("'", "''");
-            string t2;
-            DateTime t3 = DateTime.Parse(txt_dt2.Text);
-            t3 = t3.AddDays(1);
-            t2 = t3.ToString("yyyy-MM-dd");
+            string dt1 = txt_dt1.Text.Replace("'", "''");
+            string dt2 = DateTime.Parse(txt_dt2.Text).AddDays(1).ToString("yyyy-MM-dd");
             string sql = @" select 
 purchase_session_lists.id as 申请批次, 
 purchase_sessiondetails.product_name as 物品名称,
@@ -111,7 +108,7 @@ purchase_sessiondetails.intro as 备注,
  from purchase_sessiondetails  inner join 
  purchase_session_lists  on purchase_session_lists.id=purchase_sessiondetails.sid
 
-where  purchase_session_lists.createdate>='"+t1+"' and purchase_session_lists.createdate<'"+t2+"' and  process in (1,3,5) ";
+where  purchase_session_lists.createdate>='"+dt1+"' and purchase_session_lists.createdate<'"+dt2+"' and  process in (1,3,5) ";
 
 
             if (ddl_dept.SelectedItem.Value != "")

@@ -38,9 +38,6 @@ namespace purchase.purchase
 
         public string GetSql()
         {
-            int uid = UserHelper.GetUserId;
-       
-
             string dt1 = txt_dt1.Text.Replace("'", "''");
             // Adding a day and using "<" keeps every entry on the end date whatever its time; an
             // unparsable date throws here.

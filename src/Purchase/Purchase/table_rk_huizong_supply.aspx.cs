@@ -38,9 +38,6 @@ namespace purchase.purchase
 
         public string GetSql()
         {
-            int uid = UserHelper.GetUserId;
-       
-
             string dt1 = txt_dt1.Text.Replace("'", "''");
             // The end date is moved one day forward and compared with "<", so a range ending
             // 2020-01-05 includes all of that day's times. DateTime.Parse throws on an unreadable
