@@ -123,7 +123,6 @@ namespace Purchase.Purchase
 
         public void GetFhCountEnable()
         {
-            int uid = UserHelper.GetUserId;
              string sql = "";
             DataSet ds;
             string orderCount, revCount, fhCount;
@@ -208,7 +207,6 @@ namespace Purchase.Purchase
 
         public void GetFhCountDisable()
         {
-            int uid = UserHelper.GetUserId;
             string sql = "";
 
             if (Request.Cookies["view"] == null || Request.Cookies["view"].Value == "0")
@@ -262,8 +260,7 @@ namespace Purchase.Purchase
         
         public void GetAuditCount()
         {
-            string count = "0";
-            count = DBHelper.Instance.ExeScalar(@" select  COUNT(*)  from purchase_session_lists   where  auditstatus=0 and  process=1  and  waituid=" + uid + @"    ").ToString();
+            string count = DBHelper.Instance.ExeScalar(@" select  COUNT(*)  from purchase_session_lists   where  auditstatus=0 and  process=1  and  waituid=" + uid + @"    ").ToString();
             if (count != "0")
             {
                 small.Visible = true;
