@@ -84,7 +84,7 @@ namespace purchase.purchase
         {
             Button btn = (Button)sender;
             ViewState["isreceive"] = btn.CommandArgument;
-            if (btn.CommandArgument.ToString() == "0")
+            if (btn.CommandArgument == "0")
             {
                 btn_unreceive.CssClass = "btn btn-success btn-flat";
                 btn_receive.CssClass = "btn btn-default btn-flat";
@@ -94,7 +94,7 @@ namespace purchase.purchase
                 ph_css.Visible = false;
 
             }
-            if (btn.CommandArgument.ToString() == "1")
+            if (btn.CommandArgument == "1")
             {
                 btn_unreceive.CssClass = "btn btn-default btn-flat";
                 btn_receive.CssClass = "btn btn-success  btn-flat";
