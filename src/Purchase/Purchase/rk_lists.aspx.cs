@@ -22,7 +22,7 @@ namespace purchase.purchase
                 int id;
                 if (!int.TryParse(e.CommandArgument.ToString(), out id))
                 { return; }
-                DBHelper.Instance.ExeNonquery("delete " + " from  purchase_po_in_lists" + " where id=" + id);
+                DBHelper.Instance.ExeNonquery("delete  from  purchase_po_in_lists where id=" + id);
                 DataSet ds = DBHelper.Instance.ExeDataSet(" select product_id,number from purchase_po_in_details where po_in_id=" + id);
 
 

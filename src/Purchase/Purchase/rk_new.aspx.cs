@@ -47,17 +47,17 @@ namespace purchase.purchase
             string specs = "";
             foreach (Dictionary<string, string> line in lines)
             {
-                DataRow p = DBHelper.Instance.ExeDataSet(" select * from v_proTable where proid=@proid ", new SqlParameter[] { new SqlParameter("@proid", int.Parse(line["proid"])) }).Tables[0].Rows[0];
+                DataRow product = DBHelper.Instance.ExeDataSet(" select * from v_proTable where proid=@proid ", new SqlParameter[] { new SqlParameter("@proid", int.Parse(line["proid"])) }).Tables[0].Rows[0];
                 decimal number = decimal.Parse(line["number"]), price = decimal.Parse(line["price"]);
                 DBHelper.Instance.ExeNonquery(@" insert into purchase_po_in_details (po_in_id,product_id,product_name,cat1id,cat1name,cat2id,cat2name,code,spec,piece,number,price,subtotal,createdate,opuser)
  values (@po_in_id,@product_id,@product_name,@cat1id,@cat1name,@cat2id,@cat2name,@code,@spec,@piece,@number,@price,@subtotal,getdate(),@opuser);
  update purchase_categories set currentInStore=currentInStore+@number where id=@product_id ",
-                    new SqlParameter[] { new SqlParameter("@po_in_id", int.Parse(inid)), new SqlParameter("@product_id", p["proid"]), new SqlParameter("@product_name", p["proname"]),
-                        new SqlParameter("@cat1id", p["cat1id"]), new SqlParameter("@cat1name", p["cat1name"]), new SqlParameter("@cat2id", p["cat2id"]), new SqlParameter("@cat2name", p["cat2name"]),
-                        new SqlParameter("@code", p["code"]), new SqlParameter("@spec", p["spec"]), new SqlParameter("@piece", p["piece"]), new SqlParameter("@number", number),
+                    new SqlParameter[] { new SqlParameter("@po_in_id", int.Parse(inid)), new SqlParameter("@product_id", product["proid"]), new SqlParameter("@product_name", product["proname"]),
+                        new SqlParameter("@cat1id", product["cat1id"]), new SqlParameter("@cat1name", product["cat1name"]), new SqlParameter("@cat2id", product["cat2id"]), new SqlParameter("@cat2name", product["cat2name"]),
+                        new SqlParameter("@code", product["code"]), new SqlParameter("@spec", product["spec"]), new SqlParameter("@piece", product["piece"]), new SqlParameter("@number", number),
                         new SqlParameter("@price", price), new SqlParameter("@subtotal", number * price), new SqlParameter("@opuser", username) });
-                details += p["proname"] + ";";
-                specs += p["spec"] + ";";
+                details += product["proname"] + ";";
+                specs += product["spec"] + ";";
             }
             DBHelper.Instance.ExeNonquery(" update purchase_po_in_lists set details=@details, specs=@specs where id=@id ",
                 new SqlParameter[] { new SqlParameter("@details", details), new SqlParameter("@specs", specs), new SqlParameter("@id", int.Parse(inid)) });
