@@ -124,7 +124,6 @@ SELECT
             }
             updatesql += " update purchase_po_in_lists set details='" + Esc(details) + "'," +
                 "specs='"+Esc(specs)+"' where id=" + inid + " ; ";
-            updatesql += " update purchase_order_lists set isrk=1 where id=" + oid;
             DBHelper.Instance.ExeNonquery(updatesql);
 
             Helper.Result(this, "操作成功", "rk_po.aspx");
